@@ -1,0 +1,175 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace IxraTor
+{
+    /// <summary>
+    /// tracking file for prarent model | tracking file for preparing model
+    /// </summary>
+    public class DriveFileInfo
+    {
+        /// <summary>
+        /// file name
+        /// </summary>
+        public string FileName { get; set; }
+
+        /// <summary>
+        /// file id
+        /// </summary>
+        public long FileId { get; set; }
+
+        /// <summary>
+        /// reference file id
+        /// </summary>
+        public long ReferenceFileId { get; set; }
+
+        /// <summary>
+        /// project id
+        /// </summary>
+        public long ProjectId { get; set; }
+
+        /// <summary>
+        /// folder id
+        /// </summary>
+        public long FolderId { get; set; }
+
+        /// <summary>
+        /// Create json file
+        /// </summary>
+        /// <param name="driveFileInfo"></param>
+        /// <param name="path"></param>
+        /// <returns></returns>
+        public static bool CreateFileTrackingJson(DriveFileInfo driveFileInfo, string path)
+        {
+            // Read-modify-write: the whole list is loaded, any record with the same FileId is
+            // replaced, and the file is rewritten. Calls that run at the same time can lose
+            // entries.
+            try
+            {
+                // A missing or unreadable file yields null, and a fresh list is started.
+                var fileInfoLIst = ReadFileTrackingJson(path);
+                if (fileInfoLIst == null)
+                    fileInfoLIst = new List<DriveFileInfo>();
+                fileInfoLIst.RemoveAll(x => x.FileId == driveFileInfo.FileId);
+                fileInfoLIst.Add(driveFileInfo);
+                using (StreamWriter file = File.CreateText(path))
+                {
+                    JsonSerializer serializer = new JsonSerializer();
+                    serializer.Serialize(file, fileInfoLIst);
+                }
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// reads json file
+        /// </summary>
+        /// <param name="path"></param>
+        /// <returns></returns>
+        public static List<DriveFileInfo> ReadFileTrackingJson(string path)
+        {
+            try
+            {
+                // Any read or parse error, including a missing file, returns null rather than
+                // throwing.
+                return JsonConvert.DeserializeObject<List<DriveFileInfo>>(File.ReadAllText(path));
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// gets file info from json file
+        /// </summary>
+        /// <param name="fileName"></param>
+        /// <param name="projectId"></param>
+        /// <param name="folderId"></param>
+        /// <param name="path"></param>
+        /// <returns></returns>
+        public static DriveFileInfo GetFileInfo(string fileName, long projectId, long folderId, string path)
+        {
+            // Matching is a case-insensitive substring test on the name without its extension, so
+            // "A" also matches "Plan A2". The first hit wins.
+            fileName = Path.GetFileNameWithoutExtension(fileName);
+            var fileInfoLIst = ReadFileTrackingJson(path);
+            if (fileInfoLIst == null)
+                return null;
+            try
+            {
+                // A folderId of 0 means the folder is ignored and only the project is matched.
+                if (folderId == 0)
+                    return fileInfoLIst.Where(x => x.FileName.ToLower().Contains(fileName.ToLower()) && x.ProjectId == projectId).First();
+                else
+                    return fileInfoLIst.Where(x => x.FileName.ToLower().Contains(fileName.ToLower()) && x.ProjectId == projectId && x.FolderId == folderId).First();
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+
+        /// <summary>
+        /// gets file info by file id
+        /// </summary>
+        /// <param name="fileid"></param>
+        /// <param name="path"></param>
+        /// <returns></returns>
+        internal static DriveFileInfo GetFileInfo(long fileid, string path)
+        {
+            var fileInfoLIst = ReadFileTrackingJson(path);
+            if (fileInfoLIst == null)
+                return null;
+            try
+            {
+                return fileInfoLIst.Where(x => x.FileId == fileid).First();
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// reference id for 3D reference model | 2D pdf file id for preaparing model
+        /// </summary>
+        /// <param name="projectId"></param>
+        /// <param name="fileId"></param>
+        /// <param name="path"></param>
+        /// <returns></returns>
+        public static long GetReferenceContentId(long projectId, long fileId, string path)
+        {
+            // Searches in two directions. If fileId is the 3D model referenced by a record, that
+            // record's FileId (the PDF) is returned. If fileId is the record itself, its
+            // ReferenceFileId is returned. 0 means none was found.
+            var fileInfoLIst = ReadFileTrackingJson(path);
+            if (fileInfoLIst == null)
+                return 0;
+            try
+            {
+                var fileInfo = fileInfoLIst.Where(x => x.ProjectId == projectId && x.ReferenceFileId == fileId).FirstOrDefault();  // project id && references field values are equal to file id (i.e 3d model file)
+                if (fileInfo != null)
+                    return fileInfo.FileId;  // PDF File id
+
+                fileInfo = fileInfoLIst.Where(x => x.ProjectId == projectId && x.FileId == fileId && (x.ReferenceFileId > 0)).FirstOrDefault();  // project id && file id && reference is not equal to zero
+                if (fileInfo != null)
+                    return fileInfo.ReferenceFileId; // returns 3D file id
+
+                return 0;  // not found
+            }
+            catch
+            {
+                return 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Newtonsoft.Json;
+
+namespace IxraTor
+{
+    /// <summary>
+    ///  for tracking the sheet and levels
+    /// </summary>
+    public class SheetLevelMapping
+    {
+        public long SheetId { get; set; }
+        public long LevelId { get; set; }
+        public string LevelText { get; set; }
+        public string SheetText { get; set; }
+        /// <summary>
+        /// Excluded from JSON; it only names a screen control.
+        /// </summary>
+        [JsonIgnore]  // control are used to get screen refeares (no need of the data)
+        public string SheetControlName { get; set; }
+        public string FileName { get; set; }
+        [JsonIgnore]
+        public string FilePath { get; set; }
+    }
+}
