@@ -127,7 +127,7 @@ namespace IxraTor
         {
             // Example: with the system folder on C: this gives
             // C:\ZalteLin\<drawingType>\<productVersion>.
-            var path = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "ZalteLin", drawingType.ToString(), productVersion);
+            var path = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar), "ZalteLin", drawingType.ToString(), productVersion);
             try
             {
                 if (!Directory.Exists(path))
@@ -261,7 +261,7 @@ namespace IxraTor
         {
             // Builds the same path as GetDrive, but reports failure through StatusCode rather than
             // by returning the message text.
-            var path = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "ZalteLin", drawingType.ToString(), version);
+            var path = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar), "ZalteLin", drawingType.ToString(), version);
             try
             {
                 if (!Directory.Exists(path))

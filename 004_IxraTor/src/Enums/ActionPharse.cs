@@ -12,6 +12,7 @@ namespace IxraTor.Enums
         OpenIQSketch = 4,
         ExportPDF = 5,
         ActionSelectedProject = 6,
+        None, Login, SelectProject, SelectFile, IQSketch, Extract_2D, Select2DOptions, ReLogin, InitContent, Save, ProjectChange
       
     }
 }

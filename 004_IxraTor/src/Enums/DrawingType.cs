@@ -6,6 +6,7 @@ namespace IxraTor.Enums
     public enum DrawingType
     {
         BIM,
-        Drawings
+        Drawings,
+        Drawing, Model, Revit
     }
 }

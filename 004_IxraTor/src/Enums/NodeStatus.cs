@@ -5,6 +5,6 @@ namespace IxraTor.Enums
     /// </summary>
     public enum NodeStatus
     {
-        New, Updated, Removed, None
+        New, Updated, Removed, None, Added, Edited
     }
 }

@@ -6,6 +6,7 @@ namespace IxraTor.Enums
     public enum StatusCode
     {
         Success = 200,
+        SUCCESS = Success,
         InValidSessionToken = 1001,
         UnableToSaveFile = 1002,
         FileAlreadyExists = 1003,
