@@ -417,11 +417,10 @@ namespace IxraTor.API
             {
                 var webRequest = WebRequest.Create(url);
                 webRequest.Method = "GET";
-                // The response and reader are not disposed here, and an error status throws a
-                // WebException.
-                HttpWebResponse webResposne = (HttpWebResponse)webRequest.GetResponse();
-                var readResult = new StreamReader(webResposne.GetResponseStream()).ReadToEnd();
-                return readResult;
+                // The response is disposed so its connection goes back to the pool; an error
+                // status throws a WebException.
+                using (HttpWebResponse webResposne = (HttpWebResponse)webRequest.GetResponse())
+                    return new StreamReader(webResposne.GetResponseStream()).ReadToEnd();
             }
             return null;
         }
