@@ -4,7 +4,12 @@ set -e
 export DEBIAN_FRONTEND=noninteractive
 apt-get update -q
 apt-get install -y -q mono-devel libmono-system-windows-forms4.0-cil libgdiplus xvfb xauth ca-certificates-mono
-apt-get install -y -q openssl
+apt-get install -y -q openssl gcc
+
+# Windows' user32/dwmapi stand-ins, where the system's loader finds them (Mono maps user32.dll to libuser32.so).
+gcc -shared -fPIC -o /usr/local/lib/libuser32.so "$(dirname "$0")/stubs/win32/user32.c"
+gcc -shared -fPIC -o /usr/local/lib/libdwmapi.so "$(dirname "$0")/stubs/win32/dwmapi.c"
+ldconfig
 
 # The drive service stand-in's self-signed certificate for localhost, trusted by Mono.
 cd "$(dirname "$0")/stubs/DriveServer"

@@ -169,8 +169,9 @@ app.MapGet("/EnterpriseDesktop/ProjectLocations/ProjectLocations/GetBIMLevelsByO
     return Results.Json(new { message = found ? "success" : "No location hierarchy", values = found ? hierarchy : null, success = found });
 });
 
-// The sketch editor: its drawing sets come from the project in the session cookies the helper sets.
-app.MapGet("/EnterpriseDesktop/DesktopClientUI/AppZoneV2/appholder/", (HttpRequest r) =>
+// The sketch editor: its drawing sets come from the project in the session cookies the helper sets
+// (Mono's client sends the "#editor/..." part of the address too).
+app.MapGet("/EnterpriseDesktop/DesktopClientUI/AppZoneV2/appholder/{**editor}", (HttpRequest r) =>
 {
     var zone = r.Cookies["NorvoVexCollaboration"]?.Replace("token=", "");
     if (zone == null || !store.IsZoneSession(zone) || !long.TryParse(r.Cookies["projectId"], out var projectId)) return Results.Unauthorized();

@@ -281,6 +281,7 @@ namespace CefSharpApp.UI
                     if (mydata.Message == "LogOut")
                     {
                         Close();
+                        return;
                     }
                     else
                     {
