@@ -11,11 +11,17 @@ gcc -shared -fPIC -o /usr/local/lib/libuser32.so "$(dirname "$0")/stubs/win32/us
 gcc -shared -fPIC -o /usr/local/lib/libdwmapi.so "$(dirname "$0")/stubs/win32/dwmapi.c"
 ldconfig
 
-# The drive service stand-in's self-signed certificate for localhost, trusted by Mono.
-cd "$(dirname "$0")/stubs/DriveServer"
-if [ ! -f localhost.pfx ]; then
+# The drive service stand-in's self-signed certificate for localhost, one per machine (Mono's trust
+# store keeps one certificate per subject), copied beside the stand-in and trusted by Mono.
+certs=/usr/local/share/drive-server
+mkdir -p "$certs"
+if [ ! -f "$certs/localhost.pfx" ]; then
   openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=localhost" \
-    -addext "subjectAltName=DNS:localhost,IP:127.0.0.1" -keyout localhost.key -out localhost.crt
-  openssl pkcs12 -export -passout pass: -inkey localhost.key -in localhost.crt -out localhost.pfx
+    -addext "subjectAltName=DNS:localhost,IP:127.0.0.1" -keyout "$certs/localhost.key" -out "$certs/localhost.crt"
+  openssl pkcs12 -export -passout pass: -inkey "$certs/localhost.key" -in "$certs/localhost.crt" -out "$certs/localhost.pfx"
 fi
-cert-sync --user localhost.crt
+cp "$certs/localhost.pfx" "$(dirname "$0")/stubs/DriveServer/"
+# cert-sync --user makes the given list the user's whole store, but drops a certificate whose subject
+# matches one it removes, so the store is emptied first.
+rm -f "$HOME/.config/.mono/new-certs/Trust/"*
+cert-sync --user "$certs/localhost.crt"

@@ -96,15 +96,9 @@ app.MapPost("/Editor/Filesmode/Save", async (HttpRequest r) =>
     if (item == null)
     {
         var fileName = Path.GetFileName(file.FileName.Replace('\\', '/'));
-        if (store.State.Items.Any(i => i.ProjectUId == project.ProjectUId && i.FolderId == Text("folderId") && i.FileName == fileName && i.ItemType == Text("itemType")))
-            return Status(1003, null, "File already exists");
-        item = new Item { Id = ++store.State.LastId, FileName = fileName };
+        item = new Item { Id = ++store.State.LastId, FileName = fileName, FileType = Path.GetExtension(fileName), ProjectUId = project.ProjectUId, ItemType = Text("itemType"), FolderId = Text("folderId") };
         store.State.Items.Add(item);
     }
-    item.ProjectUId = project.ProjectUId;
-    item.ItemType = Text("itemType");
-    item.FolderId = Text("folderId");
-    item.FileType = Text("fileExtension").TrimStart('.');
     item.RefContentId = long.TryParse(Text("refContentId"), out var rc) ? rc : null;
     item.Input = input.ToJsonString();
     using (var target = File.Create(store.FilePath(item.Id)))

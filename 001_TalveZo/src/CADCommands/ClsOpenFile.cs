@@ -42,9 +42,9 @@ namespace TalveZo.CADCommands
             if (itemDetails != null)
             {
                 itemDetails1 = itemDetails;
-                // The tracking lookup is keyed by file name, item id and folder id, so a record
+                // The tracking lookup is keyed by file name, project and folder id, so a record
                 // exists only if this drive item was downloaded or saved before.
-                DriveFileInfo driveFileInfo = DriveFileInfo.GetFileInfo(itemDetails.FileName, itemDetails.id, Convert.ToInt64(itemDetails.FolderId), Common.GetFileTrackingPath(Global.DType, Global.Version));
+                DriveFileInfo driveFileInfo = DriveFileInfo.GetFileInfo(itemDetails.FileName, Global.SelectedProject.ProjectId, Convert.ToInt64(itemDetails.FolderId), Common.GetFileTrackingPath(Global.DType, Global.Version));
                 _filename = itemDetails.FileName;
 
                 if (driveFileInfo != null)
@@ -108,7 +108,7 @@ namespace TalveZo.CADCommands
             using (StreamReader sr = new StreamReader(((HttpWebResponse)httpReq.GetResponse()).GetResponseStream(), true))
             {
                 ResultsWithStatusCode<DownloadDetails> response = JsonConvert.DeserializeObject<ResultsWithStatusCode<DownloadDetails>>(sr.ReadToEnd());
-                if (response.Status == 200)
+                if (response.Status == StatusCode.Success)
                 {
                     onAfterDownloadResult(response.Data);
                 }

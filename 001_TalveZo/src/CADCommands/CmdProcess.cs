@@ -221,8 +221,8 @@ namespace TalveZo.CADCommands
         internal static String SaveFile(FileStream fileStream, SaveInfo saveInfo)
         {
             String saveErrorMessage = "";
-            ResultsWithStatusCode<ItemDetails> saveResult = WebAPI.SaveFile(fileStream, saveInfo, Global.DType, ref saveErrorMessage);
-            if (saveResult.Status == 200)
+            ResultsWithStatusCode<ItemDetails> saveResult = WebAPI.SaveFile(fileStream, saveInfo, Global.DType, out saveErrorMessage);
+            if (saveResult.Status == StatusCode.Success)
             {
                 _saveStatus = true;
                 onAfterSave(saveResult);
@@ -236,7 +236,7 @@ namespace TalveZo.CADCommands
 
         private static void onAfterSave(ResultsWithStatusCode<ItemDetails> saveResult)
         {
-            if (saveResult.Status == 200 && saveResult.Data != null)
+            if (saveResult.Status == StatusCode.Success && saveResult.Data != null)
             {
                 // Writes the tracking record that later lookups by file name depend on, with the
                 // id and folder the server returned.
@@ -269,7 +269,7 @@ namespace TalveZo.CADCommands
             // Uses the project's NavigateURL and ProjectUId, so SelectedProject must still be set
             // at this point.
             ResultsWithStatusCode<bool> uploadedResult = WebAPI.UpdateThumbnail(stream, contentId, Global.TokenId, Global.SelectedProject.NavigateURL, Global.SelectedProject.ProjectUId);
-            if (uploadedResult.Status == 200)
+            if (uploadedResult.Status == StatusCode.Success)
             {
                 _saveStatus = true;
                 onAfterUpdateThumbnailResult(uploadedResult);

@@ -265,6 +265,13 @@ namespace IxraTor.API
             // refContentId is left out entirely when it has no value, rather than sent as null.
             if (saveInfo.RefContentId.HasValue)
                 jsonData.Add("refContentId", saveInfo.RefContentId);
+            // A 2D publish also sends its drawing set and split choice.
+            if (saveInfo is ExtractSheetInput sheetInput)
+            {
+                jsonData.Add("splitDocument", sheetInput.SplitDocument);
+                jsonData.Add("drawingFolderId", sheetInput.DrawingFolderId);
+                jsonData.Add("drawingFolderName", sheetInput.DrawingFolderName);
+            }
 
 
             string inputData = JsonConvert.SerializeObject(jsonData, Formatting.Indented);
