@@ -3,6 +3,7 @@ using CefSharpApp;
 using CefSharpApp.Classes;
 using CefSharpApp.UI;
 using IxraTor.API;
+using System.Collections.Generic;
 using System.Linq;
 using Form = System.Windows.Forms.Form;
 using Xunit;
@@ -69,8 +70,8 @@ namespace Tests
         {
             var token = drive.SignIn();
             using (var host = new HostWindow())
+            using (HostWindow.AnswerDialogs(new List<string>()))
             {
-                HostWindow.AnswerMessageBoxes();
                 var window = Start(host, WebAPI.GetLoginUrl());
 
                 // Replies use the fixed 4096-character layout, and longer text is cut.

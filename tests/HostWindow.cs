@@ -57,16 +57,27 @@ namespace Tests
             }
         }
 
-        /// <summary>Presses OK on the message boxes that the helper shows for each message it receives.</summary>
-        public static void AnswerMessageBoxes()
+        /// <summary>
+        /// Answers every modal dialog as a user would: notes its title and presses the button with
+        /// the given text (OK on message boxes), or closes it.
+        /// </summary>
+        public static IDisposable AnswerDialogs(List<string> seen, string press = "OK")
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
-                    box.Close();
+                foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    seen.Add(dialog.Text);
+                    var button = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text == press || b.Text == "OK");
+                    if (button != null)
+                        button.PerformClick();
+                    else
+                        dialog.Close();
+                }
             };
             timer.Start();
+            return timer;
         }
     }
 }

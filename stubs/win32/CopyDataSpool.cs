@@ -41,6 +41,10 @@ namespace Win32
                 return;
             foreach (var dir in Directory.GetDirectories(Root))
             {
+                // SendMessage returns only once the window has the message; one that no window took
+                // in time had no receiver, and must not reach a later window given the same handle.
+                foreach (var stale in Directory.GetFiles(dir, "*.msg").Where(f => File.GetLastWriteTimeUtc(f) < DateTime.UtcNow.AddSeconds(-10)))
+                    File.Delete(stale);
                 if (!long.TryParse(Path.GetFileName(dir), out var handle) || handle == 0)
                     continue;
                 var hwnd = new IntPtr(handle);

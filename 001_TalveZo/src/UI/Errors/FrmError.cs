@@ -13,7 +13,7 @@ namespace TalveZo.UI.Errors
 
         public FrmError(string[] lines)
         {
-            int top = 12;
+            int top = 12, width = 360;
             foreach (string line in lines)
             {
                 Label label = new Label
@@ -24,6 +24,7 @@ namespace TalveZo.UI.Errors
                     Font = new Font("Berlin Sans FB", top == 12 ? 12F : 9.75F, top == 12 ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.Point)
                 };
                 Controls.Add(label);
+                width = System.Math.Max(width, label.PreferredWidth + 60);
                 top += top == 12 ? 30 : 20;
             }
             btnClose.BackColor = Color.LightCoral;
@@ -39,14 +40,15 @@ namespace TalveZo.UI.Errors
             btnOk.ForeColor = SystemColors.ButtonFace;
             btnOk.Size = new Size(100, 28);
             BackColor = Color.White;
-            ClientSize = new Size(560, top + 56);
+            ClientSize = new Size(width, top + 56);
             btnClose.Location = new Point(ClientSize.Width - 38, 0);
             btnOk.Location = new Point(ClientSize.Width - 116, top + 14);
             Controls.Add(btnClose);
             Controls.Add(btnOk);
             FormBorderStyle = FormBorderStyle.None;
             ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            // Centred on the screen: the usual owner is the hidden message window.
+            StartPosition = FormStartPosition.CenterScreen;
             Text = lines.Length > 0 ? lines[0] : string.Empty;
         }
     }
