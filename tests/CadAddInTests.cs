@@ -25,7 +25,7 @@ namespace Tests
         private readonly DriveServerFixture drive;
         public CadAddInTests(DriveServerFixture drive) { this.drive = drive; }
 
-        private static readonly Project Tower = new Project { ProjectId = 1, ProjectUId = "P-0001", ProjectName = "Tower", NavigateURL = "localhost:44380" };
+        private static readonly Project Tower = DriveServerFixture.Tower;
 
         /// <summary>Hands the add-in's hidden window a helper result, as the helper's SendMessage does.</summary>
         private static void FromHelper(string json)

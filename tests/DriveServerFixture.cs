@@ -12,6 +12,9 @@ namespace Tests
     public class DriveServerFixture : IDisposable
     {
         private readonly Process server;
+        /// <summary>The first project a new data folder holds.</summary>
+        public static readonly IxraTor.API.Project Tower = new IxraTor.API.Project { ProjectId = 1, ProjectUId = "P-0001", ProjectName = "Tower", NavigateURL = "localhost:44380" };
+
         public string DataFolder { get; } = Path.Combine(Path.GetTempPath(), "drive-" + Guid.NewGuid().ToString("N"));
 
         public DriveServerFixture()

@@ -15,7 +15,7 @@ namespace Tests
         private readonly DriveServerFixture drive;
         public WebApiTests(DriveServerFixture drive) { this.drive = drive; }
 
-        private static readonly Project Tower = new Project { ProjectId = 1, ProjectUId = "P-0001", ProjectName = "Tower", NavigateURL = "localhost:44380" };
+        private static readonly Project Tower = DriveServerFixture.Tower;
 
         private static string TempFile(string name, string text)
         {

@@ -40,17 +40,12 @@ namespace TalveZo.UI
             chkSplit.Location = new Point(130, 114);
             Controls.Add(chkSplit);
 
-            Button btnAdd = new Button { Text = "Add", Location = new Point(400, 78) };
-            Button btnPublish = new Button { Text = "Publish", Location = new Point(292, 150) };
-            Button btnCancel = new Button { Text = "Cancel", Location = new Point(400, 150) };
-            foreach (Button button in new[] { btnAdd, btnPublish, btnCancel })
-            {
-                button.BackColor = SystemColors.MenuHighlight;
-                button.FlatStyle = FlatStyle.Flat;
-                button.ForeColor = SystemColors.ButtonFace;
-                button.Size = new Size(100, 28);
-                Controls.Add(button);
-            }
+            Button btnAdd = FrmError.Style(new Button { Location = new Point(400, 78) }, "Add");
+            Button btnPublish = FrmError.Style(new Button { Location = new Point(292, 150) }, "Publish");
+            Button btnCancel = FrmError.Style(new Button { Location = new Point(400, 150) }, "Cancel");
+            Controls.Add(btnAdd);
+            Controls.Add(btnPublish);
+            Controls.Add(btnCancel);
             btnAdd.Click += (s, e) => AddDrawingSet();
             btnPublish.Click += (s, e) => Publish();
             btnCancel.Click += (s, e) => Close();

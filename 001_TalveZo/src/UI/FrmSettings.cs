@@ -3,6 +3,7 @@ using IxraTor;
 using IxraTor.Classes;
 using IxraTor.Static;
 using System.Drawing;
+using TalveZo.UI.Errors;
 using System.IO;
 using System.Windows.Forms;
 
@@ -35,16 +36,10 @@ namespace TalveZo.UI
 
             DriveFileInfo driveFileInfo = Global.SelectedProject == null || AutoCADApp.Application.DocumentManager.MdiActiveDocument == null ? null
                 : DriveFileInfo.GetFileInfo(Path.GetFileName(AutoCADApp.Application.DocumentManager.MdiActiveDocument.Name), Global.SelectedProject.ProjectId, Global.SelectedFolderId, Common.GetFileTrackingPath(Global.DType, Global.Version));
-            Button btnSave = new Button { Text = "Save", Location = new Point(236, top + 10) };
-            Button btnCancel = new Button { Text = "Cancel", Location = new Point(344, top + 10) };
-            foreach (Button button in new[] { btnSave, btnCancel })
-            {
-                button.BackColor = SystemColors.MenuHighlight;
-                button.FlatStyle = FlatStyle.Flat;
-                button.ForeColor = SystemColors.ButtonFace;
-                button.Size = new Size(100, 28);
-                Controls.Add(button);
-            }
+            Button btnSave = FrmError.Style(new Button { Location = new Point(236, top + 10) }, "Save");
+            Button btnCancel = FrmError.Style(new Button { Location = new Point(344, top + 10) }, "Cancel");
+            Controls.Add(btnSave);
+            Controls.Add(btnCancel);
             btnCancel.Click += (s, e) => Close();
             btnSave.Click += (s, e) => SaveSettings();
 

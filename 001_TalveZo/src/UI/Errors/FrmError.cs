@@ -33,12 +33,8 @@ namespace TalveZo.UI.Errors
             btnClose.Size = new Size(35, 31);
             btnClose.Text = "X";
             btnClose.Click += (s, e) => Close();
-            btnOk.Text = "OK";
+            Style(btnOk, "OK");
             btnOk.Click += (s, e) => { DialogResult = DialogResult.OK; Close(); };
-            btnOk.BackColor = SystemColors.MenuHighlight;
-            btnOk.FlatStyle = FlatStyle.Flat;
-            btnOk.ForeColor = SystemColors.ButtonFace;
-            btnOk.Size = new Size(100, 28);
             BackColor = Color.White;
             ClientSize = new Size(width, top + 56);
             btnClose.Location = new Point(ClientSize.Width - 38, 0);
@@ -50,6 +46,19 @@ namespace TalveZo.UI.Errors
             // Centred on the screen: the usual owner is the hidden message window.
             StartPosition = FormStartPosition.CenterScreen;
             Text = lines.Length > 0 ? lines[0] : string.Empty;
+        }
+
+        /// <summary>
+        /// The dialogs' flat blue button.
+        /// </summary>
+        internal static Button Style(Button button, string text)
+        {
+            button.Text = text;
+            button.BackColor = SystemColors.MenuHighlight;
+            button.FlatStyle = FlatStyle.Flat;
+            button.ForeColor = SystemColors.ButtonFace;
+            button.Size = new Size(100, 28);
+            return button;
         }
     }
 }

@@ -12,15 +12,7 @@ namespace TalveZo.UI.Errors
 
         public FrmYesNo(string[] lines) : base(lines)
         {
-            Button btnNo = new Button
-            {
-                Text = "No",
-                BackColor = SystemColors.MenuHighlight,
-                FlatStyle = FlatStyle.Flat,
-                ForeColor = SystemColors.ButtonFace,
-                Size = btnOk.Size,
-                Location = btnOk.Location
-            };
+            Button btnNo = Style(new Button { Location = btnOk.Location }, "No");
             btnNo.Click += (s, e) => Close();
             btnOk.Text = "Yes";
             btnOk.Location = new Point(btnOk.Left - 108, btnOk.Top);
