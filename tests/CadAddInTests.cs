@@ -1,5 +1,4 @@
-extern alias acad;
-using acad::Autodesk.Windows;
+using Autodesk.Windows;
 using IxraTor;
 using IxraTor.API;
 using IxraTor.Classes;
@@ -15,7 +14,7 @@ using TalveZo.CADCommands;
 using TalveZo.Helper.Ribbon;
 using TalveZo.UI;
 using Xunit;
-using Cad = acad::Autodesk.AutoCAD.ApplicationServices.Core.Application;
+using Cad = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace Tests
 {

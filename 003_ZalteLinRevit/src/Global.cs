@@ -4,6 +4,7 @@ using IxraTor.API;
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
+using Enums = IxraTor.Enums;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace ZalteLinRevit
@@ -50,17 +51,17 @@ namespace ZalteLinRevit
             {
                 // The message handler's window handle goes first so the helper can send its
                 // results back to this add-in.
-                cefBrowser.StartInfo.Arguments = string.Format("{0} {1} {2}", messagehandler.Handle.ToString(), Enums.DrawingType.Revit.ToString(), Enums.ActionPharse.Login.ToString());
+                cefBrowser.StartInfo.Arguments = string.Format("{0} {1} {2}", messagehandler.Handle.ToString(), Enums.DrawingType.Revit.ToString(), Enums.ActionPharse.None.ToString());
             }
             else if (action == Enums.ActionPharse.ReLogin)
             {
-                cefBrowser.StartInfo.Arguments = string.Format("{0} {1} {2} {3}", new object[] { messagehandler.Handle.ToString(), Enums.DrawingType.Revit.ToString(), Enums.ActionPharse.ReLogin.ToString(),TokenId });
+                cefBrowser.StartInfo.Arguments = string.Format("{0} {1} {2} {3}", new object[] { messagehandler.Handle.ToString(), Enums.DrawingType.Revit.ToString(), Enums.ActionPharse.Login.ToString(),TokenId });
             }
             else if (action == Enums.ActionPharse.InitContent)
             {
                 // InitContent, SaveAs, Save and ProjectChange read SelectedProject, so a project
                 // must be selected before calling them.
-                cefBrowser.StartInfo.Arguments = string.Format("{0} {1} {2} {3} {4} {5} {6}", new object[] { messagehandler.Handle.ToString(), Enums.DrawingType.Revit.ToString(), Enums.ActionPharse.InitContent.ToString(), TokenId, SelectedProject.ProjectId, SelectedProject.ProjectUId, SelectedProject.NavigateURL });
+                cefBrowser.StartInfo.Arguments = string.Format("{0} {1} {2} {3} {4} {5} {6}", new object[] { messagehandler.Handle.ToString(), Enums.DrawingType.Revit.ToString(), Enums.ActionPharse.OpenFile.ToString(), TokenId, SelectedProject.ProjectId, SelectedProject.ProjectUId, SelectedProject.NavigateURL });
             }
             else if (action == Enums.ActionPharse.SaveAs)
             {
@@ -70,11 +71,11 @@ namespace ZalteLinRevit
             {
                 // Save passes refSelectedContentId rather than SelectedContentId, and puts
                 // NavigateURL before ProjectUId, unlike the other actions.
-                cefBrowser.StartInfo.Arguments = string.Format("{0} {1} {2} {3} {4} {5} {6}", new object[] { messagehandler.Handle.ToString(), Enums.DrawingType.Revit.ToString(), Enums.ActionPharse.Save.ToString(), TokenId, refSelectedContentId.ToString(), SelectedProject.NavigateURL, SelectedProject.ProjectUId });
+                cefBrowser.StartInfo.Arguments = string.Format("{0} {1} {2} {3} {4} {5} {6}", new object[] { messagehandler.Handle.ToString(), Enums.DrawingType.Revit.ToString(), Enums.ActionPharse.Extract_2D.ToString(), TokenId, refSelectedContentId.ToString(), SelectedProject.NavigateURL, SelectedProject.ProjectUId });
             }
             else if (action == Enums.ActionPharse.ProjectChange)
             {
-                cefBrowser.StartInfo.Arguments = string.Format("{0} {1} {2} {3} {4} {5}", new object[] { messagehandler.Handle.ToString(), Enums.DrawingType.Revit.ToString(), Enums.ActionPharse.ProjectChange.ToString(), TokenId, SelectedProject.ProjectUId,SelectedProject.NavigateURL });
+                cefBrowser.StartInfo.Arguments = string.Format("{0} {1} {2} {3} {4} {5}", new object[] { messagehandler.Handle.ToString(), Enums.DrawingType.Revit.ToString(), Enums.ActionPharse.Login.ToString(), TokenId, SelectedProject.ProjectUId,SelectedProject.NavigateURL });
             }
             // An action not listed above starts the helper with no arguments.
             cefBrowser.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;

@@ -1,4 +1,4 @@
-// Stand-in piece for Windows' message delivery, linked into each stand-in that lives in a process
+// Stand-in piece for Windows' message delivery, used by each stand-in that lives in a process
 // with windows: polls the spool folder that libuser32.so's SendMessage(WM_COPYDATA) writes to and
 // hands each message for one of this process's windows to its WndProc, on the UI thread, with a
 // COPYDATASTRUCT in this process's memory. Not the operating system's own code.

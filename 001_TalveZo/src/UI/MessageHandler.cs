@@ -1,8 +1,8 @@
+using IxraTor;
 using IxraTor.API;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using TalveZo.CADCommands;
 
@@ -14,32 +14,10 @@ namespace TalveZo.UI
     /// </summary>
     public class MessageHandler : Form
     {
-        internal const int WM_COPYDATA = 0x004A;
-
         /// <summary>
         /// The helper window's handle, from its "hwnd:" message.
         /// </summary>
         public static IntPtr browserHandle = IntPtr.Zero;
-
-        [DllImport("user32.dll", SetLastError = true, CharSet = CharSet.Auto)]
-        private static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, ref COPYDATASTRUCT lParam);
-
-        internal struct COPYDATASTRUCT
-        {
-            public IntPtr dwData;
-            public int cbData;
-            public IntPtr lpData;
-        }
-
-        /// <summary>
-        /// The helper's fixed layout: 4096 UTF-16 characters.
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        internal struct MyStruct
-        {
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024 * 4)]
-            public string Message;
-        }
 
         public MessageHandler()
         {
@@ -51,29 +29,17 @@ namespace TalveZo.UI
         /// </summary>
         public static void sendMessage(string message)
         {
-            MyStruct myStruct = new MyStruct { Message = message };
-            int size = Marshal.SizeOf(myStruct);
-            IntPtr pointer = Marshal.AllocHGlobal(size);
-            try
-            {
-                Marshal.StructureToPtr(myStruct, pointer, false);
-                COPYDATASTRUCT cds = new COPYDATASTRUCT { cbData = size, lpData = pointer };
-                SendMessage(browserHandle, WM_COPYDATA, IntPtr.Zero, ref cds);
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(pointer);
-            }
+            BrowserMessage.Send(browserHandle, message);
         }
 
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == WM_COPYDATA)
+            if (m.Msg == BrowserMessage.WM_COPYDATA)
             {
-                COPYDATASTRUCT cds = (COPYDATASTRUCT)m.GetLParam(typeof(COPYDATASTRUCT));
-                if (cds.cbData == Marshal.SizeOf(typeof(MyStruct)))
+                string message = BrowserMessage.Read(m.LParam);
+                if (message != null)
                 {
-                    OnResult(((MyStruct)Marshal.PtrToStructure(cds.lpData, typeof(MyStruct))).Message);
+                    OnResult(message);
                 }
             }
             base.WndProc(ref m);

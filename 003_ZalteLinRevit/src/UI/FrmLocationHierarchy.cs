@@ -284,8 +284,8 @@ namespace ZalteLinRevit.UI
             List<Hierarchy> remainingLevels = hierarchy.Children.Where(x => sheetLevelInfos.Where(y => y.IfcGuid!=null && y.IfcGuid == x.IfcGuid && x.Category.ToLower().Trim () == "level").Count() == 0).ToList();
 
             if (remainingLevels != null) {
-                // Each removed level is built here with its stored rooms and areas, but the object
-                // is never added to sheetLevelInfos, so it does not reach the tree.
+                // Each removed level is built here with its stored rooms and areas and added to
+                // sheetLevelInfos, so it reaches the tree.
                 foreach (Hierarchy level in remainingLevels)
                 {
                     LevelInfo levelInfo = new LevelInfo()
@@ -293,8 +293,10 @@ namespace ZalteLinRevit.UI
                         LevelId = Convert.ToInt32(level.Id),
                         LevelName = level.Text,
                         Rooms = new List<Room>(),
+                        Areas = new List<Area>(),
                         Status = NodeStatus.Removed
                     };
+                    sheetLevelInfos.Add(levelInfo);
 
                     foreach (Hierarchy room in level.Children.Where(x => x.Category.ToLower().Trim() == "room"))
                     {

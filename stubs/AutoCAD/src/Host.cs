@@ -24,19 +24,8 @@ namespace Autodesk.AutoCAD
         public static void Main(string[] args)
         {
             var addIn = Path.GetFullPath(args[0]);
-            if (AppDomain.CurrentDomain.FriendlyName != "CAD host")
-            {
-                var setup = new AppDomainSetup
-                {
-                    ApplicationBase = Path.GetDirectoryName(addIn),
-                    ConfigurationFile = Path.Combine(Path.GetDirectoryName(addIn), "AutoDeskPlugin.dll.config")
-                };
-                var domain = AppDomain.CreateDomain("CAD host", null, setup);
-                domain.ExecuteAssembly(Assembly.GetExecutingAssembly().Location, args);
+            if (!HostStandIn.HostDomain.Enter(addIn, args))
                 return;
-            }
-            var host = Assembly.GetExecutingAssembly();
-            AppDomain.CurrentDomain.AssemblyResolve += (s, e) => new AssemblyName(e.Name).Name == host.GetName().Name ? host : null;
             Application.EnableVisualStyles();
             var window = new Host();
             if (args.Length > 1)

@@ -1,0 +1,62 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace IxraTor
+{
+    /// <summary>
+    /// The helper browser's WM_COPYDATA layout, for the add-ins' message windows: 4096 UTF-16
+    /// characters in a fixed block.
+    /// </summary>
+    public static class BrowserMessage
+    {
+        public const int WM_COPYDATA = 0x004A;
+
+        [DllImport("user32.dll", SetLastError = true, CharSet = CharSet.Auto)]
+        private static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, ref COPYDATASTRUCT lParam);
+
+        private struct COPYDATASTRUCT
+        {
+            public IntPtr dwData;
+            public int cbData;
+            public IntPtr lpData;
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        private struct MyStruct
+        {
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024 * 4)]
+            public string Message;
+        }
+
+        /// <summary>
+        /// The text of a WM_COPYDATA's lParam, or null when its size is not the helper's layout.
+        /// </summary>
+        public static string Read(IntPtr lParam)
+        {
+            COPYDATASTRUCT cds = (COPYDATASTRUCT)Marshal.PtrToStructure(lParam, typeof(COPYDATASTRUCT));
+            if (cds.cbData != Marshal.SizeOf(typeof(MyStruct)))
+                return null;
+            return ((MyStruct)Marshal.PtrToStructure(cds.lpData, typeof(MyStruct))).Message;
+        }
+
+        /// <summary>
+        /// Sends text to the helper window, in the layout it reads.
+        /// </summary>
+        public static void Send(IntPtr hWnd, string message)
+        {
+            MyStruct myStruct = new MyStruct { Message = message };
+            int size = Marshal.SizeOf(myStruct);
+            IntPtr pointer = Marshal.AllocHGlobal(size);
+            try
+            {
+                Marshal.StructureToPtr(myStruct, pointer, false);
+                COPYDATASTRUCT cds = new COPYDATASTRUCT { cbData = size, lpData = pointer };
+                SendMessage(hWnd, WM_COPYDATA, IntPtr.Zero, ref cds);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(pointer);
+            }
+        }
+    }
+}
