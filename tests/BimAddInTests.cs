@@ -1,0 +1,120 @@
+using Autodesk.Revit.UI;
+using IxraTor;
+using IxraTor.Classes;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using ZalteLinRevit;
+using ZalteLinRevit.UI;
+
+namespace Tests
+{
+    public class BimAddInTests
+    {
+        private static readonly Type RevitUtils = typeof(Plugin).Assembly.GetType("ZalteLinRevit.Utilities.RevitUtils");
+
+        private static object Call(string method, params object[] args) =>
+            RevitUtils.GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, args);
+
+        /// <summary>A copy of the small model that ships with the tests, edited by the given step, opened in the host.</summary>
+        private static Autodesk.Revit.DB.Document Model(Action<JObject> edit = null)
+        {
+            var model = JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tower.rvt")));
+            edit?.Invoke(model);
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".rvt");
+            File.WriteAllText(path, model.ToString());
+            return new UIApplication().OpenAndActivateDocument(path).Document;
+        }
+
+        private static JToken Element(JObject model, int id) => model["Elements"].First(e => (int)e["Id"] == id);
+
+        [Fact]
+        public void HostShowsTheRibbonThatOnStartupBuilt()
+        {
+            using (var host = new Autodesk.Revit.Host(typeof(Plugin).Assembly.Location, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tower.rvt")))
+            {
+                var buttons = host.Controls.OfType<FlowLayoutPanel>().Single().Controls[0].Controls[0].Controls.OfType<Button>().Select(b => b.Text);
+                Assert.Equal(new[] { "Location Hierarchy", "Log-in", "Select Project" }, buttons.OrderBy(b => b));
+                host.Close();
+            }
+        }
+
+        [Fact]
+        public void LevelsRoomsAndHierarchyComeFromTheModel()
+        {
+            var document = Model();
+            var levels = (List<LevelInfo>)Call("GetLevelsAndRoom", document);
+            var ground = levels.Single(l => l.LevelName == "Level 0");
+            Assert.Equal(new[] { "Office 101", "Hall 102" }, ground.Rooms.Select(r => r.RoomName));
+            Assert.Equal(4, ground.Rooms[0].Vertices.Count);
+            Assert.Equal("Zone A", ground.Areas.Single().AreaName);
+            Assert.Equal("Kitchen 201", levels.Single(l => l.LevelName == "Level 1").Rooms.Single().RoomName);
+
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".json");
+            Call("GenerateHierarchy", document, path);
+            var response = JsonConvert.DeserializeObject<HierarchyResponse>(File.ReadAllText(path));
+            var level = response.Children.First();
+            Assert.Equal("L0-GUID", level.IfcGuid);
+            var office = level.Children.Single(c => c.Text == "Office 101");
+            Assert.Equal("Room", office.Category);
+            // Elements inside a room's extrusion go under the room, the others stay under the level.
+            Assert.Equal(new[] { "Basic Wall", "Desk" }, office.Children.Select(c => c.Text).OrderBy(t => t));
+            Assert.DoesNotContain(level.Children, c => c.Text == "Desk");
+            Assert.Equal(6 * 12, response.BIMFootPrint.Length);
+            Assert.Equal(20 * 12, response.BIMFootPrint.Width);
+        }
+
+        private static Dictionary<string, Color> Tree(List<LevelInfo> levels, Hierarchy stored)
+        {
+            var form = new FrmLocationHierarchy(levels, stored);
+            var colours = new Dictionary<string, Color>();
+            void Walk(TreeNodeCollection nodes, string path)
+            {
+                foreach (TreeNode node in nodes)
+                {
+                    colours[path + node.Text] = node.ForeColor;
+                    Walk(node.Nodes, path + node.Text + "/");
+                }
+            }
+            Walk(form.Controls.OfType<TreeView>().Concat(form.Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<TreeView>())).First().Nodes, "");
+            return colours;
+        }
+
+        [Fact]
+        public void HierarchyViewMarksAddedEditedAndRemoved()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".json");
+            Call("GenerateHierarchy", Model(), path);
+            var stored = new Hierarchy { Children = JsonConvert.DeserializeObject<HierarchyResponse>(File.ReadAllText(path)).Children };
+
+            var unchanged = Tree((List<LevelInfo>)Call("GetLevelsAndRoom", Model()), stored);
+            Assert.Equal(Color.Black, unchanged["Level 0/Rooms/Office 101"]);
+
+            var edited = Model(m =>
+            {
+                Element(m, 10)["Name"] = "Board";
+                ((JArray)m["Elements"]).Remove(Element(m, 11));
+                ((JArray)m["Elements"]).Add(JObject.Parse("{ \"Id\": 13, \"Class\": \"Room\", \"Category\": \"Rooms\", \"Name\": \"Store\", \"Number\": \"103\", \"LevelId\": 1, \"IfcGuid\": \"R13-GUID\", \"Outline\": [[30,0],[35,0],[35,5],[30,5]] }"));
+                ((JArray)m["Elements"]).Remove(Element(m, 2));
+            });
+            var tree = Tree((List<LevelInfo>)Call("GetLevelsAndRoom", edited), stored);
+            Assert.Equal(Color.Black, tree["Level 0"]);
+            Assert.NotEqual(tree["Level 0/Rooms/Board 101"], tree["Level 0/Rooms/Store 103"]);
+            var removed = tree["Level 0/Rooms/Hall 102"];
+            Assert.Equal(removed, tree["Level 1"]);
+            Assert.Equal(removed, tree["Level 1/Rooms/Kitchen 201"]);
+            // Edited, added, removed and unchanged each have their own colour.
+            Assert.Equal(4, new[] { tree["Level 0/Rooms/Board 101"], tree["Level 0/Rooms/Store 103"], removed, Color.Black }.Distinct().Count());
+
+            var fresh = Tree((List<LevelInfo>)Call("GetLevelsAndRoom", Model()), null);
+            Assert.Equal(tree["Level 0/Rooms/Store 103"], fresh["Level 0/Rooms/Office 101"]);
+        }
+    }
+}
