@@ -4,6 +4,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Windows.Forms;
+using ZalteLinRevit.CommandClasses;
 
 namespace ZalteLinRevit.UI
 {
@@ -16,6 +17,11 @@ namespace ZalteLinRevit.UI
         /// Process id of the helper started last; 0 when none was started.
         /// </summary>
         public static int browser_pid = 0;
+
+        /// <summary>
+        /// The host's data of the command that started the helper; its result acts on that host.
+        /// </summary>
+        internal static Autodesk.Revit.UI.ExternalCommandData commandData;
 
         /// <summary>
         /// The helper window's handle, from its "hwnd:" message.
@@ -70,6 +76,16 @@ namespace ZalteLinRevit.UI
                 case "SelectProject":
                     Global.SelectedProject = result.Data.ToObject<Project>();
                     Global.AppZoneSessionId = WebAPI.GetZoneSessionId(Global.TokenId, Global.SelectedProject.NavigateURL);
+                    break;
+                case "OpenFile":
+                    CmdOpen.onAfterFileSelection(result.Data.ToObject<ItemDetails>());
+                    break;
+                case "SaveAs":
+                    FileSaveAs saveAs = result.Data.ToObject<FileSaveAs>();
+                    CmdSaveAs.onSaveAsResult(saveAs.folderId, saveAs.fileName);
+                    break;
+                case "Select2DOptions":
+                    CmdPublish2D.onSelect2DOptions(result.Data.ToObject<ExtractSheetInput>());
                     break;
             }
         }

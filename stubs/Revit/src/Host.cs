@@ -1,4 +1,4 @@
-// Stand-in for the BIM host program: `mono Revit.exe <add-in dll> [model file]` opens the model, calls
+// Stand-in for the BIM host program: `mono Revit.exe <add-in dll> [model file]` opens the model (a new one without), calls
 // the add-in's IExternalApplication.OnStartup, shows the ribbon panels and buttons it made, runs a
 // button's IExternalCommand on click, delivers spooled WM_COPYDATA to the add-in's windows, and
 // calls OnShutdown when closed. Not the host's own code.
@@ -34,8 +34,7 @@ namespace Autodesk.Revit
             Controls.Add(models);
             Win32.CopyDataSpool.Start();
             application.Changed += (s, e) => ShowModels();
-            if (model != null)
-                application.OpenAndActivateDocument(model);
+            application.OpenAndActivateDocument(model);
             var starts = Assembly.LoadFrom(addIn).GetTypes().Where(t => typeof(IExternalApplication).IsAssignableFrom(t) && !t.IsAbstract)
                 .Select(t => (IExternalApplication)Activator.CreateInstance(t)).ToList();
             starts.ForEach(a => a.OnStartup(controlled));
@@ -48,8 +47,8 @@ namespace Autodesk.Revit
             var ribbon = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 110, AutoScroll = true };
             foreach (var panel in controlled.Panels)
             {
-                var box = new GroupBox { Text = panel.Tab + ": " + panel.Name, AutoSize = true };
-                var buttons = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true };
+                var box = new GroupBox { Text = panel.Tab + ": " + panel.Name, Width = 20 + 130 * panel.Buttons.Count, Height = 70 };
+                var buttons = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, WrapContents = false };
                 foreach (var item in panel.Buttons)
                 {
                     var button = new Button { Text = item.Data.Text, Enabled = item.Enabled, AutoSize = true };
@@ -74,7 +73,7 @@ namespace Autodesk.Revit
         {
             models.Items.Clear();
             foreach (var document in application.Application.Documents)
-                models.Items.Add((document == application.ActiveUIDocument?.Document ? "* " : "  ") + document.PathName);
+                models.Items.Add((document == application.ActiveUIDocument?.Document ? "* " : "  ") + (document.PathName == "" ? "(unnamed model)" : document.PathName));
         }
     }
 }

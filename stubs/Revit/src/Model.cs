@@ -46,10 +46,11 @@ namespace Autodesk.Revit.DB
         internal ModelData Model;
         internal List<Element> Elements;
 
+        /// <summary>The model in that file; a new, unnamed and empty one without a file.</summary>
         internal Document(string pathName)
         {
-            PathName = pathName;
-            Model = JsonConvert.DeserializeObject<ModelData>(File.ReadAllText(pathName));
+            PathName = pathName ?? string.Empty;
+            Model = pathName == null ? new ModelData() : JsonConvert.DeserializeObject<ModelData>(File.ReadAllText(pathName));
             Elements = Model.Elements.Select(Create).ToList();
             PrintManager = new PrintManager(this);
         }
@@ -77,7 +78,7 @@ namespace Autodesk.Revit.DB
 
         internal Element Add(ElementData data)
         {
-            data.Id = Model.Elements.Max(e => e.Id) + 1;
+            data.Id = Model.Elements.Select(e => e.Id).DefaultIfEmpty(0).Max() + 1;
             Model.Elements.Add(data);
             var element = Create(data);
             Elements.Add(element);

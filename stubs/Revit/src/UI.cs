@@ -65,12 +65,13 @@ namespace Autodesk.Revit.UI
         public UIDocument ActiveUIDocument { get; private set; }
         internal event EventHandler Changed;
 
-        /// <summary>Opens the model file, or activates it when it is open already.</summary>
+        /// <summary>Opens the model file, or activates it when it is open already; without a file, a new model.</summary>
         public UIDocument OpenAndActivateDocument(string modelPath)
         {
-            var document = Application.Documents.FirstOrDefault(d => string.Equals(System.IO.Path.GetFullPath(d.PathName), System.IO.Path.GetFullPath(modelPath)));
+            var path = modelPath == null ? null : System.IO.Path.GetFullPath(modelPath);
+            var document = Application.Documents.FirstOrDefault(d => path != null && d.PathName == path);
             if (document == null)
-                Application.Documents.Add(document = new Document(System.IO.Path.GetFullPath(modelPath)));
+                Application.Documents.Add(document = new Document(path));
             ActiveUIDocument = new UIDocument(document);
             Changed?.Invoke(this, EventArgs.Empty);
             return ActiveUIDocument;
