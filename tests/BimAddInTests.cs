@@ -12,6 +12,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using ZalteLinRevit;
+using IxraTor.API;
 using ZalteLinRevit.UI;
 
 namespace Tests
@@ -41,8 +42,10 @@ namespace Tests
             using (var host = new Autodesk.Revit.Host(typeof(Plugin).Assembly.Location, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tower.rvt")))
             {
                 var buttons = host.Controls.OfType<FlowLayoutPanel>().Single().Controls[0].Controls[0].Controls.OfType<Button>().Select(b => b.Text);
-                Assert.Equal(new[] { "Location Hierarchy", "Log-in", "Select Project" }, buttons.OrderBy(b => b));
+                Assert.Equal(new[] { "Location Hierarchy", "Log-in", "Open", "Save", "Save As", "Select Project" }, buttons.OrderBy(b => b));
+                host.Show();
                 host.Close();
+                Assert.Null(typeof(Plugin).GetProperty("_application", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
             }
         }
 
@@ -115,6 +118,83 @@ namespace Tests
 
             var fresh = Tree((List<LevelInfo>)Call("GetLevelsAndRoom", Model()), null);
             Assert.Equal(tree["Level 0/Rooms/Store 103"], fresh["Level 0/Rooms/Office 101"]);
+        }
+    }
+
+    [Collection("drive")]
+    public class BimDriveTests
+    {
+        private readonly DriveServerFixture drive;
+        public BimDriveTests(DriveServerFixture drive) { this.drive = drive; }
+
+        private static readonly string Folder = Common.GetDrive(IxraTor.Enums.DrawingType.Revit, "2024");
+
+        private static void Click(Form host, string text) =>
+            host.Controls.OfType<FlowLayoutPanel>().Single().Controls[0].Controls[0].Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
+
+        /// <summary>Hands the add-in's hidden window a helper result, and ends the helper the command started.</summary>
+        private static void FromHelper(string message, object data)
+        {
+            try { System.Diagnostics.Process.GetProcessById(MessageHandler.browser_pid).Kill(); } catch (Exception) { }
+            HostWindow.Send(Global.messagehandler.Handle, "{\"status\":200,\"data\":" + JsonConvert.SerializeObject(data) + ",\"message\":\"" + message + "\"}", 8192);
+            Win32.CopyDataSpool.Deliver();
+        }
+
+        private JObject Stored(long id) => (JObject)JObject.Parse(File.ReadAllText(Path.Combine(drive.DataFolder, "state.json")))["Items"].Single(i => (long)i["Id"] == id);
+
+        [Fact]
+        public void SaveSaveAsOpenAndSheetsGoThroughTheDrive()
+        {
+            var seen = new List<string>();
+            var name = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var model = Path.Combine(Path.GetTempPath(), name + ".rvt");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tower.rvt"), model);
+            using (HostWindow.AnswerDialogs(seen))
+            using (var host = new Autodesk.Revit.Host(typeof(Plugin).Assembly.Location, model))
+            {
+                host.Show();
+                Global.TokenId = drive.SignIn();
+                Global.SelectedProject = DriveServerFixture.Tower;
+                Global.SelectedFolderId = 0;
+                var zone = WebAPI.GetZoneSessionId(Global.TokenId, "localhost:44380");
+
+                Click(host, "Save");
+                Assert.Equal("File upload", seen.Last());
+                var record = DriveFileInfo.GetFileInfo(name + ".rvt", 1, 0, Global.FileTrackingPath);
+                Assert.True(File.Exists(Path.Combine(Folder, name + ".rvt")));
+                Assert.Equal("Model", (string)Stored(record.FileId)["ItemType"]);
+                Assert.True(WebAPI.IsHierarchyAvailable("localhost:44380", Global.TokenId, record.FileId.ToString(), zone));
+                Assert.Equal("Level 0", WebAPI.GetHierarchy("localhost:44380", Global.TokenId, record.FileId.ToString(), zone).Values.Children.First().Text);
+
+                // The sketch editor's choice: the sheets and plans as PDFs in the chosen set.
+                FromHelper("Select2DOptions", new { SplitDocument = true, DrawingFolderId = "150", DrawingFolderName = "Sheets" });
+                Assert.Equal("File publish", seen.Last());
+                var sheets = DriveFileInfo.GetReferenceContentId(1, record.FileId, Global.FileTrackingPath);
+                var input = JObject.Parse((string)Stored(sheets)["Input"]);
+                Assert.True((bool)input["splitDocument"]);
+                Assert.Equal("150", (string)input["drawingFolderId"]);
+                Assert.Equal(record.FileId, (long)input["refContentId"]);
+                using (var zip = Ionic.Zip.ZipFile.Read(Path.Combine(drive.DataFolder, "files", sheets.ToString())))
+                    Assert.Equal(new[] { "A101-Plans.pdf", "Level_0_Plan.pdf", "Level_1_Plan.pdf" }, zip.Entries.Select(e => Path.GetFileName(e.FileName)).OrderBy(n => n));
+
+                // Open: the open model is refused; another model from the drive is downloaded and opened.
+                FromHelper("OpenFile", new { id = record.FileId, fileName = name + ".rvt", fileType = ".rvt" });
+                Assert.Equal("File already open", seen.Last());
+                Click(host, "Save As");
+                FromHelper("SaveAs", new { folderId = "102", fileName = name + "B" });
+                Assert.True(File.Exists(Path.Combine(Folder, name + "B.rvt")));
+                var copy = DriveFileInfo.GetFileInfo(name + "B.rvt", 1, 102, Global.FileTrackingPath);
+                Assert.NotEqual(record.FileId, copy.FileId);
+                // Saved as another name, the first model is no longer open: it comes down from the drive.
+                File.Delete(Path.Combine(Folder, name + ".rvt"));
+                var dialogs = seen.Count;
+                FromHelper("OpenFile", new { id = record.FileId, fileName = name + ".rvt", fileType = ".rvt" });
+                Assert.Equal(dialogs, seen.Count);
+                Assert.True(File.Exists(Path.Combine(Folder, name + ".rvt")));
+                FromHelper("OpenFile", new { id = copy.FileId, fileName = name + "B.rvt", fileType = ".ifc" });
+                Assert.Equal("File not supported", seen.Last());
+                host.Close();
+            }
         }
     }
 }
