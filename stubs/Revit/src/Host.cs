@@ -67,6 +67,7 @@ namespace Autodesk.Revit
             string message = string.Empty;
             if (command.Execute(new ExternalCommandData(application), ref message, new DB.ElementSet()) == Result.Failed)
                 MessageBox.Show(message, data.Text);
+            ShowModels();
         }
 
         private void ShowModels()
