@@ -1,3 +1,7 @@
+using IxraTor.API;
+using IxraTor.Enums;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Runtime.InteropServices;
 
@@ -37,6 +41,23 @@ namespace IxraTor
             if (cds.cbData != Marshal.SizeOf(typeof(MyStruct)))
                 return null;
             return ((MyStruct)Marshal.PtrToStructure(cds.lpData, typeof(MyStruct))).Message;
+        }
+
+        /// <summary>
+        /// The successful result in a helper message; null for "hwnd:&lt;handle&gt;" (kept in
+        /// browserHandle), "Close" (cancelled), "close:" (window gone) and unsuccessful results.
+        /// </summary>
+        public static ResultsWithStatusCode<JObject> ParseResult(string message, ref IntPtr browserHandle)
+        {
+            if (message.StartsWith("hwnd:"))
+            {
+                browserHandle = new IntPtr(Convert.ToInt64(message.Substring(5)));
+                return null;
+            }
+            if (!message.StartsWith("{"))
+                return null;
+            ResultsWithStatusCode<JObject> result = JsonConvert.DeserializeObject<ResultsWithStatusCode<JObject>>(message);
+            return result.Status == StatusCode.SUCCESS && result.Data != null ? result : null;
         }
 
         /// <summary>

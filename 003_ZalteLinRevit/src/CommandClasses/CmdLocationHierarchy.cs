@@ -21,9 +21,8 @@ namespace ZalteLinRevit.CommandClasses
     {
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
-            if (string.IsNullOrEmpty(Global.TokenId) || Global.SelectedProject == null)
+            if (!MessageHandler.BeginCommand(commandData, ref message))
             {
-                message = "Please log in and select a project first.";
                 return Result.Failed;
             }
             Document document = commandData.Application.ActiveUIDocument.Document;

@@ -24,12 +24,10 @@ namespace ZalteLinRevit.CommandClasses
     {
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
-            if (Global.SelectedProject == null)
+            if (!MessageHandler.BeginCommand(commandData, ref message))
             {
-                message = "Please log in and select a project first.";
                 return Result.Failed;
             }
-            MessageHandler.commandData = commandData;
             string fileName = Path.GetFileName(commandData.Application.ActiveUIDocument.Document.PathName);
             if (string.IsNullOrEmpty(fileName))
             {

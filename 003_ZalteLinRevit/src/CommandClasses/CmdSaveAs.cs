@@ -19,12 +19,10 @@ namespace ZalteLinRevit.CommandClasses
     {
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
-            if (Global.SelectedProject == null)
+            if (!MessageHandler.BeginCommand(commandData, ref message))
             {
-                message = "Please log in and select a project first.";
                 return Result.Failed;
             }
-            MessageHandler.commandData = commandData;
             string fileName = Path.GetFileNameWithoutExtension(commandData.Application.ActiveUIDocument.Document.PathName);
             Global.ExecuteBrowserProcess(ActionPharse.SaveAs, Common.GetValidFileName(string.IsNullOrEmpty(fileName) ? "Model" : fileName));
             return Result.Succeeded;

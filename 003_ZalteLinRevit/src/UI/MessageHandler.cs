@@ -1,6 +1,5 @@
 using IxraTor;
 using IxraTor.API;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Windows.Forms;
@@ -33,6 +32,21 @@ namespace ZalteLinRevit.UI
             CreateHandle();
         }
 
+        /// <summary>
+        /// Keeps the command's host data for its result; false, with the message, when no project
+        /// is selected yet.
+        /// </summary>
+        internal static bool BeginCommand(Autodesk.Revit.UI.ExternalCommandData data, ref string message)
+        {
+            if (Global.SelectedProject == null)
+            {
+                message = "Please log in and select a project first.";
+                return false;
+            }
+            commandData = data;
+            return true;
+        }
+
         public static void sendMessage(string message)
         {
             BrowserMessage.Send(browserHandle, message);
@@ -40,34 +54,17 @@ namespace ZalteLinRevit.UI
 
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == BrowserMessage.WM_COPYDATA)
+            string message = m.Msg == BrowserMessage.WM_COPYDATA ? BrowserMessage.Read(m.LParam) : null;
+            ResultsWithStatusCode<JObject> result = message == null ? null : BrowserMessage.ParseResult(message, ref browserHandle);
+            if (result != null)
             {
-                string message = BrowserMessage.Read(m.LParam);
-                if (message != null)
-                {
-                    OnResult(message);
-                }
+                OnResult(result);
             }
             base.WndProc(ref m);
         }
 
-        private static void OnResult(string message)
+        private static void OnResult(ResultsWithStatusCode<JObject> result)
         {
-            if (message.StartsWith("hwnd:"))
-            {
-                browserHandle = new IntPtr(Convert.ToInt64(message.Substring(5)));
-                return;
-            }
-            if (!message.StartsWith("{"))
-            {
-                // "Close" (cancelled) and "close:" (window gone) carry no result.
-                return;
-            }
-            ResultsWithStatusCode<JObject> result = JsonConvert.DeserializeObject<ResultsWithStatusCode<JObject>>(message);
-            if (result.Status != IxraTor.Enums.StatusCode.SUCCESS || result.Data == null)
-            {
-                return;
-            }
             switch (result.Message)
             {
                 case "Login":
