@@ -34,6 +34,9 @@ namespace PluginInstaller.Forms
             pnlSelectCadSoftware.Visible = false;
             pnlInstall.Visible = false;
             pnlFinal.Visible = false;
+            // The install worker shows the final panel through pnlFinal.Invoke, which reaches the
+            // UI thread only once the panel has a window (Mono runs it on the worker otherwise).
+            IntPtr finalPanelWindow = pnlFinal.Handle;
         }
         #endregion
 
