@@ -4,6 +4,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 namespace IxraTor
 {
@@ -78,6 +79,44 @@ namespace IxraTor
             {
                 Marshal.FreeHGlobal(pointer);
             }
+        }
+    }
+
+    /// <summary>
+    /// An add-in's hidden window for the helper browser: it keeps the helper window's handle from
+    /// its "hwnd:" message and hands each successful result to OnResult.
+    /// </summary>
+    public abstract class BrowserMessageWindow : Form
+    {
+        /// <summary>
+        /// The helper window's handle, from its "hwnd:" message.
+        /// </summary>
+        public static IntPtr browserHandle = IntPtr.Zero;
+
+        protected BrowserMessageWindow()
+        {
+            CreateHandle();
+        }
+
+        /// <summary>
+        /// Sends text to the helper window, in the layout it reads.
+        /// </summary>
+        public static void sendMessage(string message)
+        {
+            BrowserMessage.Send(browserHandle, message);
+        }
+
+        protected abstract void OnResult(ResultsWithStatusCode<JObject> result);
+
+        protected override void WndProc(ref Message m)
+        {
+            string message = m.Msg == BrowserMessage.WM_COPYDATA ? BrowserMessage.Read(m.LParam) : null;
+            ResultsWithStatusCode<JObject> result = message == null ? null : BrowserMessage.ParseResult(message, ref browserHandle);
+            if (result != null)
+            {
+                OnResult(result);
+            }
+            base.WndProc(ref m);
         }
     }
 }

@@ -1,8 +1,6 @@
 using IxraTor;
 using IxraTor.API;
 using Newtonsoft.Json.Linq;
-using System;
-using System.Windows.Forms;
 using ZalteLinRevit.CommandClasses;
 
 namespace ZalteLinRevit.UI
@@ -10,7 +8,7 @@ namespace ZalteLinRevit.UI
     /// <summary>
     /// Hidden window that receives the helper browser's WM_COPYDATA results.
     /// </summary>
-    public class MessageHandler : Form
+    public class MessageHandler : BrowserMessageWindow
     {
         /// <summary>
         /// Process id of the helper started last; 0 when none was started.
@@ -21,16 +19,6 @@ namespace ZalteLinRevit.UI
         /// The host's data of the command that started the helper; its result acts on that host.
         /// </summary>
         internal static Autodesk.Revit.UI.ExternalCommandData commandData;
-
-        /// <summary>
-        /// The helper window's handle, from its "hwnd:" message.
-        /// </summary>
-        public static IntPtr browserHandle = IntPtr.Zero;
-
-        public MessageHandler()
-        {
-            CreateHandle();
-        }
 
         /// <summary>
         /// Keeps the command's host data for its result; false, with the message, when no project
@@ -47,23 +35,7 @@ namespace ZalteLinRevit.UI
             return true;
         }
 
-        public static void sendMessage(string message)
-        {
-            BrowserMessage.Send(browserHandle, message);
-        }
-
-        protected override void WndProc(ref Message m)
-        {
-            string message = m.Msg == BrowserMessage.WM_COPYDATA ? BrowserMessage.Read(m.LParam) : null;
-            ResultsWithStatusCode<JObject> result = message == null ? null : BrowserMessage.ParseResult(message, ref browserHandle);
-            if (result != null)
-            {
-                OnResult(result);
-            }
-            base.WndProc(ref m);
-        }
-
-        private static void OnResult(ResultsWithStatusCode<JObject> result)
+        protected override void OnResult(ResultsWithStatusCode<JObject> result)
         {
             switch (result.Message)
             {
