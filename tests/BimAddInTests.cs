@@ -169,7 +169,11 @@ namespace Tests
                 // The sketch editor's choice: the sheets and plans as PDFs in the chosen set.
                 FromHelper("Select2DOptions", new { SplitDocument = true, DrawingFolderId = "150", DrawingFolderName = "Sheets" });
                 Assert.Equal("File publish", seen.Last());
-                var sheets = DriveFileInfo.GetReferenceContentId(1, record.FileId, Global.FileTrackingPath);
+                // Saves after the publish keep updating the model's item, never the sheets'.
+                Click(host, "Save");
+                Click(host, "Save");
+                Assert.Equal(record.FileId, DriveFileInfo.GetFileInfo(name + ".rvt", 1, 0, Global.FileTrackingPath).FileId);
+                var sheets = (long)JObject.Parse(File.ReadAllText(Path.Combine(drive.DataFolder, "state.json")))["Items"].Single(i => (string)i["FileName"] == name + "_2D.zip")["Id"];
                 var input = JObject.Parse((string)Stored(sheets)["Input"]);
                 Assert.True((bool)input["splitDocument"]);
                 Assert.Equal("150", (string)input["drawingFolderId"]);
