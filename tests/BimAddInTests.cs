@@ -106,10 +106,14 @@ namespace Tests
                 ((JArray)m["Elements"]).Remove(Element(m, 11));
                 ((JArray)m["Elements"]).Add(JObject.Parse("{ \"Id\": 13, \"Class\": \"Room\", \"Category\": \"Rooms\", \"Name\": \"Store\", \"Number\": \"103\", \"LevelId\": 1, \"IfcGuid\": \"R13-GUID\", \"Outline\": [[30,0],[35,0],[35,5],[30,5]] }"));
                 ((JArray)m["Elements"]).Remove(Element(m, 2));
+                ((JArray)m["Elements"]).Add(JObject.Parse("{ \"Id\": 3, \"Class\": \"Level\", \"Category\": \"Levels\", \"Name\": \"Roof\", \"Elevation\": 24, \"IfcGuid\": \"L3-GUID\" }"));
+                ((JArray)m["Elements"]).Add(JObject.Parse("{ \"Id\": 21, \"Class\": \"Area\", \"Category\": \"Areas\", \"Name\": \"Roof Zone\", \"LevelId\": 3, \"IfcGuid\": \"A21-GUID\", \"Outline\": [[0,0],[10,0],[10,10],[0,10]] }"));
             });
             var tree = Tree((List<LevelInfo>)Call("GetLevelsAndRoom", edited), stored);
             Assert.Equal(Color.Black, tree["Level 0"]);
             Assert.NotEqual(tree["Level 0/Rooms/Board 101"], tree["Level 0/Rooms/Store 103"]);
+            // An added level's areas are added too.
+            Assert.Equal(tree["Level 0/Rooms/Store 103"], tree["Roof/Areas/Roof Zone"]);
             var removed = tree["Level 0/Rooms/Hall 102"];
             Assert.Equal(removed, tree["Level 1"]);
             Assert.Equal(removed, tree["Level 1/Rooms/Kitchen 201"]);

@@ -145,12 +145,13 @@ namespace ZalteLinRevit.UI
                 {
                     levelInfo.Status = NodeStatus.Added;
 
-                    // For an unmatched level only rooms are marked Added; its areas and sub-areas
-                    // keep whatever status they already carry.
+                    // An unmatched level's rooms and areas are marked Added; sub-areas keep
+                    // whatever status they already carry.
                     if (levelInfo.Rooms != null && levelInfo.Rooms.Count() > 0)
                     {
                         levelInfo.Rooms.ForEach(x => x.Status = NodeStatus.Added);
                     }
+                    levelInfo.Areas?.ForEach(x => x.Status = NodeStatus.Added);
                 }
 
                 else
