@@ -26,7 +26,17 @@ namespace ZalteLinRevit.UI
                 FlatStyle = FlatStyle.Flat,
                 ForeColor = SystemColors.ButtonFace
             };
-            btnOk.Click += (s, e) => { _fileName = txtFileName.Text.Trim(); DialogResult = DialogResult.OK; Close(); };
+            btnOk.Click += (s, e) =>
+            {
+                // A name is required: OK on an empty box keeps the window open.
+                if (txtFileName.Text.Trim().Length == 0)
+                {
+                    return;
+                }
+                _fileName = txtFileName.Text.Trim();
+                DialogResult = DialogResult.OK;
+                Close();
+            };
             Controls.Add(btnOk);
             AcceptButton = btnOk;
             BackColor = Color.White;
