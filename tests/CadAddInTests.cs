@@ -52,6 +52,7 @@ namespace Tests
         public void RibbonFollowsLoginProjectAndLogout()
         {
             using (new HostWindow())
+            using (var helper = new HostWindow())
             {
                 new Plugin().Initialize();
                 var tab = Plugin.ZalteLinRibbonTab;
@@ -72,7 +73,11 @@ namespace Tests
                 Assert.Equal("P-0001", Global.SelectedProject.ProjectUId);
                 Assert.True(new[] { "OpenFile Button", "SaveFile Button", "SaveAs Button", "IQSketch Button", "Publish Button" }.All(id => tab.FindItem(id).IsEnabled));
 
+                // The helper window has closed: Log-out's "LogOut" must not reach the next one on its handle.
+                FromHelper("hwnd:" + helper.Handle);
+                FromHelper("close:");
                 login.CommandHandler.Execute(null);
+                Assert.Empty(helper.Texts());
                 Assert.False(filePanel.IsVisible);
                 Assert.IsType<CmdConnect>(login.CommandHandler);
                 Assert.Null(Global.SelectedProject);

@@ -46,13 +46,19 @@ namespace IxraTor
 
         /// <summary>
         /// The successful result in a helper message; null for "hwnd:&lt;handle&gt;" (kept in
-        /// browserHandle), "Close" (cancelled), "close:" (window gone) and unsuccessful results.
+        /// browserHandle), "Close" (cancelled), "close:" (window gone: browserHandle back to zero)
+        /// and unsuccessful results.
         /// </summary>
         public static ResultsWithStatusCode<JObject> ParseResult(string message, ref IntPtr browserHandle)
         {
             if (message.StartsWith("hwnd:"))
             {
                 browserHandle = new IntPtr(Convert.ToInt64(message.Substring(5)));
+                return null;
+            }
+            if (message.StartsWith("close:"))
+            {
+                browserHandle = IntPtr.Zero;
                 return null;
             }
             if (!message.StartsWith("{"))
