@@ -39,6 +39,8 @@ namespace ZalteLinRevit.UI
             };
             Controls.Add(btnOk);
             AcceptButton = btnOk;
+            // Until OK has taken a name, the user's close keeps the window open as OK on an empty box does.
+            FormClosing += (s, e) => e.Cancel |= e.CloseReason == CloseReason.UserClosing && DialogResult != DialogResult.OK;
             BackColor = Color.White;
             ClientSize = new Size(392, 122);
             FormBorderStyle = FormBorderStyle.FixedDialog;
