@@ -144,7 +144,7 @@ namespace Tests
             Win32.CopyDataSpool.Deliver();
         }
 
-        private JObject Stored(long id) => (JObject)JObject.Parse(File.ReadAllText(Path.Combine(drive.DataFolder, "state.json")))["Items"].Single(i => (long)i["Id"] == id);
+        private JObject Stored(Func<JToken, bool> match) => (JObject)JObject.Parse(File.ReadAllText(Path.Combine(drive.DataFolder, "state.json")))["Items"].Single(match);
 
         [Fact]
         public void SaveSaveAsOpenAndSheetsGoThroughTheDrive()
@@ -166,7 +166,7 @@ namespace Tests
                 Assert.Equal("File upload", seen.Last());
                 var record = DriveFileInfo.GetFileInfo(name + ".rvt", 1, 0, Global.FileTrackingPath);
                 Assert.True(File.Exists(Path.Combine(Folder, name + ".rvt")));
-                Assert.Equal("Model", (string)Stored(record.FileId)["ItemType"]);
+                Assert.Equal("Model", (string)Stored(i => (long)i["Id"] == record.FileId)["ItemType"]);
                 Assert.True(WebAPI.IsHierarchyAvailable("localhost:44380", Global.TokenId, record.FileId.ToString(), zone));
                 Assert.Equal("Level 0", WebAPI.GetHierarchy("localhost:44380", Global.TokenId, record.FileId.ToString(), zone).Values.Children.First().Text);
 
@@ -177,12 +177,12 @@ namespace Tests
                 Click(host, "Save");
                 Click(host, "Save");
                 Assert.Equal(record.FileId, DriveFileInfo.GetFileInfo(name + ".rvt", 1, 0, Global.FileTrackingPath).FileId);
-                var sheets = (long)JObject.Parse(File.ReadAllText(Path.Combine(drive.DataFolder, "state.json")))["Items"].Single(i => (string)i["FileName"] == name + "_2D.zip")["Id"];
-                var input = JObject.Parse((string)Stored(sheets)["Input"]);
+                var sheets = Stored(i => (string)i["FileName"] == name + "_2D.zip");
+                var input = JObject.Parse((string)sheets["Input"]);
                 Assert.True((bool)input["splitDocument"]);
                 Assert.Equal("150", (string)input["drawingFolderId"]);
                 Assert.Equal(record.FileId, (long)input["refContentId"]);
-                using (var zip = Ionic.Zip.ZipFile.Read(Path.Combine(drive.DataFolder, "files", sheets.ToString())))
+                using (var zip = Ionic.Zip.ZipFile.Read(Path.Combine(drive.DataFolder, "files", (string)sheets["Id"])))
                     Assert.Equal(new[] { "A101-Plans.pdf", "Level_0_Plan.pdf", "Level_1_Plan.pdf" }, zip.Entries.Select(e => Path.GetFileName(e.FileName)).OrderBy(n => n));
 
                 // Open: the open model is refused; another model from the drive is downloaded and opened.
