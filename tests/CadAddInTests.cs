@@ -108,6 +108,10 @@ namespace Tests
                 new CmdSaveFile().Execute(null);
                 Assert.Equal(record.FileId, DriveFileInfo.GetFileInfo(name + ".dwg", 1, 101, Common.GetFileTrackingPath(DrawingType.Drawing, "2024")).FileId);
                 Assert.Equal(WebAPI.DownloadFile(record.FileId, Global.TokenId, "P-0001").MD5, Md5(local));
+
+                // No folder chosen: saved to folder 0.
+                FromHelper("{\"status\":200,\"data\":{\"folderId\":null,\"fileName\":\"" + name + "Top\"},\"message\":\"SaveAs\"}");
+                Assert.NotNull(DriveFileInfo.GetFileInfo(name + "Top.dwg", 1, 0, Common.GetFileTrackingPath(DrawingType.Drawing, "2024")));
             }
         }
 

@@ -98,20 +98,29 @@ namespace TalveZo.CADCommands
 
         /// <summary>
         /// Asks the server for download details and, on status 200, downloads and opens the file.
-        /// Any other status does nothing, and the returned string is always empty.
+        /// Any other status does nothing; a failed request or an empty reply shows the error
+        /// message. The returned string is always empty.
         /// </summary>
         private static string DownloadFile(long itemId)
         {
             string operationResult = string.Empty;
 
-            HttpWebRequest httpReq = (HttpWebRequest)WebRequest.Create($"{WebAPI.GetBaseUrl()}Editor/Filesmode/CheckContent?sessionToken={Global.TokenId}&projectUId={Global.SelectedProject.ProjectUId}&itemId={itemId.ToString()}");
-            using (StreamReader sr = new StreamReader(((HttpWebResponse)httpReq.GetResponse()).GetResponseStream(), true))
+            try
             {
-                ResultsWithStatusCode<DownloadDetails> response = JsonConvert.DeserializeObject<ResultsWithStatusCode<DownloadDetails>>(sr.ReadToEnd());
-                if (response.Status == StatusCode.Success)
+                HttpWebRequest httpReq = (HttpWebRequest)WebRequest.Create($"{WebAPI.GetBaseUrl()}Editor/Filesmode/CheckContent?sessionToken={Global.TokenId}&projectUId={Global.SelectedProject.ProjectUId}&itemId={itemId.ToString()}");
+                using (StreamReader sr = new StreamReader(((HttpWebResponse)httpReq.GetResponse()).GetResponseStream(), true))
                 {
-                    onAfterDownloadResult(response.Data);
+                    ResultsWithStatusCode<DownloadDetails> response = JsonConvert.DeserializeObject<ResultsWithStatusCode<DownloadDetails>>(sr.ReadToEnd());
+                    if (response.Status == StatusCode.Success)
+                    {
+                        onAfterDownloadResult(response.Data);
+                    }
                 }
+            }
+            catch (Exception)
+            {
+                FrmError frmError = new FrmError(new[] { "Unable to download/open the selected file.", "Please try again." });
+                frmError.ShowDialog();
             }
             return operationResult;
         }

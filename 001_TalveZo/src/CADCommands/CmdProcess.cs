@@ -304,15 +304,15 @@ namespace TalveZo.CADCommands
         }
 
         /// <summary>
-        /// Called with the browser's folder and name choice. An empty folderId selects folder 0,
-        /// and the name gains a ".dwg" extension when it lacks one, for example "Plan" becomes
-        /// "Plan.dwg".
+        /// Called with the browser's folder and name choice. An empty or null folderId selects
+        /// folder 0, and the name gains a ".dwg" extension when it lacks one in any letter case,
+        /// for example "Plan" becomes "Plan.dwg".
         /// </summary>
         public static void onSaveAsResult(string folderId, string fileName)
         {
             Global.SelectedFolderId = string.IsNullOrEmpty(folderId) ? 0 : Convert.ToInt32(folderId);
 
-            if (System.IO.Path.GetExtension(fileName) != ".dwg")
+            if (!string.Equals(System.IO.Path.GetExtension(fileName), ".dwg", StringComparison.OrdinalIgnoreCase))
             {
                 fileName += ".dwg";
             }
@@ -322,7 +322,7 @@ namespace TalveZo.CADCommands
                 SessionId = Global.TokenId,
                 FileName = fileName,
                 Filelocation = DrawingType.Drawing.ToString(),
-                FolderId = folderId.ToString(),
+                FolderId = Global.SelectedFolderId.ToString(),
                 Project = Global.SelectedProject,
                 OverWrite = true
             };

@@ -251,8 +251,8 @@ namespace TalveZo.Helper.Ribbon
 
         /// <summary>
         /// Sets IsEnabled on all seven buttons to iValue. Unlike the methods above, a missing
-        /// button is skipped rather than ending the method. The file panel is hidden whatever
-        /// iValue is.
+        /// button is skipped rather than ending the method. The file panel is shown or hidden
+        /// with them.
         /// </summary>
         public static void DisableEnable(bool iValue)
         {
@@ -267,7 +267,7 @@ namespace TalveZo.Helper.Ribbon
             {
                 if (panel.Source.AutomationName == "File Operations")
                 {
-                    panel.IsVisible = false;
+                    panel.IsVisible = iValue;
                     break;
                 }
             }
