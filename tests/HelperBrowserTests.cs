@@ -69,10 +69,14 @@ namespace Tests
         public void MessagesToTheWindowAndTheirSizeRules()
         {
             var token = drive.SignIn();
+            var seen = new List<string>();
             using (var host = new HostWindow())
-            using (HostWindow.AnswerDialogs(new List<string>()))
+            using (HostWindow.AnswerDialogs(seen))
             {
+                Global.ActionPharse = IxraTor.Enums.ActionPharse.Login;
                 var window = Start(host, WebAPI.GetLoginUrl());
+                var screen = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
+                Assert.Equal(new System.Drawing.Size((int)(screen.Width * 55 * 0.01), (int)(screen.Height * 80 * 0.01)), window.Size);
 
                 // Replies use the fixed 4096-character layout, and longer text is cut.
                 WebBrowser.sendMessage(new string('x', 5000), window.Handle);
@@ -87,6 +91,10 @@ namespace Tests
                 HostWindow.Send(window.Handle, "{\"status\":200,\"data\":{\"TokenId\":\"" + token + "\"},\"message\":\"Login\"}", 8192);
                 Win32.CopyDataSpool.Deliver();
                 Assert.Contains("Pages/Projects?sessiontoken=" + token, Engine(window).Address);
+                // A key press shows nothing; messages show no box while ShowMsg is False.
+                typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(window, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.A) });
+                Assert.Empty(seen);
                 HostWindow.Send(window.Handle, "LogOut", 8192);
                 Win32.CopyDataSpool.Deliver();
                 Assert.True(window.IsDisposed);

@@ -276,7 +276,10 @@ namespace CefSharpApp.UI
                 {
                     MyStruct mydata = (MyStruct)Marshal.PtrToStructure(mystr.lpData, typeof(MyStruct));
 
-                    MessageBox.Show("In Message : " + mydata.Message);
+                    // The host's SendMessage waits for this method, so the box is shown only when
+                    // the ShowMsg setting is true.
+                    if (IxraTor.CoreGlobal.IsUrlShow().ToLower() == "true")
+                        MessageBox.Show("In Message : " + mydata.Message);
 
                     if (mydata.Message == "LogOut")
                     {
@@ -321,12 +324,8 @@ namespace CefSharpApp.UI
         }
         public void ResizeWindowTo(Size newSize)
         {
-            // Runs on a thread-pool thread, so ResizeForm sets control properties off the UI
-            // thread.
-            Task.Run(() =>
-            {
-                ResizeForm(newSize);
-            });
+            // Runs on the calling (UI) thread, as the form's properties must be set there.
+            ResizeForm(newSize);
         }
         private void ResizeForm(Size newSize)
         {
@@ -380,14 +379,10 @@ namespace CefSharpApp.UI
 
         private void WebBrowser_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Control && e.KeyCode == Keys.D)
+            // Like the Ctrl+D hot key, the debugger opens only when isDevTool is true.
+            if (e.Control && e.KeyCode == Keys.D && !String.IsNullOrEmpty(isDevTool) && isDevTool.ToLower() == "true")
             {
                 Process.Start("http://localhost:1337/");
-                MessageBox.Show("Hello 1");
-            }
-            else
-            {
-                MessageBox.Show("Hello");
             }
 
 
