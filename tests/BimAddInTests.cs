@@ -97,8 +97,16 @@ namespace Tests
             Call("GenerateHierarchy", Model(), path);
             var stored = new Hierarchy { Children = JsonConvert.DeserializeObject<HierarchyResponse>(File.ReadAllText(path)).Children };
 
+            // A stored entry that is no level, a level id in spaces, and a sub-area gone from the model.
+            stored.Children.Add(new Hierarchy { Id = "99", Text = "Site", Category = "Site", IfcGuid = "S-GUID" });
+            stored.Children[0].IfcGuid = " L0-GUID ";
+            stored.Children[0].Children.Single(c => c.Text == "Zone A").Children.Add(new Hierarchy { Id = "30", Text = "Zone A1", Category = "Area", IfcGuid = "A30-GUID" });
+
             var unchanged = Tree((List<LevelInfo>)Call("GetLevelsAndRoom", Model()), stored);
             Assert.Equal(Color.Black, unchanged["Level 0/Rooms/Office 101"]);
+            Assert.Equal(Color.Black, unchanged["Level 0"]);
+            Assert.DoesNotContain("Site", unchanged.Keys);
+            Assert.Equal(new[] { "Level 0/Areas/Zone A/Zone A1" }, unchanged.Keys.Where(k => k.StartsWith("Level 0/Areas/Zone A/")));
 
             var edited = Model(m =>
             {

@@ -38,9 +38,10 @@ namespace ZalteLinRevit
                 {
                     if (theprocess.Id == UI.MessageHandler.browser_pid)
                     {
-                        // Asks the helper's main window to close, letting it shut down by itself,
-                        // and stops at the first process with the recorded id.
-                        SendMessage(theprocess.MainWindowHandle,WM_SYSCOMMAND, SC_CLOSE, 0);
+                        // Asks the helper's window (from its "hwnd:" message, as a helper started
+                        // hidden has no main window handle) to close, letting it shut down by
+                        // itself, and stops at the first process with the recorded id.
+                        SendMessage(UI.MessageHandler.browserHandle,WM_SYSCOMMAND, SC_CLOSE, 0);
                         break;
                     }
                 }

@@ -29,12 +29,13 @@ namespace ZalteLinRevit.CommandClasses
         }
 
         /// <summary>
-        /// Called with the helper's folder and name; the name gains ".rvt" when it lacks it.
+        /// Called with the helper's folder and name; the name gains ".rvt" when it lacks it in any
+        /// letter case.
         /// </summary>
         internal static void onSaveAsResult(string folderId, string fileName)
         {
             Global.SelectedFolderId = string.IsNullOrEmpty(folderId) ? 0 : Convert.ToInt64(folderId);
-            if (Path.GetExtension(fileName) != ".rvt")
+            if (!string.Equals(Path.GetExtension(fileName), ".rvt", StringComparison.OrdinalIgnoreCase))
             {
                 fileName += ".rvt";
             }

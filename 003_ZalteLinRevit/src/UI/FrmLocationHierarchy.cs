@@ -88,14 +88,14 @@ namespace ZalteLinRevit.UI
                         {
                             TreeNode subNode = new TreeNode(Name = area.AreaName) { Tag = area };
                             subNode.ForeColor = GetColor(area.Status);
+                            area.Children?.ForEach(subArea => subNode.Nodes.Add(new TreeNode(subArea.AreaName) { Tag = subArea, ForeColor = GetColor(subArea.Status) }));
                             areaNode.Nodes.Add(subNode);                            
                         }
 
                         childNodes.Add(areaNode);
                     }
 
-                    // Sub-areas under an area are not turned into tree nodes; only the top-level
-                    // areas are shown.
+                    // Sub-areas are shown under their area.
                     TreeNode levelNode = new TreeNode(sheetLevelInfo.LevelName, childNodes.ToArray()) { Tag = sheetLevelInfo };
                     levelNode.ForeColor = GetColor(sheetLevelInfo.Status);
 
@@ -145,13 +145,12 @@ namespace ZalteLinRevit.UI
                 {
                     levelInfo.Status = NodeStatus.Added;
 
-                    // An unmatched level's rooms and areas are marked Added; sub-areas keep
-                    // whatever status they already carry.
+                    // An unmatched level's rooms, areas and sub-areas are marked Added.
                     if (levelInfo.Rooms != null && levelInfo.Rooms.Count() > 0)
                     {
                         levelInfo.Rooms.ForEach(x => x.Status = NodeStatus.Added);
                     }
-                    levelInfo.Areas?.ForEach(x => x.Status = NodeStatus.Added);
+                    levelInfo.Areas?.ForEach(x => { x.Status = NodeStatus.Added; x.Children?.ForEach(c => c.Status = NodeStatus.Added); });
                 }
 
                 else
@@ -233,8 +232,9 @@ namespace ZalteLinRevit.UI
                     });
 
                     // Stored areas missing from the sheet are appended as Removed together with
-                    // all their stored children; areas that do exist instead get any missing
-                    // stored children appended as Removed sub-areas.
+                    // their stored sub-areas; areas that do exist instead get any missing stored
+                    // sub-areas appended as Removed. Other stored children are elements, not
+                    // sub-areas.
                     areas.ForEach(x =>
                     {
                         if (levelInfo.Areas.Where(y => y.IfcGuid != null && y.IfcGuid.Trim() == x.IfcGuid.Trim()).Count() == 0)
@@ -245,7 +245,7 @@ namespace ZalteLinRevit.UI
                             {
                                 area.Children = new List<Area>();
 
-                                x.Children.ForEach(z =>
+                                x.Children.Where(z => z.Category.ToLower().Trim() == "area").ToList().ForEach(z =>
                                 {
                                     area.Children.Add(new Area() { AreaId = Convert.ToInt64(z.Id), AreaName = z.Text, Status = NodeStatus.Removed });
                                 });
@@ -266,7 +266,7 @@ namespace ZalteLinRevit.UI
                                     parentArea.Children = new List<Area>();
                                 }
 
-                                x.Children.ForEach(z =>
+                                x.Children.Where(z => z.Category.ToLower().Trim() == "area").ToList().ForEach(z =>
                                 {
                                     if (parentArea.Children.Where(y => y.IfcGuid != null && y.IfcGuid.Trim() == z.IfcGuid.Trim()).Count() == 0)
                                     {
@@ -279,10 +279,9 @@ namespace ZalteLinRevit.UI
                 }                
             }
 
-            // A stored level counts as remaining only if no sheet level has the same untrimmed
-            // IfcGuid; the category test sits inside the inner predicate, so stored children that
-            // are not levels also pass this filter when no sheet level matches them.
-            List<Hierarchy> remainingLevels = hierarchy.Children.Where(x => sheetLevelInfos.Where(y => y.IfcGuid!=null && y.IfcGuid == x.IfcGuid && x.Category.ToLower().Trim () == "level").Count() == 0).ToList();
+            // A stored level counts as remaining only if no sheet level has the same trimmed
+            // IfcGuid; stored children that are not levels never count.
+            List<Hierarchy> remainingLevels = hierarchy.Children.Where(x => x.Category.ToLower().Trim () == "level" && sheetLevelInfos.Where(y => y.IfcGuid!=null && y.IfcGuid.Trim() == x.IfcGuid.Trim()).Count() == 0).ToList();
 
             if (remainingLevels != null) {
                 // Each removed level is built here with its stored rooms and areas and added to

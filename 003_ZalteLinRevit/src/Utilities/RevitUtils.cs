@@ -130,9 +130,9 @@ namespace ZalteLinRevit.Utilities
             FrmFilename frmfile = new FrmFilename(label, Path.GetFileNameWithoutExtension(fileName));
             frmfile.ShowDialog();
             // Adds ".rvt" when the entered name has another or no extension, so "Plan" becomes
-            // "Plan.rvt" and "Plan.txt" becomes "Plan.txt.rvt". The comparison is case sensitive,
-            // so "Plan.RVT" becomes "Plan.RVT.rvt".
-            if (Path.GetExtension(frmfile._fileName) != ".rvt")
+            // "Plan.rvt" and "Plan.txt" becomes "Plan.txt.rvt". The comparison ignores case, so
+            // "Plan.RVT" stays as it is.
+            if (!string.Equals(Path.GetExtension(frmfile._fileName), ".rvt", StringComparison.OrdinalIgnoreCase))
             {
                 fileName = frmfile._fileName + ".rvt";
             }
@@ -642,9 +642,8 @@ namespace ZalteLinRevit.Utilities
             {
 
                 var elementLevelFilter = new ElementLevelFilter(level.Id);
-                // Elements whose category is null make the Where throw; the catch then returns an
-                // empty list for the whole level.
-                return new FilteredElementCollector(document).WherePasses(elementLevelFilter).WhereElementIsNotElementType().ToElements().ToList().Where(x => x.Category.Id.IntegerValue != -2000079).ToList();
+                // Elements whose category is null are left out, as in the footprint.
+                return new FilteredElementCollector(document).WherePasses(elementLevelFilter).WhereElementIsNotElementType().ToElements().ToList().Where(x => x.Category != null && x.Category.Id.IntegerValue != -2000079).ToList();
             }
             catch
             {
@@ -696,7 +695,7 @@ namespace ZalteLinRevit.Utilities
                                         RoomId = spElement.Id.IntegerValue,
                                         RoomName = GetRoomName(spElement) + " " + spElement.Number,
                                         IfcGuid = GetIFcGuid(spElement),
-                                        Vertices = PointInPolyExtensions.MaakPuntArray(spElement as Autodesk.Revit.DB.Architecture.Room)
+                                        Vertices = PointInPolyExtensions.MaakPuntArray(spElement)
                                     });
 
 
@@ -1008,10 +1007,10 @@ namespace ZalteLinRevit.Utilities
                BoundingBoxXYZ bb,
                XYZ p)
         {
-            // Both comparisons are strict, so a point lying on the box boundary (within _eps on
-            // every axis compared) is not counted as inside. Compare orders by X first, then Y,
-            // then Z, so this is a lexicographic test, not a per-axis containment test.
-            return 0 < Compare(p, bb.Min) && 0 < Compare(bb.Max, p);
+            // Every comparison is strict, so a point lying on the box boundary (within _eps on
+            // any axis) is not counted as inside. Each axis is tested on its own.
+            return 0 < Compare(p.X, bb.Min.X) && 0 < Compare(p.Y, bb.Min.Y) && 0 < Compare(p.Z, bb.Min.Z)
+                && 0 < Compare(bb.Max.X, p.X) && 0 < Compare(bb.Max.Y, p.Y) && 0 < Compare(bb.Max.Z, p.Z);
         }
         public static bool IsZero(
     double a,
@@ -1241,12 +1240,11 @@ namespace ZalteLinRevit.Utilities
 
         private static string CreateBimInfoJson(string rootDirectory, BIMPlotDetails bIMPlotDetails)
         {
-            // The returned path names biminfo1.json while the data is written to biminfo.json, so
-            // the return value does not point to the file just written.
-            var filePath = Path.Combine(rootDirectory, "biminfo1.json");
+            // The returned path names the file written.
+            var filePath = Path.Combine(rootDirectory, "biminfo.json");
             try
             {
-                using (StreamWriter wr = File.CreateText(Path.Combine(rootDirectory, "biminfo.json")))
+                using (StreamWriter wr = File.CreateText(filePath))
                 {
                     JsonSerializer ser = new JsonSerializer();
                     ser.Serialize(wr, bIMPlotDetails);
