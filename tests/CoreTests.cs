@@ -32,6 +32,13 @@ namespace Tests
             Assert.Equal(10, DriveFileInfo.GetFileInfo("Plan B", 1, 6, path).FileId);
             Assert.Null(DriveFileInfo.GetFileInfo("Plan B", 1, 5, path));
             Assert.Null(DriveFileInfo.GetFileInfo("Plan B", 2, 0, path));
+            Assert.Null(DriveFileInfo.GetFileInfo("Plan", 1, 0, path));
+
+            // A file left half written is kept, not written over.
+            var broken = Path.Combine(TempFolder(), "Track.json");
+            File.WriteAllText(broken, "[{\"FileName\":\"Plan A.dwg\",");
+            Assert.False(DriveFileInfo.CreateFileTrackingJson(new DriveFileInfo { FileName = "Plan C.dwg", FileId = 30, ProjectId = 1 }, broken));
+            Assert.Equal("[{\"FileName\":\"Plan A.dwg\",", File.ReadAllText(broken));
 
             Assert.Equal(20, DriveFileInfo.GetReferenceContentId(1, 10, path));
             Assert.Equal(10, DriveFileInfo.GetReferenceContentId(1, 20, path));

@@ -39,6 +39,7 @@ namespace Tests
             Assert.Contains("Pages/Projects", WebAPI.GetProjectPickerUrl(token));
             Assert.Contains("selectedProject(1,&#39;P-0001&#39;,&#39;Tower&#39;,&#39;localhost:44380&#39;)", DriveServerFixture.Get(WebAPI.GetProjectPickerUrl(token)));
             Assert.Contains("saveAsProject(&#39;101&#39;,&#39;Plan.dwg&#39;,true)", DriveServerFixture.Get(WebAPI.getSaveAsUI(token, Tower.NavigateURL, Tower.ProjectUId, "Drawings", "Plan.dwg")));
+            Assert.Contains("&#39;R&amp;D+1.dwg&#39;", DriveServerFixture.Get(WebAPI.getSaveAsUI(token, Tower.NavigateURL, Tower.ProjectUId, "Drawings", "R&D+1.dwg")));
             Assert.Equal("", WebAPI.GetProjectPickerUrl("unknown"));
             Assert.Equal("", WebAPI.OpenFileUI("unknown", Tower.ProjectUId, DrawingType.Drawing));
         }

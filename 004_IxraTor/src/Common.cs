@@ -88,9 +88,8 @@ namespace IxraTor
         /// <returns></returns>
         public static string GetArgumentSaveAs(string handle, DrawingType drawingType, string tokenId, string projectId, string projectUid, string navigateUrl, string folder, string fileName)
         {
-            // The fileName parameter is not placed in the output. Only eight fields are written,
-            // ending with folder.
-            return string.Format("{0} {1} {2} {3} {4} {5} {6} {7}", handle, drawingType.ToString(), ActionPharse.SaveAs.ToString(), tokenId, projectId, projectUid, navigateUrl, folder);
+            // Nine fields, ending with folder and fileName, as the helper reads them.
+            return string.Format("{0} {1} {2} {3} {4} {5} {6} {7} {8}", handle, drawingType.ToString(), ActionPharse.SaveAs.ToString(), tokenId, projectId, projectUid, navigateUrl, folder, fileName);
         }
 
         /// <summary>
@@ -149,11 +148,13 @@ namespace IxraTor
         /// <param name="argument"></param>
         public static int StartCEFProcess(string argument)
         {
-            Process proc = new Process();
-            proc.StartInfo.FileName = GetCEFBrowserPath;
-            proc.StartInfo.Arguments = argument;
-            proc.Start();
-            return proc.Id;
+            using (Process proc = new Process())
+            {
+                proc.StartInfo.FileName = GetCEFBrowserPath;
+                proc.StartInfo.Arguments = argument;
+                proc.Start();
+                return proc.Id;
+            }
         }
 
         /// <summary>

@@ -28,9 +28,8 @@ namespace IxraTor
         {
             try
             {
-                // Day, month and year are not zero-padded, so 1/11/2024 and 11/1/2024 both give
-                // Log1112024.txt and share a file.
-                var fileName = "Log" + DateTime.Now.Day.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString() + ".txt";
+                // Day and month are zero-padded, so 1/11/2024 and 11/1/2024 give different files.
+                var fileName = "Log" + DateTime.Now.ToString("ddMMyyyy") + ".txt";
                 // The log is written next to the assembly, so that folder needs write access.
                 var path = Path.Combine(Common.AssemblyDirectory, fileName);
                 if (!File.Exists(path))

@@ -49,8 +49,11 @@ namespace IxraTor
             // entries.
             try
             {
-                // A missing or unreadable file yields null, and a fresh list is started.
+                // A missing file yields null, and a fresh list is started; an existing file that
+                // cannot be read is not written over, so its records are kept.
                 var fileInfoLIst = ReadFileTrackingJson(path);
+                if (fileInfoLIst == null && File.Exists(path))
+                    return false;
                 if (fileInfoLIst == null)
                     fileInfoLIst = new List<DriveFileInfo>();
                 fileInfoLIst.RemoveAll(x => x.FileId == driveFileInfo.FileId);
@@ -97,8 +100,8 @@ namespace IxraTor
         /// <returns></returns>
         public static DriveFileInfo GetFileInfo(string fileName, long projectId, long folderId, string path)
         {
-            // Matching is a case-insensitive substring test on the name without its extension, so
-            // "A" also matches "Plan A2". The first hit wins.
+            // Matching is a case-insensitive test of the whole name without its extension, so
+            // "Plan A" matches "Plan A.dwg" but not "Plan A2.dwg". The first hit wins.
             fileName = Path.GetFileNameWithoutExtension(fileName);
             var fileInfoLIst = ReadFileTrackingJson(path);
             if (fileInfoLIst == null)
@@ -107,9 +110,9 @@ namespace IxraTor
             {
                 // A folderId of 0 means the folder is ignored and only the project is matched.
                 if (folderId == 0)
-                    return fileInfoLIst.Where(x => x.FileName.ToLower().Contains(fileName.ToLower()) && x.ProjectId == projectId).First();
+                    return fileInfoLIst.Where(x => Path.GetFileNameWithoutExtension(x.FileName).ToLower() == fileName.ToLower() && x.ProjectId == projectId).First();
                 else
-                    return fileInfoLIst.Where(x => x.FileName.ToLower().Contains(fileName.ToLower()) && x.ProjectId == projectId && x.FolderId == folderId).First();
+                    return fileInfoLIst.Where(x => Path.GetFileNameWithoutExtension(x.FileName).ToLower() == fileName.ToLower() && x.ProjectId == projectId && x.FolderId == folderId).First();
             }
             catch
             {

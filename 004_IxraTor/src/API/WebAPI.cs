@@ -148,14 +148,14 @@ namespace IxraTor.API
 
 
          /// <summary>
-         /// Query values are concatenated unescaped, so a folder or file name with '&amp;', '#' or
-         /// spaces changes the request.
+         /// Query values are escaped, so a folder or file name with '&amp;', '#' or '+' reaches the
+         /// server as it is.
          /// </summary>
          public static string getSaveAsUI(string tokenId, string navigateUrl, string projectUId,
     string folder, string fileName)
         {
             string resultdata = string.Empty;
-            HttpWebRequest request = WebRequest.Create(GetBaseUrl() + "Editor/Filesmode/SaveAs?navigateURL=" + navigateUrl + "&sessionToken="+ tokenId +"&projectUId=" + projectUId + "&folder="+ folder+"&filename="+ fileName) as HttpWebRequest;
+            HttpWebRequest request = WebRequest.Create(GetBaseUrl() + "Editor/Filesmode/SaveAs?navigateURL=" + Uri.EscapeDataString(navigateUrl) + "&sessionToken="+ Uri.EscapeDataString(tokenId) +"&projectUId=" + Uri.EscapeDataString(projectUId) + "&folder="+ Uri.EscapeDataString(folder)+"&filename="+ Uri.EscapeDataString(fileName)) as HttpWebRequest;
             CoreGlobal.WriteLog("getSaveAsUI :" + request.Address.GetLeftPart(UriPartial.Path));
             using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
             {

@@ -86,6 +86,9 @@ namespace IxraTor.Classes
         /// <returns></returns>
         private double[] UpperLower(double lower, double upper, ICollection<ElementId> ids)
         {
+            // Elements with no extent on the axis seldom fill both halves, so the search also
+            // stops once the segment is within tolerance.
+            if (IsInTolerance(lower, upper)) return new double[] { lower, upper };
             var mid = Midpoint(lower, upper);
             var downIds = IsContainsElements(lower, mid, ids);
             bool contOne = downIds.Any();
