@@ -59,12 +59,29 @@ namespace Tests
             Write(@"SOFTWARE\Autodesk\AutoCAD\R24.2\ACAD-9999:409", "Location", "/opt/unknown");
             Write(@"SOFTWARE\Autodesk\Revit\2024\REVIT-05:0409", "InstallationLocation", "/opt/Revit 2024/");
             Write(@"SOFTWARE\Autodesk\Revit\2023\REVIT-05:0409", "Other", "/opt/Revit 2023/");
+            Write(@"SOFTWARE\Autodesk\Revit\2021\REVIT-05:0409", "InstallationLocation", "/opt/Revit 2021/");
+            Write(@"SOFTWARE\Autodesk\Revit\2021\REVIT-06:0409", "InstallationLocation", "/opt/Revit 2021/");
 
             var found = Utilities.CheckAvailabelAutodeskSoftware();
             Assert.Equal("/opt/AutoCAD 2024/", found["AutoCAD 2024"]);
             Assert.Equal("/opt/AutoCAD 2017", found["AutoCAD 2017"]);
             Assert.Equal("/opt/Revit 2024/", found["Revit 2024"]);
-            Assert.Equal(3, found.Count);
+            Assert.Equal("/opt/Revit 2021/", found["Revit 2021"]);
+            Assert.Equal(4, found.Count);
+
+            // Checking an item, by click or key, enables Install; unchecking it disables it again.
+            var welcome = new PluginInstaller.Forms.FormWelcome();
+            welcome.Show();
+            var list = (System.Windows.Forms.CheckedListBox)typeof(PluginInstaller.Forms.FormWelcome).GetField("cadCheckListBox", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(welcome);
+            var install = (System.Windows.Forms.Button)typeof(PluginInstaller.Forms.FormWelcome).GetField("btnSelectCadSoftwareInstall", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(welcome);
+            list.Items.AddRange(found.Keys.ToArray());
+            list.SetItemChecked(1, true);
+            System.Windows.Forms.Application.DoEvents();
+            Assert.True(install.Enabled);
+            list.SetItemChecked(1, false);
+            System.Windows.Forms.Application.DoEvents();
+            Assert.False(install.Enabled);
+            welcome.Close();
         }
 
         [Fact]

@@ -14,12 +14,11 @@ namespace PluginInstaller
         {
             try
             {
-                // Day, month and year are joined without padding or separators, so 5 Mar 2024
-                // gives "532024" and two different dates can map to the same file name.
-                string date = DateTime.Now.Day.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString();
+                // Day, month and year are zero-padded, so 5 Mar 2024 gives "05032024" and each date
+                // has its own file name.
+                string date = DateTime.Now.ToString("ddMMyyyy");
                 string path = Path.Combine(AssemblyDirectory, "InstallerLog" + date + ".txt");
-                // On the first write of a day the entry is written here and then again by the
-                // append below, so the first line appears twice.
+                // The first write of a day creates the file with the entry; later writes append.
                 if (!File.Exists(path))
                 {
                     // Create a file to write to.
@@ -28,9 +27,12 @@ namespace PluginInstaller
                         sw.WriteLine(DateTime.Now.ToString() + " :- " + data + Environment.NewLine);
                     }
                 }
-                using (StreamWriter sw = File.AppendText(path))
+                else
                 {
-                    sw.WriteLine(DateTime.Now.ToString() + " :- " + data + Environment.NewLine);
+                    using (StreamWriter sw = File.AppendText(path))
+                    {
+                        sw.WriteLine(DateTime.Now.ToString() + " :- " + data + Environment.NewLine);
+                    }
                 }
             }
             catch (Exception)

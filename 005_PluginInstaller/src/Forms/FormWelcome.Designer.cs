@@ -257,6 +257,7 @@ namespace PluginInstaller.Forms
             this.cadCheckListBox.Size = new System.Drawing.Size(440, 180);
             this.cadCheckListBox.TabIndex = 8;
             this.cadCheckListBox.SelectedIndexChanged += new System.EventHandler(this.cadCheckListBox_SelectedIndexChanged);
+            this.cadCheckListBox.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.cadCheckListBox_ItemCheck);
             // 
             // backgroundWorkerInstaller
             // 

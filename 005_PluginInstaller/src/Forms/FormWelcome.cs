@@ -101,6 +101,12 @@ namespace PluginInstaller.Forms
             }
             btnSelectCadSoftwareInstall.Enabled = false;
         }
+        private void cadCheckListBox_ItemCheck(object sender, ItemCheckEventArgs e)
+        {
+            // The new check state is set only after this event, so the button is updated once it
+            // is, whether the check came from a click or from the keyboard.
+            BeginInvoke(new Action(() => cadCheckListBox_SelectedIndexChanged(sender, e)));
+        }
         private void btnSelectCadSoftwareInstall_Click(object sender, EventArgs e)
         {
             pnlSelectCadSoftware.Visible = false;
@@ -120,8 +126,7 @@ namespace PluginInstaller.Forms
             progressBarInstall.Value = e.ProgressPercentage;
         }
         /// <summary>
-        /// Runs on the worker thread, so every control write goes through Invoke. The checked items
-        /// are still read directly from the list box here.
+        /// Runs on the worker thread, so every control read and write goes through Invoke.
         /// </summary>
         private void backgroundWorkerInstaller_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
@@ -129,9 +134,10 @@ namespace PluginInstaller.Forms
             backgroundWorkerInstaller.ReportProgress(value);
             Dictionary<string, string> autodeskSoftware = Utilities.CheckAvailabelAutodeskSoftware();
             string acadDir = null;
+            List<string> checkedItems = (List<string>)cadCheckListBox.Invoke(new Func<List<string>>(() => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<string>(cadCheckListBox.CheckedItems))));
 
             // Install plugin for each selected software
-            foreach (string checkedItem in cadCheckListBox.CheckedItems)
+            foreach (string checkedItem in checkedItems)
             {
                 // The product list is scanned again rather than reused from the select panel. A
                 // checked name with no directory now leaves acadDir null and is skipped with no
@@ -145,7 +151,7 @@ namespace PluginInstaller.Forms
 
                     // Each install adds an equal integer share, so rounding can leave the bar
                     // short of 100. For example, three items add 33 each and end at 99.
-                    value += (100 / cadCheckListBox.CheckedItems.Count);
+                    value += (100 / checkedItems.Count);
                     backgroundWorkerInstaller.ReportProgress(value);
 
                     // One name can match both the AutoCAD test and the Revit test, because these

@@ -285,6 +285,7 @@ namespace PluginInstaller.Helper
                                         if ((string)skey3.GetValue("InstallationLocation") != null)
                                         {
                                             softwareList.Add("Revit 2021", (string)skey3.GetValue("InstallationLocation"));
+                                            break;
                                         }
                                     }
                                 }
@@ -302,6 +303,7 @@ namespace PluginInstaller.Helper
                                         if ((string)skey3.GetValue("InstallationLocation") != null)
                                         {
                                             softwareList.Add("Revit 2020", (string)skey3.GetValue("InstallationLocation"));
+                                            break;
                                         }
                                     }
                                 }
@@ -319,6 +321,7 @@ namespace PluginInstaller.Helper
                                         if ((string)skey3.GetValue("InstallationLocation") != null)
                                         {
                                             softwareList.Add("Revit 2019", (string)skey3.GetValue("InstallationLocation"));
+                                            break;
                                         }
                                     }
                                 }
@@ -336,6 +339,7 @@ namespace PluginInstaller.Helper
                                         if ((string)skey3.GetValue("InstallationLocation") != null)
                                         {
                                             softwareList.Add("Revit 2018", (string)skey3.GetValue("InstallationLocation"));
+                                            break;
                                         }
                                     }
                                 }
@@ -353,6 +357,7 @@ namespace PluginInstaller.Helper
                                         if ((string)skey3.GetValue("InstallationLocation") != null)
                                         {
                                             softwareList.Add("Revit 2017", (string)skey3.GetValue("InstallationLocation"));
+                                            break;
                                         }
                                     }
                                 }
