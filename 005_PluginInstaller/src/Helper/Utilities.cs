@@ -409,19 +409,22 @@ namespace PluginInstaller.Helper
 
                         if (File.Exists(Path.Combine(iInstallPath, fileName))) File.Delete(Path.Combine(iInstallPath, fileName));
 
-                        Stream copyFile = Assembly.GetExecutingAssembly().GetManifestResourceStream(file);
-
-                        if (copyFile != null)
+                        using (Stream copyFile = Assembly.GetExecutingAssembly().GetManifestResourceStream(file))
                         {
-                            FileStream fsNewFile = new FileStream(Path.Combine(iInstallPath, fileName), FileMode.CreateNew);
-                            // The stream is copied one byte at a time up to its Length. This
-                            // relies on manifest streams being seekable.
-                            for (int i = 0; i < copyFile.Length; i++)
+                            if (copyFile != null)
                             {
-                                fsNewFile.WriteByte((byte)copyFile.ReadByte());
-                            }
+                                using (FileStream fsNewFile = new FileStream(Path.Combine(iInstallPath, fileName), FileMode.CreateNew))
+                                {
+                                    // The stream is copied one byte at a time up to its Length.
+                                    // This relies on manifest streams being seekable.
+                                    for (int i = 0; i < copyFile.Length; i++)
+                                    {
+                                        fsNewFile.WriteByte((byte)copyFile.ReadByte());
+                                    }
 
-                            fsNewFile.Close();
+                                    fsNewFile.Close();
+                                }
+                            }
                         }
                     }
                     catch
@@ -456,14 +459,14 @@ namespace PluginInstaller.Helper
 
                         if (File.Exists(Path.Combine(iInstallPath, fileName))) File.Delete(Path.Combine(iInstallPath, fileName));
 
-                        Stream copyFile = Assembly.GetExecutingAssembly().GetManifestResourceStream(file);
+                        using (Stream copyFile = Assembly.GetExecutingAssembly().GetManifestResourceStream(file))
+                        using (FileStream fsNewFile = new FileStream(Path.Combine(iInstallPath, fileName), FileMode.CreateNew))
+                        {
+                            for (int i = 0; i < copyFile.Length; i++)
+                                fsNewFile.WriteByte((byte)copyFile.ReadByte());
 
-                        FileStream fsNewFile = new FileStream(Path.Combine(iInstallPath, fileName), FileMode.CreateNew);
-
-                        for (int i = 0; i < copyFile.Length; i++)
-                            fsNewFile.WriteByte((byte)copyFile.ReadByte());
-
-                        fsNewFile.Close();
+                            fsNewFile.Close();
+                        }
 
                         // Returns false at the first file missing after its write, leaving any
                         // later resources unextracted.
@@ -528,19 +531,19 @@ namespace PluginInstaller.Helper
                         string fileName = file.Substring(startWith.Length);
                         if (File.Exists(Path.Combine(iInstallPath, fileName))) File.Delete(Path.Combine(iInstallPath, fileName));
 
-                        Stream copyFile = Assembly.GetExecutingAssembly().GetManifestResourceStream(file);
-
                         if (!Directory.Exists(iInstallPath))
                         {
                             Directory.CreateDirectory(iInstallPath);
                         }
 
-                        FileStream fsNewFile = new FileStream(Path.Combine(iInstallPath, fileName), FileMode.CreateNew);
+                        using (Stream copyFile = Assembly.GetExecutingAssembly().GetManifestResourceStream(file))
+                        using (FileStream fsNewFile = new FileStream(Path.Combine(iInstallPath, fileName), FileMode.CreateNew))
+                        {
+                            for (int i = 0; i < copyFile.Length; i++)
+                                fsNewFile.WriteByte((byte)copyFile.ReadByte());
 
-                        for (int i = 0; i < copyFile.Length; i++)
-                            fsNewFile.WriteByte((byte)copyFile.ReadByte());
-
-                        fsNewFile.Close();
+                            fsNewFile.Close();
+                        }
 
                         if (!File.Exists(Path.Combine(iInstallPath, fileName))) return false;
                     }

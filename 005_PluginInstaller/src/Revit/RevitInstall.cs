@@ -92,6 +92,7 @@ namespace PluginInstaller.Revit
             for (i = 0; i < XMLFile.Length; i++)
                 file.WriteByte((byte)XMLFile.ReadByte());
             file.Close();
+            XMLFile.Close();
 
             // Copy the other files into respective version folder
             Utilities.CopyDlls("PluginInstaller.Revit." + iRevitVer, dirPath);
