@@ -209,6 +209,12 @@ namespace Tests
                 Assert.True(File.Exists(Path.Combine(Folder, name + ".rvt")));
                 FromHelper("OpenFile", new { id = copy.FileId, fileName = name + "B.rvt", fileType = ".ifc" });
                 Assert.Equal("File not supported", seen.Last());
+
+                // A new, empty model gives no location data, and the save says so.
+                ((UIApplication)typeof(Autodesk.Revit.Host).GetField("application", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host)).OpenAndActivateDocument(null);
+                Click(host, "Save As");
+                FromHelper("SaveAs", new { folderId = "102", fileName = name + "E" });
+                Assert.Equal("Failed to Upload", seen.Last());
                 host.Close();
             }
         }

@@ -78,8 +78,11 @@ namespace ZalteLinRevit.CommandClasses
 
             // The location data: the IFC and the hierarchy beside the model, zipped.
             string name = Path.GetFileNameWithoutExtension(path);
-            RevitUtils.GenerateIFC(application, drive, name);
-            RevitUtils.GenerateHierarchy(document, Path.Combine(drive, name + ".json"));
+            if (!RevitUtils.GenerateIFC(application, drive, name) || !RevitUtils.GenerateHierarchy(document, Path.Combine(drive, name + ".json")))
+            {
+                MessageBox.Show("Unable to create the location data of the model.", "Failed to Upload");
+                return;
+            }
             string zip = Common.GetZipFiles(new List<string> { Path.Combine(drive, name + ".ifc"), Path.Combine(drive, name + ".json") }, drive);
             ItemDetails location = Upload(zip, new SaveInfo
             {

@@ -54,12 +54,12 @@ namespace ZalteLinRevit.Utilities
         /// <param name="application"></param>
         /// <param name="folder"></param>
         /// <param name="fileName"></param>
-        internal static void GenerateIFC(UIApplication application, string folder, string fileName)
+        internal static bool GenerateIFC(UIApplication application, string folder, string fileName)
         {
             var doc = application.ActiveUIDocument.Document;
             var ifcExportOptions = SetIFCConfiguration();
-            // The export is run inside a transaction that is always committed; export errors are
-            // ignored, so the caller gets no sign that the file was not written.
+            // The export is run inside a transaction that is committed only when the export
+            // succeeds; on an export error false tells the caller that the file was not written.
             using (var trans = new Transaction(doc, "IFC transaction"))
             {
                 trans.Start();
@@ -69,9 +69,11 @@ namespace ZalteLinRevit.Utilities
                 }
                 catch (Exception ex)
                 {
+                    return false;
                 }
                 trans.Commit();
             }
+            return true;
         }
 
         /// <summary>
@@ -335,7 +337,7 @@ namespace ZalteLinRevit.Utilities
         /// </summary>
         /// <param name="document"></param>
         /// <param name="path"></param>
-        internal static void GenerateHierarchy(Document document, string path)
+        internal static bool GenerateHierarchy(Document document, string path)
         {
             try
             {
@@ -482,8 +484,8 @@ namespace ZalteLinRevit.Utilities
                     }
                     hierarchies.Add(levelHierarchy);
                 }
-                // Any failure while writing the file is swallowed, so a caller sees no error and
-                // no file is produced; GetBimFootPrint throwing on an empty model also lands here.
+                // Any failure while writing the file, GetBimFootPrint throwing on an empty model
+                // among them, returns false, and no file is produced.
                 try
                 {
                     HierarchyResponse response = new HierarchyResponse
@@ -499,15 +501,17 @@ namespace ZalteLinRevit.Utilities
                         JsonSerializer ser = new JsonSerializer();
                         ser.Serialize(wr, response);
                     }
+                    return true;
                 }
                 catch
                 {
-
+                    return false;
                 }
 
             }
             catch (Exception exp)
             {
+                return false;
             }
         }
 
