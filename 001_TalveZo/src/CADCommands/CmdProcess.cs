@@ -222,7 +222,8 @@ namespace TalveZo.CADCommands
         {
             String saveErrorMessage = "";
             ResultsWithStatusCode<ItemDetails> saveResult = WebAPI.SaveFile(fileStream, saveInfo, Global.DType, out saveErrorMessage);
-            if (saveResult.Status == StatusCode.Success)
+            // A failed request gives no result, which counts as a failed save.
+            if (saveResult != null && saveResult.Status == StatusCode.Success)
             {
                 _saveStatus = true;
                 onAfterSave(saveResult);
