@@ -47,11 +47,18 @@ namespace ZalteLinRevit.CommandClasses
             options.RefContentId = Global.refSelectedContentId;
             ItemDetails sheets = CmdSave.Upload(zip, options);
             Common.DeleteFiles(pdfs.Append(zip).ToList());
-            // No tracking record: the lookup by name would find "<Title>_2D.zip" for the model itself.
             if (sheets == null)
             {
                 return;
             }
+            DriveFileInfo.CreateFileTrackingJson(new DriveFileInfo
+            {
+                FileId = sheets.id,
+                FileName = sheets.FileName,
+                ReferenceFileId = Global.refSelectedContentId,
+                ProjectId = Global.SelectedProject.ProjectId,
+                FolderId = System.Convert.ToInt64(sheets.FolderId)
+            }, Global.FileTrackingPath);
             MessageBox.Show("Sheets have been successfully published to " + options.DrawingFolderName, "File publish");
         }
     }
