@@ -21,7 +21,7 @@ namespace TalveZo.CADCommands
     public class ClsOpenFile
     {
         static string _filename { get; set; }
-        static ItemDetails itemDetails1 { get; set; }
+        static ItemDetails selectedItemDetails { get; set; }
 
         public static Boolean ExecuteOpenFile()
         {
@@ -41,7 +41,7 @@ namespace TalveZo.CADCommands
         {
             if (itemDetails != null)
             {
-                itemDetails1 = itemDetails;
+                selectedItemDetails = itemDetails;
                 // The tracking lookup is keyed by file name, project and folder id, so a record
                 // exists only if this drive item was downloaded or saved before.
                 DriveFileInfo driveFileInfo = DriveFileInfo.GetFileInfo(itemDetails.FileName, Global.SelectedProject.ProjectId, Convert.ToInt64(itemDetails.FolderId), Common.GetFileTrackingPath(Global.DType, Global.Version));

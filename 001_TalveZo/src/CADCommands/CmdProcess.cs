@@ -59,7 +59,7 @@ namespace TalveZo.CADCommands
 
     /// <summary>
     /// Login hands off to the browser process; the outcome comes back through onLogInSuccess or
-    /// onLogInFailour.
+    /// onLogInFailure.
     /// </summary>
     public class ClsLoginLogout
     {
@@ -91,7 +91,7 @@ namespace TalveZo.CADCommands
             SetRibbons.SetAfterLoginRibbon();
         }
 
-        static void onLogInFailour(string reason)
+        static void onLogInFailure(string reason)
         {
             SetRibbons.SetAfterLogoutRibbon();
         }
@@ -178,8 +178,8 @@ namespace TalveZo.CADCommands
             {
                 if (!isMessageSupress)
                 {
-                    FrmError frmError1 = new FrmError(new[] { "Failed to Upload", "Unable to upload file in ZalteLin drive. Error: "+errorMsg });
-                    frmError1.ShowDialog();
+                    FrmError frmError = new FrmError(new[] { "Failed to Upload", "Unable to upload file in ZalteLin drive. Error: "+errorMsg });
+                    frmError.ShowDialog();
                 }
                 return false;
             }
@@ -189,14 +189,14 @@ namespace TalveZo.CADCommands
             if (_uploadedFileContentId != -1) 
             {
                 var doc = Application.DocumentManager.MdiActiveDocument;
-                System.Drawing.Bitmap thum = doc.Database.ThumbnailBitmap;
-                if (thum != null)
+                System.Drawing.Bitmap thumbnail = doc.Database.ThumbnailBitmap;
+                if (thumbnail != null)
                 {
                     // The thumbnail is written as a .bmp beside the drawing with the same base
                     // name, for example Plan.dwg becomes Plan.bmp. onAfterUpdateThumbnailResult
                     // deletes it once uploaded.
                     _uploadedThumbnailPath = Path.Combine(Path.GetDirectoryName(doc.Name), Path.GetFileNameWithoutExtension(doc.Name) + ".bmp");
-                    thum.Save(_uploadedThumbnailPath);
+                    thumbnail.Save(_uploadedThumbnailPath);
                     if (File.Exists(_uploadedThumbnailPath))
                     {
                         UpdateThumbnail(File.Open(_uploadedThumbnailPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), _uploadedFileContentId);
@@ -300,7 +300,7 @@ namespace TalveZo.CADCommands
         }
         internal static void SaveFileAs()
         {
-            string fileName = System.IO.Path.GetFileNameWithoutExtension(Application.DocumentManager.MdiActiveDocument.Name);
+            string fileName = Path.GetFileNameWithoutExtension(Application.DocumentManager.MdiActiveDocument.Name);
             Global.ExecuteBrowserProcess(ActionPharse.SaveAs, Common.GetValidFileName(fileName));
         }
 
@@ -313,7 +313,7 @@ namespace TalveZo.CADCommands
         {
             Global.SelectedFolderId = string.IsNullOrEmpty(folderId) ? 0 : Convert.ToInt32(folderId);
 
-            if (!string.Equals(System.IO.Path.GetExtension(fileName), ".dwg", StringComparison.OrdinalIgnoreCase))
+            if (!string.Equals(Path.GetExtension(fileName), ".dwg", StringComparison.OrdinalIgnoreCase))
             {
                 fileName += ".dwg";
             }
@@ -469,8 +469,8 @@ namespace TalveZo.CADCommands
         public event EventHandler CanExecuteChanged;
         public void Execute(object parameter)
         {
-            FrmSettings frm_Resource = new FrmSettings();
-            frm_Resource.ShowDialog();
+            FrmSettings frmSettings = new FrmSettings();
+            frmSettings.ShowDialog();
         }
     }
 

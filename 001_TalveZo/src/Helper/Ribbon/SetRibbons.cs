@@ -250,11 +250,11 @@ namespace TalveZo.Helper.Ribbon
         }
 
         /// <summary>
-        /// Sets IsEnabled on all seven buttons to iValue. Unlike the methods above, a missing
+        /// Sets IsEnabled on all seven buttons to enabled. Unlike the methods above, a missing
         /// button is skipped rather than ending the method. The file panel is shown or hidden
         /// with them.
         /// </summary>
-        public static void DisableEnable(bool iValue)
+        public static void DisableEnable(bool enabled)
         {
             RibbonTab tab = Plugin.ZalteLinRibbonTab;
 
@@ -267,7 +267,7 @@ namespace TalveZo.Helper.Ribbon
             {
                 if (panel.Source.AutomationName == "File Operations")
                 {
-                    panel.IsVisible = iValue;
+                    panel.IsVisible = enabled;
                     break;
                 }
             }
@@ -275,42 +275,42 @@ namespace TalveZo.Helper.Ribbon
             RibbonButton loginButton = (RibbonButton)tab.FindItem("Log-in Button");
             if (loginButton != null)
             {
-                loginButton.IsEnabled = iValue;
+                loginButton.IsEnabled = enabled;
             }
             RibbonButton selectProjectButton = (RibbonButton)tab.FindItem("SelectProject Button");
             if (selectProjectButton != null)
             {
-                selectProjectButton.IsEnabled = iValue;
+                selectProjectButton.IsEnabled = enabled;
             }
 
             RibbonButton openFileButton = (RibbonButton)tab.FindItem("OpenFile Button");
             if (openFileButton != null)
             {
-                openFileButton.IsEnabled = iValue;
+                openFileButton.IsEnabled = enabled;
             }
 
             RibbonButton saveFileButton = (RibbonButton)tab.FindItem("SaveFile Button");
             if (saveFileButton != null)
             {
-                saveFileButton.IsEnabled = iValue;
+                saveFileButton.IsEnabled = enabled;
             }
 
             RibbonButton saveAsButton = (RibbonButton)tab.FindItem("SaveAs Button");
             if (saveAsButton != null)
             {
-                saveAsButton.IsEnabled = iValue;
+                saveAsButton.IsEnabled = enabled;
             }
 
             RibbonButton iqSketchButton = (RibbonButton)tab.FindItem("IQSketch Button");
             if (iqSketchButton != null)
             {
-                iqSketchButton.IsEnabled = iValue;
+                iqSketchButton.IsEnabled = enabled;
             }
 
             RibbonButton publishButton = (RibbonButton)tab.FindItem("Publish Button");
             if (publishButton != null)
             {
-                publishButton.IsEnabled = iValue;
+                publishButton.IsEnabled = enabled;
             }
 
         }
