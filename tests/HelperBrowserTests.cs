@@ -19,7 +19,7 @@ namespace Tests
         /// <summary>Starts the helper window for a host as Program.Main does.</summary>
         private static WebBrowser Start(HostWindow host, string url)
         {
-            Global.revit_hwnd = host.Handle;
+            Global.hostHwnd = host.Handle;
             Global.webBrowser = new WebBrowser(url);
             Global.webBrowser.Show();
             return Global.webBrowser;

@@ -22,9 +22,9 @@ namespace CefSharpApp
             if (args.Length > 0)
             {
 
-                Global.revit_hwnd = new IntPtr(Int32.Parse(args[0]));
+                Global.hostHwnd = new IntPtr(Int32.Parse(args[0]));
                 // Any value other than "Drawing" is read as Model.
-                DrawingType drawingType = args[1].ToString() == DrawingType.Drawing.ToString() ? DrawingType.Drawing : DrawingType.Model;
+                DrawingType drawingType = args[1] == DrawingType.Drawing.ToString() ? DrawingType.Drawing : DrawingType.Model;
 
 
                 // The phase argument names the step already done: None leads to Login, and Login
@@ -43,23 +43,23 @@ namespace CefSharpApp
                 else if (args[2].Trim() == ActionPharse.OpenFile.ToString())
                 {
                     Global.ActionPharse = ActionPharse.OpenFile;
-                    Project _project = new Project();
+                    Project project = new Project();
                     // ProjectId and NavigateURL are parsed but not used for the OpenFile url; a
                     // non-numeric id still throws here.
-                    _project.ProjectId = Int64.Parse(args[4].Trim());
-                    _project.ProjectUId = args[5].Trim();
-                    _project.NavigateURL = args[6].Trim();
-                    url = WebAPI.OpenFileUI(args[3].Trim(),/*user token*/ _project.ProjectUId, drawingType);
+                    project.ProjectId = Int64.Parse(args[4].Trim());
+                    project.ProjectUId = args[5].Trim();
+                    project.NavigateURL = args[6].Trim();
+                    url = WebAPI.OpenFileUI(args[3].Trim(),/*user token*/ project.ProjectUId, drawingType);
                 }
                 else if (args[2].Trim() == ActionPharse.SaveAs.ToString())
                 {
                     Global.ActionPharse = ActionPharse.SaveAs;
-                    Project _project = new Project();
-                    _project.ProjectId = Int64.Parse(args[4].Trim());
-                    _project.ProjectUId = args[5].Trim();
-                    _project.NavigateURL = args[6].Trim();
+                    Project project = new Project();
+                    project.ProjectId = Int64.Parse(args[4].Trim());
+                    project.ProjectUId = args[5].Trim();
+                    project.NavigateURL = args[6].Trim();
                     // SaveAs also needs args[7] and args[8].
-                    url = WebAPI.getSaveAsUI(args[3].Trim(),/*user token*/ _project.NavigateURL, _project.ProjectUId, args[7].Trim(), args[8].Trim());
+                    url = WebAPI.getSaveAsUI(args[3].Trim(),/*user token*/ project.NavigateURL, project.ProjectUId, args[7].Trim(), args[8].Trim());
                 }
                 else if (args[2].Trim() == ActionPharse.Extract_2D.ToString())
                 {
@@ -78,7 +78,7 @@ namespace CefSharpApp
             }
             else
             {
-                // With no arguments, revit_hwnd stays zero, so messages are not addressed to any
+                // With no arguments, hostHwnd stays zero, so messages are not addressed to any
                 // particular host window.
                 url = WebAPI.GetLoginUrl();
                 IxraTor.CoreGlobal.WriteLog(">>" + url);

@@ -107,12 +107,12 @@ namespace CefSharpApp.Classes
         public void saveAsProject(string folderId, string fileName, bool isSaveAs)
         {
 
-            FileSaveAs fileSaveas = new FileSaveAs();
-            fileSaveas.fileName = fileName;
-            fileSaveas.folderId = folderId;
+            FileSaveAs fileSaveAs = new FileSaveAs();
+            fileSaveAs.fileName = fileName;
+            fileSaveAs.folderId = folderId;
             ResultsWithStatusCode<FileSaveAs> response = new ResultsWithStatusCode<FileSaveAs>
             {
-                Data = fileSaveas,
+                Data = fileSaveAs,
                 Message = ActionPharse.SaveAs.ToString(),
                 Status = StatusCode.SUCCESS
 

@@ -10,9 +10,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Runtime.Serialization.Formatters;
 using System.Security;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace CefSharpApp.UI
@@ -27,14 +25,14 @@ namespace CefSharpApp.UI
         private static ChromiumWebBrowser browser;
 
         [DllImport("user32.dll")]
-        public static extern bool RegisterHotKey(IntPtr hWnd, int id, int fsModifiers, int vlc);
+        public static extern bool RegisterHotKey(IntPtr hWnd, int id, int fsModifiers, int vk);
 
         [DllImport("user32.dll")]
         public static extern bool UnregisterHotKey(IntPtr hWnd, int id);
         /// <summary>
         /// Hot key id; WndProc matches it against wParam of WM_HOTKEY (0x0312).
         /// </summary>
-        private const int MYACTION_HOTKEY_ID = 1; // CTRL+D
+        private const int DEVTOOLS_HOTKEY_ID = 1; // CTRL+D
 
         public static String isDevTool = "";
 
@@ -53,7 +51,7 @@ namespace CefSharpApp.UI
             isDevTool = WebAPI.GetConfigOrDefaultValue("isDevTool", "False");
             InitializeComponent();
             initializeBrowser(url);
-            RegisterHotKey(this.Handle, MYACTION_HOTKEY_ID, (int)Keymodifier.Control, (int)Keys.D); //CTRL + D          
+            RegisterHotKey(this.Handle, DEVTOOLS_HOTKEY_ID, (int)Keymodifier.Control, (int)Keys.D); //CTRL + D          
         }
 
         /// <summary>
@@ -107,17 +105,17 @@ namespace CefSharpApp.UI
                 // cookies are written.
                 cookieManager.DeleteCookies(url, "iqsketch_files");
 
-                Cookie cookie = new Cookie();
-                cookie.Name = "NorvoVexCollaboration";
-                cookie.Value = "token=" + Global.ProjectSessionId;
-                cookie.Path = "/";
-                cookieManager.SetCookie(url, cookie);
+                Cookie sessionCookie = new Cookie();
+                sessionCookie.Name = "NorvoVexCollaboration";
+                sessionCookie.Value = "token=" + Global.ProjectSessionId;
+                sessionCookie.Path = "/";
+                cookieManager.SetCookie(url, sessionCookie);
 
-                Cookie cookie2 = new Cookie();
-                cookie2.Name = "projectId";
-                cookie2.Value = Global.ZoneProjectId;
-                cookie2.Path = "/";
-                cookieManager.SetCookie(url, cookie2);
+                Cookie projectCookie = new Cookie();
+                projectCookie.Name = "projectId";
+                projectCookie.Value = Global.ZoneProjectId;
+                projectCookie.Path = "/";
+                cookieManager.SetCookie(url, projectCookie);
 
             }
 
@@ -202,38 +200,29 @@ namespace CefSharpApp.UI
         public static void sendMessage(string message, IntPtr handleValue)
         {
 
-            MyStruct myStruct = new MyStruct();
-            myStruct.Message = message;
+            CopyDataMessage copyDataMessage = new CopyDataMessage();
+            copyDataMessage.Message = message;
 
-            int myStructSize = Marshal.SizeOf(myStruct);
-            IntPtr pointerStruct = Marshal.AllocHGlobal(myStructSize);
+            int copyDataMessageSize = Marshal.SizeOf(copyDataMessage);
+            IntPtr pointerStruct = Marshal.AllocHGlobal(copyDataMessageSize);
 
-            //frees Memory blocks 
+            // The unmanaged copy is freed in finally.
             try
             {
-                //structure to PntrObj->stores coppy of sorce block (myStruct (structure)) (true->delete is must)
-                Marshal.StructureToPtr(myStruct, pointerStruct, true);
+                // Copies the struct into the unmanaged block.
+                Marshal.StructureToPtr(copyDataMessage, pointerStruct, true);
 
-                //Struct  COPD... by Value
                 COPYDATASTRUCT cds;
                 cds.dwData = default(IntPtr);
-                // The receiver compares cbData with sizeof(MyStruct), so both sides must use the
+                // The receiver compares cbData with sizeof(CopyDataMessage), so both sides must use the
                 // same 4096-character layout.
-                cds.cbData = myStructSize;
+                cds.cbData = copyDataMessageSize;
                 cds.lpData = pointerStruct;
 
-                //send Message...
-                NativeMethod.SendMessage(Global.revit_hwnd, WM_COPYDATA, handleValue, ref cds);
-
-                int lret = Marshal.GetLastWin32Error();
-                if (lret != 0)
-                {
-                }
-
+                NativeMethod.SendMessage(Global.hostHwnd, WM_COPYDATA, handleValue, ref cds);
             }
             finally
             {
-                //Free Pntr block 
                 Marshal.FreeHGlobal(pointerStruct);
             }
         }
@@ -258,7 +247,7 @@ namespace CefSharpApp.UI
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        internal struct MyStruct
+        internal struct CopyDataMessage
         {
             /// <summary>
             /// 4096 UTF-16 characters, so the struct is 8192 bytes.
@@ -270,18 +259,18 @@ namespace CefSharpApp.UI
         {
             if (m.Msg == WM_COPYDATA)
             {
-                COPYDATASTRUCT mystr = (COPYDATASTRUCT)m.GetLParam(typeof(COPYDATASTRUCT));
+                COPYDATASTRUCT copyData = (COPYDATASTRUCT)m.GetLParam(typeof(COPYDATASTRUCT));
                 // Messages of any other size are ignored, including the window being shown again.
-                if (mystr.cbData == Marshal.SizeOf(typeof(MyStruct)))
+                if (copyData.cbData == Marshal.SizeOf(typeof(CopyDataMessage)))
                 {
-                    MyStruct mydata = (MyStruct)Marshal.PtrToStructure(mystr.lpData, typeof(MyStruct));
+                    CopyDataMessage received = (CopyDataMessage)Marshal.PtrToStructure(copyData.lpData, typeof(CopyDataMessage));
 
                     // The host's SendMessage waits for this method, so the box is shown only when
                     // the ShowMsg setting is true.
                     if (IxraTor.CoreGlobal.IsUrlShow().ToLower() == "true")
-                        MessageBox.Show("In Message : " + mydata.Message);
+                        MessageBox.Show("In Message : " + received.Message);
 
-                    if (mydata.Message == "LogOut")
+                    if (received.Message == "LogOut")
                     {
                         Close();
                         return;
@@ -290,9 +279,9 @@ namespace CefSharpApp.UI
                     {
                         // Any message containing "tokenid" in any letter case is treated as a
                         // login result JSON and moves the window to the project picker.
-                        if (mydata.Message.ToLower().Contains("tokenid"))
+                        if (received.Message.ToLower().Contains("tokenid"))
                         {
-                            ResultsWithStatusCode<Login> response = JsonConvert.DeserializeObject<ResultsWithStatusCode<Login>>(mydata.Message);
+                            ResultsWithStatusCode<Login> response = JsonConvert.DeserializeObject<ResultsWithStatusCode<Login>>(received.Message);
 
                             if (response.Status == StatusCode.SUCCESS)
                             {
@@ -309,7 +298,7 @@ namespace CefSharpApp.UI
                     Activate();
                 }
             }
-            else if ((m.Msg == 0x0312) && (m.WParam.ToInt32() == MYACTION_HOTKEY_ID))
+            else if ((m.Msg == 0x0312) && (m.WParam.ToInt32() == DEVTOOLS_HOTKEY_ID))
             {
                 if (!String.IsNullOrEmpty(isDevTool) && isDevTool.ToLower() == "true")
                 {
