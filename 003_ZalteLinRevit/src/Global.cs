@@ -5,7 +5,6 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using Enums = IxraTor.Enums;
-using static System.Net.Mime.MediaTypeNames;
 
 namespace ZalteLinRevit
 {
@@ -44,7 +43,7 @@ namespace ZalteLinRevit
         {
             // Any running helper is ended first so that only one runs and browser_pid refers to
             // the new one.
-            killAutoDeskPluginProcess();
+            killBrowserProcesses();
             Process cefBrowser = new Process();
             cefBrowser.StartInfo.FileName = Common.GetCEFBrowserPath;
             if (action == Enums.ActionPharse.Login)
@@ -83,7 +82,7 @@ namespace ZalteLinRevit
             // Kept so OnShutdown can find and close this helper.
             UI.MessageHandler.browser_pid = cefBrowser.Id;
         }
-        private static void killAutoDeskPluginProcess()
+        private static void killBrowserProcesses()
         {
             try
             {

@@ -3,7 +3,6 @@ using Autodesk.Revit.UI;
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
-using static System.Net.Mime.MediaTypeNames;
 
 namespace ZalteLinRevit
 {
@@ -34,9 +33,9 @@ namespace ZalteLinRevit
             if (UI.MessageHandler.browser_pid != 0)
             {
                 Process[] processes = Process.GetProcesses();
-                foreach (Process theprocess in processes)
+                foreach (Process process in processes)
                 {
-                    if (theprocess.Id == UI.MessageHandler.browser_pid)
+                    if (process.Id == UI.MessageHandler.browser_pid)
                     {
                         // Asks the helper's window (from its "hwnd:" message, as a helper started
                         // hidden has no main window handle) to close, letting it shut down by

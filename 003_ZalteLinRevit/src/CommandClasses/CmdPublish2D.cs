@@ -27,7 +27,7 @@ namespace ZalteLinRevit.CommandClasses
             {
                 View view = (View)document.GetElement(new ElementId((int)sheet.SheetId));
                 string pdf = Path.Combine(folder, Common.GetValidFileName(sheet.SheetName) + ".pdf");
-                if (!RevitUtils.PrintSheetByRevitPDf(document, view, pdf))
+                if (!RevitUtils.PrintSheetByRevitPdf(document, view, pdf))
                 {
                     // Through the ZalteLin printer, which writes where its registry settings say.
                     RegistrySettings.SetZalteLinPrinterByPassValue();

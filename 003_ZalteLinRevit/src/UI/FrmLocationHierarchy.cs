@@ -319,33 +319,33 @@ namespace ZalteLinRevit.UI
         /// </summary>
         private List<LevelInfo> MakeAllNew(List<LevelInfo> sheetLevelInfos)
         {
-            sheetLevelInfos.ForEach(lvl =>
+            sheetLevelInfos.ForEach(level =>
             {
-                if (lvl.Areas != null && lvl.Areas.Count() > 0)
+                if (level.Areas != null && level.Areas.Count() > 0)
                 {
-                    lvl.Areas.ForEach(are =>
+                    level.Areas.ForEach(area =>
                     {
-                        if (are.Children != null && are.Children.Count() > 0)
+                        if (area.Children != null && area.Children.Count() > 0)
                         {
-                            are.Children.ForEach(subArea =>
+                            area.Children.ForEach(subArea =>
                             {
                                 subArea.Status = NodeStatus.Added;
                             });
                         }
 
-                        are.Status = NodeStatus.Added;
+                        area.Status = NodeStatus.Added;
                     });
                 }
 
-                if (lvl.Rooms != null && lvl.Rooms.Count() > 0)
+                if (level.Rooms != null && level.Rooms.Count() > 0)
                 {
-                    lvl.Rooms.ForEach(rms =>
+                    level.Rooms.ForEach(room =>
                     {
-                        rms.Status = NodeStatus.Added;
+                        room.Status = NodeStatus.Added;
                     });
                 }
 
-                lvl.Status = NodeStatus.Added;
+                level.Status = NodeStatus.Added;
             });
 
             return sheetLevelInfos;
@@ -377,14 +377,14 @@ namespace ZalteLinRevit.UI
             {
                 this.m_aeroEnabled = this.CheckAeroEnabled();
 
-                CreateParams cp1 = base.CreateParams;
+                CreateParams createParams = base.CreateParams;
 
                 if (!this.m_aeroEnabled)
                 {
-                    cp1.ClassStyle |= CS_DROPSHADOW;
+                    createParams.ClassStyle |= CS_DROPSHADOW;
                 }
 
-                return cp1;
+                return createParams;
             }
         }
 
@@ -407,7 +407,7 @@ namespace ZalteLinRevit.UI
 
                 DwmIsCompositionEnabled(ref enabled);
 
-                return (enabled == 1) ? true : false;
+                return enabled == 1;
             }
 
             return false;
@@ -424,11 +424,11 @@ namespace ZalteLinRevit.UI
                         if (this.m_aeroEnabled)
                         {
                             Int32 val = 2;
-                            Int32 ret = DwmSetWindowAttribute(this.Handle, 2, ref val, 4);
+                            DwmSetWindowAttribute(this.Handle, 2, ref val, 4);
 
 
-                            MARGINS marg = new MARGINS() { bottomHeight = 1, leftWidth = 1, rightWidth = 1, topHeight = 1 };
-                            ret = DwmExtendFrameIntoClientArea(this.Handle, ref marg);
+                            MARGINS margins = new MARGINS() { bottomHeight = 1, leftWidth = 1, rightWidth = 1, topHeight = 1 };
+                            DwmExtendFrameIntoClientArea(this.Handle, ref margins);
                         }
                         break;
                     }
@@ -481,13 +481,13 @@ namespace ZalteLinRevit.UI
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmLocationHierarchy));
             trvHierarchy = new System.Windows.Forms.TreeView();
             btn_Close = new System.Windows.Forms.Button();
-            label6 = new System.Windows.Forms.Label();
+            lblTitle = new System.Windows.Forms.Label();
             tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             tableLayoutPanel2 = new System.Windows.Forms.TableLayoutPanel();
             panel1 = new System.Windows.Forms.Panel();
             lblRemoved = new System.Windows.Forms.Label();
             btnRemoved = new System.Windows.Forms.Button();
-            lbledited = new System.Windows.Forms.Label();
+            lblEdited = new System.Windows.Forms.Label();
             btnEdited = new System.Windows.Forms.Button();
             lblAdded = new System.Windows.Forms.Label();
             btnAdded = new System.Windows.Forms.Button();
@@ -529,16 +529,16 @@ namespace ZalteLinRevit.UI
             btn_Close.UseVisualStyleBackColor = false;
             btn_Close.Click += new System.EventHandler(btn_Close_Click);
             // 
-            // label6
+            // lblTitle
             // 
-            label6.AutoSize = true;
-            label6.Font = new System.Drawing.Font("Arial Narrow", 12F, System.Drawing.FontStyle.Bold);
-            label6.Location = new System.Drawing.Point(4, 10);
-            label6.Margin = new System.Windows.Forms.Padding(4, 10, 4, 0);
-            label6.Name = "label6";
-            label6.Size = new System.Drawing.Size(156, 24);
-            label6.TabIndex = 16;
-            label6.Text = "Location Hierarchy";
+            lblTitle.AutoSize = true;
+            lblTitle.Font = new System.Drawing.Font("Arial Narrow", 12F, System.Drawing.FontStyle.Bold);
+            lblTitle.Location = new System.Drawing.Point(4, 10);
+            lblTitle.Margin = new System.Windows.Forms.Padding(4, 10, 4, 0);
+            lblTitle.Name = "lblTitle";
+            lblTitle.Size = new System.Drawing.Size(156, 24);
+            lblTitle.TabIndex = 16;
+            lblTitle.Text = "Location Hierarchy";
             // 
             // tableLayoutPanel1
             // 
@@ -564,7 +564,7 @@ namespace ZalteLinRevit.UI
             tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             tableLayoutPanel2.Controls.Add(btn_Close, 1, 0);
-            tableLayoutPanel2.Controls.Add(label6, 0, 0);
+            tableLayoutPanel2.Controls.Add(lblTitle, 0, 0);
             tableLayoutPanel2.Dock = System.Windows.Forms.DockStyle.Fill;
             tableLayoutPanel2.Location = new System.Drawing.Point(3, 3);
             tableLayoutPanel2.Name = "tableLayoutPanel2";
@@ -577,7 +577,7 @@ namespace ZalteLinRevit.UI
             // 
             panel1.Controls.Add(lblRemoved);
             panel1.Controls.Add(btnRemoved);
-            panel1.Controls.Add(lbledited);
+            panel1.Controls.Add(lblEdited);
             panel1.Controls.Add(btnEdited);
             panel1.Controls.Add(lblAdded);
             panel1.Controls.Add(btnAdded);
@@ -610,15 +610,15 @@ namespace ZalteLinRevit.UI
             btnRemoved.TabIndex = 6;
             btnRemoved.UseVisualStyleBackColor = false;
             // 
-            // lbledited
+            // lblEdited
             // 
-            lbledited.AutoSize = true;
-            lbledited.BackColor = System.Drawing.Color.Transparent;
-            lbledited.Location = new System.Drawing.Point(216, 11);
-            lbledited.Name = "lbledited";
-            lbledited.Size = new System.Drawing.Size(88, 17);
-            lbledited.TabIndex = 5;
-            lbledited.Text = "To be edited";
+            lblEdited.AutoSize = true;
+            lblEdited.BackColor = System.Drawing.Color.Transparent;
+            lblEdited.Location = new System.Drawing.Point(216, 11);
+            lblEdited.Name = "lblEdited";
+            lblEdited.Size = new System.Drawing.Size(88, 17);
+            lblEdited.TabIndex = 5;
+            lblEdited.Text = "To be edited";
             // 
             // btnEdited
             // 
@@ -697,13 +697,13 @@ namespace ZalteLinRevit.UI
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.TreeView trvHierarchy;
         private System.Windows.Forms.Button btn_Close;
-        private System.Windows.Forms.Label label6;
+        private System.Windows.Forms.Label lblTitle;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel2;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label lblRemoved;
         private System.Windows.Forms.Button btnRemoved;
-        private System.Windows.Forms.Label lbledited;
+        private System.Windows.Forms.Label lblEdited;
         private System.Windows.Forms.Button btnEdited;
         private System.Windows.Forms.Label lblAdded;
         private System.Windows.Forms.Button btnAdded;

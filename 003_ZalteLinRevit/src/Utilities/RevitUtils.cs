@@ -129,18 +129,18 @@ namespace ZalteLinRevit.Utilities
         /// <param name="filePath"></param>
         internal static string FilenameRequired(string fileName, string filePath, string label)
         {
-            FrmFilename frmfile = new FrmFilename(label, Path.GetFileNameWithoutExtension(fileName));
-            frmfile.ShowDialog();
+            FrmFilename frmFilename = new FrmFilename(label, Path.GetFileNameWithoutExtension(fileName));
+            frmFilename.ShowDialog();
             // Adds ".rvt" when the entered name has another or no extension, so "Plan" becomes
             // "Plan.rvt" and "Plan.txt" becomes "Plan.txt.rvt". The comparison ignores case, so
             // "Plan.RVT" stays as it is.
-            if (!string.Equals(Path.GetExtension(frmfile._fileName), ".rvt", StringComparison.OrdinalIgnoreCase))
+            if (!string.Equals(Path.GetExtension(frmFilename._fileName), ".rvt", StringComparison.OrdinalIgnoreCase))
             {
-                fileName = frmfile._fileName + ".rvt";
+                fileName = frmFilename._fileName + ".rvt";
             }
             else
             {
-                fileName = frmfile._fileName;
+                fileName = frmFilename._fileName;
             }
 
             return fileName;
@@ -347,9 +347,8 @@ namespace ZalteLinRevit.Utilities
                 IList<Element> levels = levelCollector.OfClass(typeof(Level)).ToElements();
                 var elementLevels = levels.ToList().Cast<Level>().OrderBy(x => x.Elevation).ToList();
 
-                var FilterSpatialElements = new FilteredElementCollector(document).OfClass(typeof(SpatialElement)).Cast<SpatialElement>().ToList();
-                var spatialElements = FilterSpatialElements.ToList();
-                List<SpatialElementInfo> geometriesObj = GetSpatialElementInfos(document, spatialElements);
+                var spatialElements = new FilteredElementCollector(document).OfClass(typeof(SpatialElement)).Cast<SpatialElement>().ToList();
+                List<SpatialElementInfo> spatialInfos = GetSpatialElementInfos(document, spatialElements);
 
                 // Levels are walked from lowest to highest elevation, so the JSON children keep
                 // that order.
@@ -371,20 +370,20 @@ namespace ZalteLinRevit.Utilities
                     // listed twice.
                     var elementsForLevel = GetAllElementsBelongToLevel(level, document);
                     var elementsUsed = new List<int>();
-                    if (geometriesObj != null && geometriesObj.Count() > 0)
+                    if (spatialInfos != null && spatialInfos.Count() > 0)
                     {
                         // Spatial elements are matched to the level by LevelId; a room or area on
                         // another level never appears under this one.
-                        List<SpatialElementInfo> spatialInfosForLevel = geometriesObj.Where(x => x.spatialElement.LevelId == level.Id).ToList();
+                        List<SpatialElementInfo> spatialInfosForLevel = spatialInfos.Where(x => x.spatialElement.LevelId == level.Id).ToList();
                         foreach (var spatialInfo in spatialInfosForLevel)
                         {
                             var spatial = spatialInfo.spatialElement;
                             // Anything that is not an Area is labelled Room, including other
                             // SpatialElement kinds.
-                            string Category = spatial is Area ? "Area" : "Room";
+                            string category = spatial is Area ? "Area" : "Room";
                             Hierarchy spatialHierarchy = new Hierarchy
                             {
-                                Category = Category,
+                                Category = category,
                                 Id = spatial.Id.IntegerValue.ToString(),
                                 Text = spatial.Name,
                                 Description = spatial.Name,
@@ -401,25 +400,25 @@ namespace ZalteLinRevit.Utilities
                             {
                                 foreach (var childElement in spatialInfo.ChildrenElements)
                                 {
-                                    var childSpatail = childElement.spatialElement;
-                                    string spatialInfoCategory = childSpatail is Area ? "Area" : "Room";
+                                    var childSpatial = childElement.spatialElement;
+                                    string spatialInfoCategory = childSpatial is Area ? "Area" : "Room";
                                     Hierarchy childHierarchy = new Hierarchy
                                     {
                                         Category = spatialInfoCategory,
-                                        Id = childSpatail.Id.IntegerValue.ToString(),
-                                        Text = childSpatail.Name,
-                                        Description = childSpatail.Name,
-                                        IfcGuid = GetIFcGuid(childSpatail),
-                                        ElementProperties = RetrieveElementProperties(childSpatail),
+                                        Id = childSpatial.Id.IntegerValue.ToString(),
+                                        Text = childSpatial.Name,
+                                        Description = childSpatial.Name,
+                                        IfcGuid = GetIFcGuid(childSpatial),
+                                        ElementProperties = RetrieveElementProperties(childSpatial),
                                         Children = new List<Hierarchy>(),
                                         Polygon = childElement.polygon
                                     };
-                                    elementsUsed.Add(childSpatail.Id.IntegerValue);
+                                    elementsUsed.Add(childSpatial.Id.IntegerValue);
                                     if (childElement.IntersectedElements != null)
                                     {
                                         foreach (var ele in childElement.IntersectedElements)
                                         {
-                                            Hierarchy ct = new Hierarchy
+                                            Hierarchy elementHierarchy = new Hierarchy
                                             {
                                                 Category = ele.Category.Name,
                                                 Id = ele.Id.IntegerValue.ToString(),
@@ -429,7 +428,7 @@ namespace ZalteLinRevit.Utilities
                                                 ElementProperties = RetrieveElementProperties(ele),
                                                 Children = new List<Hierarchy>()
                                             };
-                                            childHierarchy.Children.Add(ct);
+                                            childHierarchy.Children.Add(elementHierarchy);
                                             elementsUsed.Add(ele.Id.IntegerValue);
                                         }
                                     }
@@ -443,7 +442,7 @@ namespace ZalteLinRevit.Utilities
                             {
                                 foreach (var ele in spatialInfo.IntersectedElements)
                                 {
-                                    Hierarchy childs = new Hierarchy
+                                    Hierarchy elementHierarchy = new Hierarchy
                                     {
                                         Category = ele.Category.Name,
                                         Id = ele.Id.IntegerValue.ToString(),
@@ -453,7 +452,7 @@ namespace ZalteLinRevit.Utilities
                                         ElementProperties = RetrieveElementProperties(ele),
                                         Children = new List<Hierarchy>()
                                     };
-                                    spatialHierarchy.Children.Add(childs);
+                                    spatialHierarchy.Children.Add(elementHierarchy);
                                     elementsUsed.Add(ele.Id.IntegerValue);
                                 }
                             }
@@ -521,11 +520,11 @@ namespace ZalteLinRevit.Utilities
         /// </summary>
         private static List<SpatialElementInfo> GetSpatialElementInfos(Document document, List<SpatialElement> spatialElements)
         {
-            List<SpatialElementInfo> geometriesObj = new List<SpatialElementInfo>();
+            List<SpatialElementInfo> spatialInfos = new List<SpatialElementInfo>();
             foreach (var spatial in spatialElements)
             {
                 Polygon polygon;
-                var spentialGeometry = CreateSpatialGeometry(spatial, out polygon);
+                var spatialGeometry = CreateSpatialGeometry(spatial, out polygon);
                 SpatialElementInfo info = new SpatialElementInfo
                 {
                     SpatialId = spatial.Id.IntegerValue,
@@ -533,14 +532,14 @@ namespace ZalteLinRevit.Utilities
                     ChildrenElements = new List<SpatialElementInfo>(),
                     polygon = polygon,
                 };
-                if (spentialGeometry != null)
+                if (spatialGeometry != null)
                 {
-                    info.spatialGeometry = spentialGeometry;
-                    info.IntersectedElements = GetIntersectedElement(document, spatial.LevelId, spentialGeometry);
+                    info.spatialGeometry = spatialGeometry;
+                    info.IntersectedElements = GetIntersectedElement(document, spatial.LevelId, spatialGeometry);
                 }
-                geometriesObj.Add(info);
+                spatialInfos.Add(info);
             }
-            return geometriesObj;
+            return spatialInfos;
         }
 
         /// <summary>
@@ -553,20 +552,20 @@ namespace ZalteLinRevit.Utilities
             polygon = null;
             try
             {
-                IList<IList<BoundarySegment>> boundarys = spatialElement.GetBoundarySegments(new SpatialElementBoundaryOptions());
+                IList<IList<BoundarySegment>> boundaries = spatialElement.GetBoundarySegments(new SpatialElementBoundaryOptions());
                 List<Polygon> polygons = new List<Polygon>();
                 TessellatedShapeBuilder builder = new TessellatedShapeBuilder();
                 // The builder is opened but never used to build anything; the solid comes from the
                 // extrusion below.
                 builder.OpenConnectedFaceSet(true);
                 List<CurveLoop> curveLoops = new List<CurveLoop>();
-                if (boundarys != null && boundarys.Count() > 0)
+                if (boundaries != null && boundaries.Count() > 0)
                 {
-                    foreach (var bundary in boundarys)
+                    foreach (var boundary in boundaries)
                     {
                         List<Curve> curves = new List<Autodesk.Revit.DB.Curve>();
                         List<Vertex> vertexes = new List<Vertex>();
-                        foreach (var curveReg in bundary)
+                        foreach (var curveReg in boundary)
                         {
                             var curve = curveReg.GetCurve();
                             curves.Add(curve);
@@ -665,16 +664,15 @@ namespace ZalteLinRevit.Utilities
             var levels = new List<LevelInfo>();
             var levelCollector = new FilteredElementCollector(document);
             IList<Element> objectList = levelCollector.OfClass(typeof(Level)).ToElements();
-            var spatialElement = new FilteredElementCollector(document).OfClass(typeof(SpatialElement)).Cast<SpatialElement>();
+            var spatialElements = new FilteredElementCollector(document).OfClass(typeof(SpatialElement)).Cast<SpatialElement>();
 
-            // Despite the name, this list holds areas: spatial elements whose category name is
-            // "Areas" and which have a positive area. Matching by category name depends on the
-            // display language.
-            var rooms = spatialElement.Where(x => x.Category.Name == "Areas" && x.Area > 0).ToList();
+            // Areas: spatial elements whose category name is "Areas" and which have a positive
+            // area. Matching by category name depends on the display language.
+            var areas = spatialElements.Where(x => x.Category.Name == "Areas" && x.Area > 0).ToList();
 
             // What remains are rooms and other non-area spatial elements; the name test must match
             // the one above so each element lands in exactly one list.
-            spatialElement = spatialElement.Where(x => x.Category.Name != "Areas").ToList();
+            spatialElements = spatialElements.Where(x => x.Category.Name != "Areas").ToList();
 
             foreach (Element e in objectList)
             {
@@ -686,9 +684,9 @@ namespace ZalteLinRevit.Utilities
 
                     if (level != null)
                     {
-                        if (spatialElement != null)
+                        if (spatialElements != null)
                         {
-                            foreach (var spElement in spatialElement)
+                            foreach (var spElement in spatialElements)
                             {
                                 // Zero-area rooms are left out, which drops unplaced and
                                 // unenclosed rooms.
@@ -706,7 +704,7 @@ namespace ZalteLinRevit.Utilities
                                 }
                             }
                         }
-                        foreach (var spElement in rooms.Where(x => x.LevelId.IntegerValue == e.Id.IntegerValue).ToList())
+                        foreach (var spElement in areas.Where(x => x.LevelId.IntegerValue == e.Id.IntegerValue).ToList())
                         {
                             var area = spElement as Area;
                             IxraTor.Classes.Area areaInfo = new IxraTor.Classes.Area
@@ -735,9 +733,9 @@ namespace ZalteLinRevit.Utilities
         private static List<Vertex> GetVertices(List<XYZ> vertices)
         {
             List<Vertex> vertexes = new List<Vertex>();
-            foreach (XYZ xYZ in vertices)
+            foreach (XYZ point in vertices)
             {
-                vertexes.Add(new Vertex { XCoord = xYZ.X, YCoord = xYZ.Y, ZCoord = xYZ.Z });
+                vertexes.Add(new Vertex { XCoord = point.X, YCoord = point.Y, ZCoord = point.Z });
             }
             return vertexes;
         }
@@ -809,7 +807,7 @@ namespace ZalteLinRevit.Utilities
         /// <param name="viewSheet"></param>
         /// <param name="fileName"></param>
         /// <returns></returns>
-        internal static bool PrintSheetByRevitPDf(Document document, View viewSheet, string fileName = "")
+        internal static bool PrintSheetByRevitPdf(Document document, View viewSheet, string fileName = "")
         {
             try
             {
@@ -876,8 +874,8 @@ namespace ZalteLinRevit.Utilities
                     var viewsPrint = new ViewSet();
                     viewsPrint.Insert(viewPrint);
                     pm.PrintRange = PrintRange.Select;
-                    var vss = pm.ViewSheetSetting;
-                    var currentViewSheetSet = vss.CurrentViewSheetSet;
+                    var viewSheetSetting = pm.ViewSheetSetting;
+                    var currentViewSheetSet = viewSheetSetting.CurrentViewSheetSet;
                     if (currentViewSheetSet is ViewSheetSet)
                     {
                         // The saved set is first cleared and saved before the new view is stored,
@@ -885,16 +883,16 @@ namespace ZalteLinRevit.Utilities
                         if (currentViewSheetSet.Views.Size > 0)
                         {
                             currentViewSheetSet.Views = new ViewSet();
-                            vss.Save();
+                            viewSheetSetting.Save();
                         }
                         currentViewSheetSet.Views = viewsPrint;
-                        vss.Save();
+                        viewSheetSetting.Save();
                     }
                     else if (currentViewSheetSet is InSessionViewSheetSet)
                     {
                         // An in-session set cannot be saved directly, so it is saved under a fixed
                         // name before the view is assigned.
-                        vss.SaveAs("ZalteLinPrinting");
+                        viewSheetSetting.SaveAs("ZalteLinPrinting");
                         currentViewSheetSet.Views = viewsPrint;
                     }
 
@@ -915,7 +913,7 @@ namespace ZalteLinRevit.Utilities
         internal static PrintManager SetPrinterSetting(Document document, View viewSheet)
         {
             var pm = document.PrintManager;
-            pm.SelectNewPrintDriver("ZalteLinPrinter");
+            pm.SelectNewPrintDriver(Global.DriverName);
             pm.PrintRange = PrintRange.Current;
             pm.PrintToFile = true;
             pm.CombinedFile = true;
@@ -942,15 +940,15 @@ namespace ZalteLinRevit.Utilities
             }
             if (viewSheet is ViewSheet)
             {
-                var viewPort = new FilteredElementCollector(document, viewSheet.Id).OfCategory(BuiltInCategory.OST_TitleBlocks).FirstElement() as FamilyInstance;
-                if (viewPort != null)
+                var titleBlock = new FilteredElementCollector(document, viewSheet.Id).OfCategory(BuiltInCategory.OST_TitleBlocks).FirstElement() as FamilyInstance;
+                if (titleBlock != null)
                 {
                     foreach (PaperSize ps in pm.PaperSizes)
                     {
                         // Uses the first paper size whose name appears inside the title block's
                         // name, ignoring case. A size containing "a1" seen before that match
                         // replaces the letter fallback.
-                        if (viewPort.Name.ToLower().Contains(ps.Name.ToLower()))
+                        if (titleBlock.Name.ToLower().Contains(ps.Name.ToLower()))
                         {
                             paperSize = ps;
                             break;
@@ -1076,7 +1074,7 @@ namespace ZalteLinRevit.Utilities
         /// <returns></returns>
         public static BIMPlotDetails GetBimFootPrint(Document document, bool isDrawPipe)
         {
-            BIMPlotDetails bIMPlotDetails = null;
+            BIMPlotDetails bimPlotDetails = null;
             var firstLevel = GetFirstLevel(document);
             // Only view-independent, non-type elements with a category count toward the footprint;
             // rooms, areas, levels, views, sheets, lines and the other listed categories are left
@@ -1102,11 +1100,11 @@ namespace ZalteLinRevit.Utilities
                  )
                  .Select(e => new { element = e, box = e.get_BoundingBox(null) })
                  .Where(x => x.box != null).ToList();
-            List<BoundingBoxXYZ> lis = elements.Select(x => x.box).ToList();
+            List<BoundingBoxXYZ> boxes = elements.Select(x => x.box).ToList();
             // Aggregate with no seed throws InvalidOperationException when no element passes the
             // filter above, and that exception is not caught here. The first element's bounding
             // box is grown in place, so it ends up as the union of all boxes.
-            var result = lis.Aggregate((a, b) =>
+            var result = boxes.Aggregate((a, b) =>
             {
                 JtBoundingBoxXyzExtensionMethods.ExpandToContain(a, b);
                 return a;
@@ -1125,7 +1123,7 @@ namespace ZalteLinRevit.Utilities
             // Unit. For example, a box 30 ft by 20 ft gives Length = 240 + 120 = 360 and Width =
             // 20 * 12 = 240 only when min.Y to max.Y is 30 and min.X to max.X is 20: Length runs
             // along Y and Width along X.
-            bIMPlotDetails = new BIMPlotDetails
+            bimPlotDetails = new BIMPlotDetails
             {
                 Length = vertices[0].DistanceTo(vertices[1]) * 12,
                 Width = vertices[1].DistanceTo(vertices[2]) * 12,
@@ -1158,15 +1156,15 @@ namespace ZalteLinRevit.Utilities
                     t.Start();
                     // Pipes are placed in a closed loop: each pipe ends where the next one starts,
                     // going min/min, min/max, max/max, max/min and back.
-                    Pipe pipe1 = Pipe.Create(document, pipeSystemType, pipeType, firstLevel.Id, new XYZ(min.X, min.Y, 0), new XYZ(min.X, max.Y, 0));
-                    Pipe pipe2 = Pipe.Create(document, pipeSystemType, pipeType, firstLevel.Id, new XYZ(min.X, max.Y, 0), new XYZ(max.X, max.Y, 0));
-                    Pipe pipe3 = Pipe.Create(document, pipeSystemType, pipeType, firstLevel.Id, new XYZ(max.X, max.Y, 0), new XYZ(max.X, min.Y, 0));
-                    Pipe pipe4 = Pipe.Create(document, pipeSystemType, pipeType, firstLevel.Id, new XYZ(max.X, min.Y, 0), new XYZ(min.X, min.Y, 0));
+                    Pipe.Create(document, pipeSystemType, pipeType, firstLevel.Id, new XYZ(min.X, min.Y, 0), new XYZ(min.X, max.Y, 0));
+                    Pipe.Create(document, pipeSystemType, pipeType, firstLevel.Id, new XYZ(min.X, max.Y, 0), new XYZ(max.X, max.Y, 0));
+                    Pipe.Create(document, pipeSystemType, pipeType, firstLevel.Id, new XYZ(max.X, max.Y, 0), new XYZ(max.X, min.Y, 0));
+                    Pipe.Create(document, pipeSystemType, pipeType, firstLevel.Id, new XYZ(max.X, min.Y, 0), new XYZ(min.X, min.Y, 0));
 
                     t.Commit();
                 }
             }
-            return bIMPlotDetails;
+            return bimPlotDetails;
         }
 
 
@@ -1242,7 +1240,7 @@ namespace ZalteLinRevit.Utilities
             }
         }
 
-        private static string CreateBimInfoJson(string rootDirectory, BIMPlotDetails bIMPlotDetails)
+        private static string CreateBimInfoJson(string rootDirectory, BIMPlotDetails bimPlotDetails)
         {
             // The returned path names the file written.
             var filePath = Path.Combine(rootDirectory, "biminfo.json");
@@ -1251,7 +1249,7 @@ namespace ZalteLinRevit.Utilities
                 using (StreamWriter wr = File.CreateText(filePath))
                 {
                     JsonSerializer ser = new JsonSerializer();
-                    ser.Serialize(wr, bIMPlotDetails);
+                    ser.Serialize(wr, bimPlotDetails);
                 }
                 return filePath;
             }
@@ -1269,10 +1267,10 @@ namespace ZalteLinRevit.Utilities
         {
             try
             {
-                FilteredElementCollector collector1 = new FilteredElementCollector(doc);
+                FilteredElementCollector collector = new FilteredElementCollector(doc);
                 // With no pipe types FirstOrDefault gives null, reading Id throws, and null is
                 // returned.
-                return (from elem in collector1.OfClass(typeof(PipeType)).WhereElementIsElementType() select elem).FirstOrDefault().Id;
+                return (from elem in collector.OfClass(typeof(PipeType)).WhereElementIsElementType() select elem).FirstOrDefault().Id;
             }
             catch (Exception exp)
             {
@@ -1288,8 +1286,8 @@ namespace ZalteLinRevit.Utilities
         {
             try
             {
-                FilteredElementCollector collector2 = new FilteredElementCollector(doc);
-                ICollection<Element> systemTypes = collector2.OfClass(typeof(PipingSystemType)).ToList();
+                FilteredElementCollector collector = new FilteredElementCollector(doc);
+                ICollection<Element> systemTypes = collector.OfClass(typeof(PipingSystemType)).ToList();
                 // With no piping system types this returns null the same way.
                 return systemTypes.FirstOrDefault().Id;
             }
