@@ -27,7 +27,7 @@ namespace IxraTor
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        private struct MyStruct
+        private struct CopyDataMessage
         {
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024 * 4)]
             public string Message;
@@ -39,9 +39,9 @@ namespace IxraTor
         public static string Read(IntPtr lParam)
         {
             COPYDATASTRUCT cds = (COPYDATASTRUCT)Marshal.PtrToStructure(lParam, typeof(COPYDATASTRUCT));
-            if (cds.cbData != Marshal.SizeOf(typeof(MyStruct)))
+            if (cds.cbData != Marshal.SizeOf(typeof(CopyDataMessage)))
                 return null;
-            return ((MyStruct)Marshal.PtrToStructure(cds.lpData, typeof(MyStruct))).Message;
+            return ((CopyDataMessage)Marshal.PtrToStructure(cds.lpData, typeof(CopyDataMessage))).Message;
         }
 
         /// <summary>
@@ -72,12 +72,12 @@ namespace IxraTor
         /// </summary>
         public static void Send(IntPtr hWnd, string message)
         {
-            MyStruct myStruct = new MyStruct { Message = message };
-            int size = Marshal.SizeOf(myStruct);
+            CopyDataMessage copyDataMessage = new CopyDataMessage { Message = message };
+            int size = Marshal.SizeOf(copyDataMessage);
             IntPtr pointer = Marshal.AllocHGlobal(size);
             try
             {
-                Marshal.StructureToPtr(myStruct, pointer, false);
+                Marshal.StructureToPtr(copyDataMessage, pointer, false);
                 COPYDATASTRUCT cds = new COPYDATASTRUCT { cbData = size, lpData = pointer };
                 SendMessage(hWnd, WM_COPYDATA, IntPtr.Zero, ref cds);
             }

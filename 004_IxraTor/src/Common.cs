@@ -138,7 +138,7 @@ namespace IxraTor
                 // On failure the exception message is returned in place of a path, so callers
                 // cannot tell the two apart by type. GetDefaultDrive reports a status code
                 // instead.
-                return ex.Message.ToString();
+                return ex.Message;
             }
         }
 
@@ -176,10 +176,10 @@ namespace IxraTor
             // Paths that do not exist are removed from the caller's list itself, so the caller
             // sees its list changed.
             documentPaths.RemoveAll(x => !File.Exists(x));
-            Random newRandom = new Random();
+            Random random = new Random();
             // The name comes from a random non-negative int. A clash with an existing zip in the
             // same folder is not checked.
-            var outPath = Path.Combine(zipDestinationPath, newRandom.Next().ToString() + ".zip");
+            var outPath = Path.Combine(zipDestinationPath, random.Next().ToString() + ".zip");
             using (var zip = new ZipFile())
             {
                 // Duplicate paths are dropped first. false means entries are not stored under
@@ -194,25 +194,25 @@ namespace IxraTor
         /// <summary>
         /// gets Bitmap from executing assembly
         /// </summary>
-        /// <param name="iName"></param>
+        /// <param name="imageName"></param>
         /// <param name="drawingType"></param>
         /// <returns></returns>
-        public static BitmapImage getBitmap(string iName, DrawingType drawingType)
+        public static BitmapImage getBitmap(string imageName, DrawingType drawingType)
         {
             try
             {
-                // Resource name pattern: IxraTor.Resources.<drawingType>.<iName>.bmp. A wrong
+                // Resource name pattern: IxraTor.Resources.<drawingType>.<imageName>.bmp. A wrong
                 // name gives a null stream, and the catch then returns null.
-                var stremIm = Assembly.GetExecutingAssembly().GetManifestResourceStream($"IxraTor.Resources.{drawingType.ToString()}.{iName}.bmp");
-                var imgPanner = new BitmapImage();
-                imgPanner.BeginInit();
-                imgPanner.StreamSource = stremIm;
+                var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream($"IxraTor.Resources.{drawingType.ToString()}.{imageName}.bmp");
+                var image = new BitmapImage();
+                image.BeginInit();
+                image.StreamSource = stream;
                 // OnLoad reads the whole stream during EndInit, and Freeze makes the image usable
                 // across threads.
-                imgPanner.CacheOption = BitmapCacheOption.OnLoad;
-                imgPanner.EndInit();
-                imgPanner.Freeze();
-                return imgPanner;
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.EndInit();
+                image.Freeze();
+                return image;
             }
             catch (Exception)
             {
@@ -223,17 +223,16 @@ namespace IxraTor
         /// <summary>
         /// Stream of Image from Embedded Resource
         /// </summary>
-        /// <param name="iName"></param>
+        /// <param name="imageName"></param>
         /// <param name="drawingType"></param>
         /// <returns></returns>
-        public static Stream getStreamOfImageFromResource(string iName, DrawingType drawingType)
+        public static Stream getStreamOfImageFromResource(string imageName, DrawingType drawingType)
         {
             try
             {
                 // Returns null when no embedded .png matches the name; no exception is raised for
                 // a missing resource.
-                var stremIm = Assembly.GetExecutingAssembly().GetManifestResourceStream($"IxraTor.Resources.{drawingType.ToString()}.{iName}.png");
-                return stremIm;
+                return Assembly.GetExecutingAssembly().GetManifestResourceStream($"IxraTor.Resources.{drawingType.ToString()}.{imageName}.png");
             }
             catch (Exception)
             {
@@ -275,7 +274,7 @@ namespace IxraTor
             catch (Exception ex)
             {
                 var msg = new LogMessage();
-                msg.Message = ex.Message.ToString();
+                msg.Message = ex.Message;
                 msg.MsgStatusCode = StatusCode.Error;
                 return msg;
             }
@@ -291,12 +290,12 @@ namespace IxraTor
         {
             // Returns an empty string when the folder cannot be created, so callers must check for
             // that before using the path.
-            var resp = GetDefaultDrive(drawingType, version);
-            if (resp.MsgStatusCode == StatusCode.Success)
+            var defaultDrive = GetDefaultDrive(drawingType, version);
+            if (defaultDrive.MsgStatusCode == StatusCode.Success)
             {
-                if (!Directory.Exists(resp.Message))
-                    Directory.CreateDirectory(resp.Message);
-                var trackingPath = Path.Combine(resp.Message, CoreGlobal.TrackingFileName);
+                if (!Directory.Exists(defaultDrive.Message))
+                    Directory.CreateDirectory(defaultDrive.Message);
+                var trackingPath = Path.Combine(defaultDrive.Message, CoreGlobal.TrackingFileName);
                 return trackingPath;
             }
             else

@@ -7,7 +7,7 @@ using System.Linq;
 namespace IxraTor
 {
     /// <summary>
-    /// tracking file for prarent model | tracking file for preparing model
+    /// One record of the local tracking file: a drive file with its project, folder and reference ids.
     /// </summary>
     public class DriveFileInfo
     {
@@ -51,17 +51,17 @@ namespace IxraTor
             {
                 // A missing file yields null, and a fresh list is started; an existing file that
                 // cannot be read is not written over, so its records are kept.
-                var fileInfoLIst = ReadFileTrackingJson(path);
-                if (fileInfoLIst == null && File.Exists(path))
+                var fileInfoList = ReadFileTrackingJson(path);
+                if (fileInfoList == null && File.Exists(path))
                     return false;
-                if (fileInfoLIst == null)
-                    fileInfoLIst = new List<DriveFileInfo>();
-                fileInfoLIst.RemoveAll(x => x.FileId == driveFileInfo.FileId);
-                fileInfoLIst.Add(driveFileInfo);
+                if (fileInfoList == null)
+                    fileInfoList = new List<DriveFileInfo>();
+                fileInfoList.RemoveAll(x => x.FileId == driveFileInfo.FileId);
+                fileInfoList.Add(driveFileInfo);
                 using (StreamWriter file = File.CreateText(path))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(file, fileInfoLIst);
+                    serializer.Serialize(file, fileInfoList);
                 }
                 return true;
             }
@@ -103,16 +103,16 @@ namespace IxraTor
             // Matching is a case-insensitive test of the whole name without its extension, so
             // "Plan A" matches "Plan A.dwg" but not "Plan A2.dwg". The first hit wins.
             fileName = Path.GetFileNameWithoutExtension(fileName);
-            var fileInfoLIst = ReadFileTrackingJson(path);
-            if (fileInfoLIst == null)
+            var fileInfoList = ReadFileTrackingJson(path);
+            if (fileInfoList == null)
                 return null;
             try
             {
                 // A folderId of 0 means the folder is ignored and only the project is matched.
                 if (folderId == 0)
-                    return fileInfoLIst.Where(x => Path.GetFileNameWithoutExtension(x.FileName).ToLower() == fileName.ToLower() && x.ProjectId == projectId).First();
+                    return fileInfoList.Where(x => Path.GetFileNameWithoutExtension(x.FileName).ToLower() == fileName.ToLower() && x.ProjectId == projectId).First();
                 else
-                    return fileInfoLIst.Where(x => Path.GetFileNameWithoutExtension(x.FileName).ToLower() == fileName.ToLower() && x.ProjectId == projectId && x.FolderId == folderId).First();
+                    return fileInfoList.Where(x => Path.GetFileNameWithoutExtension(x.FileName).ToLower() == fileName.ToLower() && x.ProjectId == projectId && x.FolderId == folderId).First();
             }
             catch
             {
@@ -124,17 +124,17 @@ namespace IxraTor
         /// <summary>
         /// gets file info by file id
         /// </summary>
-        /// <param name="fileid"></param>
+        /// <param name="fileId"></param>
         /// <param name="path"></param>
         /// <returns></returns>
-        internal static DriveFileInfo GetFileInfo(long fileid, string path)
+        internal static DriveFileInfo GetFileInfo(long fileId, string path)
         {
-            var fileInfoLIst = ReadFileTrackingJson(path);
-            if (fileInfoLIst == null)
+            var fileInfoList = ReadFileTrackingJson(path);
+            if (fileInfoList == null)
                 return null;
             try
             {
-                return fileInfoLIst.Where(x => x.FileId == fileid).First();
+                return fileInfoList.Where(x => x.FileId == fileId).First();
             }
             catch
             {
@@ -154,16 +154,16 @@ namespace IxraTor
             // Searches in two directions. If fileId is the 3D model referenced by a record, that
             // record's FileId (the PDF) is returned. If fileId is the record itself, its
             // ReferenceFileId is returned. 0 means none was found.
-            var fileInfoLIst = ReadFileTrackingJson(path);
-            if (fileInfoLIst == null)
+            var fileInfoList = ReadFileTrackingJson(path);
+            if (fileInfoList == null)
                 return 0;
             try
             {
-                var fileInfo = fileInfoLIst.Where(x => x.ProjectId == projectId && x.ReferenceFileId == fileId).FirstOrDefault();  // project id && references field values are equal to file id (i.e 3d model file)
+                var fileInfo = fileInfoList.Where(x => x.ProjectId == projectId && x.ReferenceFileId == fileId).FirstOrDefault();  // project id && references field values are equal to file id (i.e 3d model file)
                 if (fileInfo != null)
                     return fileInfo.FileId;  // PDF File id
 
-                fileInfo = fileInfoLIst.Where(x => x.ProjectId == projectId && x.FileId == fileId && (x.ReferenceFileId > 0)).FirstOrDefault();  // project id && file id && reference is not equal to zero
+                fileInfo = fileInfoList.Where(x => x.ProjectId == projectId && x.FileId == fileId && (x.ReferenceFileId > 0)).FirstOrDefault();  // project id && file id && reference is not equal to zero
                 if (fileInfo != null)
                     return fileInfo.ReferenceFileId; // returns 3D file id
 

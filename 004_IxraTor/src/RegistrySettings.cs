@@ -11,24 +11,24 @@ namespace IxraTor
         /// <summary>
         /// Set registry value
         /// </summary>
-        /// <param name="iValue"></param>
+        /// <param name="savePath"></param>
         /// <param name="productVersion"></param>
-        public static void SetRegistryValues(string iValue, string productVersion)
+        public static void SetRegistryValues(string savePath, string productVersion)
         {
             // The key path ends with the product version, so each version keeps its own SavePath.
-            RegistryKey registryKeyDet = Registry.CurrentUser.OpenSubKey($@"SOFTWARE\Autodesk\Revit\Shortcuts\{"ZalteLin"}\{productVersion}", true);
+            RegistryKey registryKey = Registry.CurrentUser.OpenSubKey($@"SOFTWARE\Autodesk\Revit\Shortcuts\ZalteLin\{productVersion}", true);
             var name = "SavePath";
-            if (registryKeyDet != null)
+            if (registryKey != null)
             {
-                registryKeyDet.SetValue(name, iValue, RegistryValueKind.String);
-                registryKeyDet.Close();
+                registryKey.SetValue(name, savePath, RegistryValueKind.String);
+                registryKey.Close();
             }
             else
             {
                 // CreateSubKey also creates any missing parent keys along the path.
-                registryKeyDet = Registry.CurrentUser.CreateSubKey($@"SOFTWARE\Autodesk\Revit\Shortcuts\{"ZalteLin"}\{productVersion}");
-                registryKeyDet.SetValue(name, iValue, RegistryValueKind.String);
-                registryKeyDet.Close();
+                registryKey = Registry.CurrentUser.CreateSubKey($@"SOFTWARE\Autodesk\Revit\Shortcuts\ZalteLin\{productVersion}");
+                registryKey.SetValue(name, savePath, RegistryValueKind.String);
+                registryKey.Close();
             }
         }
 
@@ -40,13 +40,13 @@ namespace IxraTor
         public static string GetRegistryValue(string productVersion)
         {
             String value = null;
-            RegistryKey registryKeyDet = Registry.CurrentUser.OpenSubKey($@"SOFTWARE\Autodesk\Revit\Shortcuts\{"ZalteLin"}\{productVersion}");
-            if (registryKeyDet != null)
+            RegistryKey registryKey = Registry.CurrentUser.OpenSubKey($@"SOFTWARE\Autodesk\Revit\Shortcuts\ZalteLin\{productVersion}");
+            if (registryKey != null)
             {
                 // If the key exists but SavePath is missing, GetValue returns null and ToString
                 // throws.
-                value = registryKeyDet.GetValue("SavePath").ToString();
-                registryKeyDet.Close();
+                value = registryKey.GetValue("SavePath").ToString();
+                registryKey.Close();
             }
             return value;
         }
@@ -56,18 +56,18 @@ namespace IxraTor
         /// </summary>
         public static void SetZalteLinPrinterByPassValue()
         {
-            RegistryKey registryKeyDet = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\ZalteLinPrinter", true);
-            if (registryKeyDet != null)
+            RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\ZalteLinPrinter", true);
+            if (registryKey != null)
             {
                 // Stored as the string "1", not as a DWORD.
-                registryKeyDet.SetValue("BypassSaveAs", "1", RegistryValueKind.String);
-                registryKeyDet.Close();
+                registryKey.SetValue("BypassSaveAs", "1", RegistryValueKind.String);
+                registryKey.Close();
             }
             else
             {
-                registryKeyDet = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ZalteLinPrinter");
-                registryKeyDet.SetValue("BypassSaveAs", "1", RegistryValueKind.String);
-                registryKeyDet.Close();
+                registryKey = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ZalteLinPrinter");
+                registryKey.SetValue("BypassSaveAs", "1", RegistryValueKind.String);
+                registryKey.Close();
             }
         }
 
@@ -77,17 +77,17 @@ namespace IxraTor
         /// <param name="pdfPath"></param>
         public static void SetZalteLinPrinterPrintPath(string pdfPath)
         {
-            RegistryKey registryKeyDet = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\ZalteLinPrinter", true);
-            if (registryKeyDet != null)
+            RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\ZalteLinPrinter", true);
+            if (registryKey != null)
             {
-                registryKeyDet.SetValue("OutputFile", pdfPath, RegistryValueKind.String);
-                registryKeyDet.Close();
+                registryKey.SetValue("OutputFile", pdfPath, RegistryValueKind.String);
+                registryKey.Close();
             }
             else
             {
-                registryKeyDet = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ZalteLinPrinter");
-                registryKeyDet.SetValue("OutputFile", pdfPath, RegistryValueKind.String);
-                registryKeyDet.Close();
+                registryKey = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ZalteLinPrinter");
+                registryKey.SetValue("OutputFile", pdfPath, RegistryValueKind.String);
+                registryKey.Close();
             }
         }
     }

@@ -14,7 +14,7 @@ namespace IxraTor
         /// <summary>
         /// Excluded from JSON; it only names a screen control.
         /// </summary>
-        [JsonIgnore]  // control are used to get screen refeares (no need of the data)
+        [JsonIgnore]  // the sheet's control on screen; not stored
         public string SheetControlName { get; set; }
         public string FileName { get; set; }
         [JsonIgnore]

@@ -32,15 +32,15 @@ namespace IxraTor.API
             // Points the AppDomain at the plugin's own config file so appSettings are read from it
             // rather than the host's config.
             AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", "AutoDeskPlugin.dll.config");
-            string configvalue = ConfigurationManager.AppSettings.Get(keyName);
-            if (string.IsNullOrEmpty(configvalue))
+            string configValue = ConfigurationManager.AppSettings.Get(keyName);
+            if (string.IsNullOrEmpty(configValue))
             {
 
-                configvalue = defaultValue;
+                configValue = defaultValue;
             }
             // Trim runs after the fallback, so a default with surrounding spaces is trimmed too.
-            configvalue = configvalue.Trim();
-            return configvalue;
+            configValue = configValue.Trim();
+            return configValue;
 
         }
 
@@ -65,13 +65,13 @@ namespace IxraTor.API
             CoreGlobal.WriteLog("Project Picker :" + request.Address.GetLeftPart(UriPartial.Path));
             using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
             {
-                using (StreamReader streamreader = new StreamReader(response.GetResponseStream(), true))
+                using (StreamReader streamReader = new StreamReader(response.GetResponseStream(), true))
                 {
-                    var usermasterdata = JsonConvert.DeserializeObject<ResultsWithStatusCode<string>>(streamreader.ReadToEnd());
-                    if (usermasterdata.Status == StatusCode.Success)
+                    var result = JsonConvert.DeserializeObject<ResultsWithStatusCode<string>>(streamReader.ReadToEnd());
+                    if (result.Status == StatusCode.Success)
                     {
 
-                        resultdata = usermasterdata.Data;
+                        resultdata = result.Data;
 
 
                     }
@@ -93,13 +93,13 @@ namespace IxraTor.API
             CoreGlobal.WriteLog("OpenFileUI :" + request.Address.GetLeftPart(UriPartial.Path));
             using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
             {
-                using (StreamReader streamreader = new StreamReader(response.GetResponseStream(), true))
+                using (StreamReader streamReader = new StreamReader(response.GetResponseStream(), true))
                 {
-                    var usermasterdata = JsonConvert.DeserializeObject<ResultsWithStatusCode<string>>(streamreader.ReadToEnd());
-                    if (usermasterdata.Status == StatusCode.Success)
+                    var result = JsonConvert.DeserializeObject<ResultsWithStatusCode<string>>(streamReader.ReadToEnd());
+                    if (result.Status == StatusCode.Success)
                     {
 
-                        resultdata = usermasterdata.Data;
+                        resultdata = result.Data;
 
 
                     }
@@ -111,9 +111,9 @@ namespace IxraTor.API
 
         public static string GenerateSketchUrl(long contentId, string navigateUrl)
         {
-            var resulturl = new Uri(GetBaseUrl());
+            var baseUri = new Uri(GetBaseUrl());
 
-            string sketchUrl = string.Format("{0}{1}/EnterpriseDesktop/DesktopClientUI/AppZoneV2/appholder/#editor/?fileId={2}", resulturl.GetLeftPart(UriPartial.Scheme), navigateUrl, contentId);
+            string sketchUrl = string.Format("{0}{1}/EnterpriseDesktop/DesktopClientUI/AppZoneV2/appholder/#editor/?fileId={2}", baseUri.GetLeftPart(UriPartial.Scheme), navigateUrl, contentId);
           CoreGlobal.WriteLog("sketchUrl :" + sketchUrl);
             return sketchUrl;
 
@@ -126,17 +126,13 @@ namespace IxraTor.API
         /// </summary>
         public static string GetZoneSessionId(string tokenId,string navigateUrl)
         {
-            var result = string.Empty;
-            result = CallHttpWebGetRequest(GetBaseUrl() + "Editor/Filesmode/GetZoneSessionId?navigateURL="+ navigateUrl + "&globalId=" + tokenId);
-            return result;
+            return CallHttpWebGetRequest(GetBaseUrl() + "Editor/Filesmode/GetZoneSessionId?navigateURL="+ navigateUrl + "&globalId=" + tokenId);
            
         }
 
         public static string GetZoneProjectId(string projectSessionId, string projectUid)
         {
-            var result = string.Empty;
-            result = CallHttpWebGetRequest(GetBaseUrl() + "Editor/Filesmode/GetZoneProjectId?projectUId=" + projectUid + "&sessionId=" + projectSessionId);
-            return result;
+            return CallHttpWebGetRequest(GetBaseUrl() + "Editor/Filesmode/GetZoneProjectId?projectUId=" + projectUid + "&sessionId=" + projectSessionId);
 
         }
 
@@ -159,13 +155,13 @@ namespace IxraTor.API
             CoreGlobal.WriteLog("getSaveAsUI :" + request.Address.GetLeftPart(UriPartial.Path));
             using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
             {
-                using (StreamReader streamreader = new StreamReader(response.GetResponseStream(), true))
+                using (StreamReader streamReader = new StreamReader(response.GetResponseStream(), true))
                 {
-                    var usermasterdata = JsonConvert.DeserializeObject<ResultsWithStatusCode<string>>(streamreader.ReadToEnd());
-                    if (usermasterdata.Status == StatusCode.Success)
+                    var result = JsonConvert.DeserializeObject<ResultsWithStatusCode<string>>(streamReader.ReadToEnd());
+                    if (result.Status == StatusCode.Success)
                     {
 
-                        resultdata = usermasterdata.Data;
+                        resultdata = result.Data;
 
 
                     }
@@ -196,7 +192,7 @@ namespace IxraTor.API
          
             string inputData = JsonConvert.SerializeObject(jsonData, Formatting.Indented);
 
-            HttpContent jsontContent = new StringContent(inputData);
+            HttpContent jsonContent = new StringContent(inputData);
             HttpContent fileStreamContent = new StreamContent(stream);
             fileStreamContent.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
             {
@@ -209,7 +205,7 @@ namespace IxraTor.API
             {
                 using (var formData = new MultipartFormDataContent())
                 {
-                    formData.Add(jsontContent, "inputData");
+                    formData.Add(jsonContent, "inputData");
                     formData.Add(fileStreamContent);
                     // .Result blocks on the async call; any network failure surfaces as an
                     // AggregateException to the caller.
@@ -279,7 +275,7 @@ namespace IxraTor.API
             // Masks the session id in the logged payload.
             string logData = string.IsNullOrEmpty(sessionId) ? inputData : inputData.Replace(sessionId, "***");
             CoreGlobal.WriteLog("SaveFile Input :" + logData);
-            HttpContent jsontContent = new StringContent(inputData);
+            HttpContent jsonContent = new StringContent(inputData);
             HttpContent fileStreamContent = new StreamContent(stream);
             fileStreamContent.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
             {
@@ -297,7 +293,7 @@ namespace IxraTor.API
 
                     using (var formData = new MultipartFormDataContent())
                     {
-                        formData.Add(jsontContent, "inputData");
+                        formData.Add(jsonContent, "inputData");
 
                         formData.Add(fileStreamContent);
 
@@ -389,12 +385,12 @@ namespace IxraTor.API
                 jsonData.Add("folderType", 2);
                 string inputData = JsonConvert.SerializeObject(jsonData, Formatting.Indented);
                 CoreGlobal.WriteLog("AddFolders Input :" + inputData);
-                HttpContent jsontContent = new StringContent(inputData);
+                HttpContent jsonContent = new StringContent(inputData);
               
                 using (HttpClient client = new HttpClient())
                 {
 
-                    var asyncResultForGet = client.PostAsync(apiPathForGet, jsontContent);
+                    var asyncResultForGet = client.PostAsync(apiPathForGet, jsonContent);
                     var readResult = asyncResultForGet.Result.Content.ReadAsStringAsync();
 
                     if (asyncResultForGet.Result.IsSuccessStatusCode)
@@ -426,8 +422,8 @@ namespace IxraTor.API
                 webRequest.Method = "GET";
                 // The response is disposed so its connection goes back to the pool; an error
                 // status throws a WebException.
-                using (HttpWebResponse webResposne = (HttpWebResponse)webRequest.GetResponse())
-                    return new StreamReader(webResposne.GetResponseStream()).ReadToEnd();
+                using (HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse())
+                    return new StreamReader(webResponse.GetResponseStream()).ReadToEnd();
             }
             return null;
         }
@@ -435,14 +431,14 @@ namespace IxraTor.API
         /// Sends a request to the URL with path and query stripped; any WebException, including a
         /// 404 from the root, counts as unavailable.
         /// </summary>
-        private static bool IsWebSiteAvailable(string Url)
+        private static bool IsWebSiteAvailable(string url)
         {
-            Uri uri = new Uri(Url);
+            Uri uri = new Uri(url);
             var path = uri.PathAndQuery;
-            var combine = uri.ToString().Replace(path, "");
+            var rootUrl = uri.ToString().Replace(path, "");
             var results = string.Empty;
 
-            WebRequest request = WebRequest.Create(combine);
+            WebRequest request = WebRequest.Create(rootUrl);
             try
             {
                 using (WebResponse response = request.GetResponse())
@@ -463,7 +459,7 @@ namespace IxraTor.API
         /// </summary>
         public static bool IsHierarchyAvailable(string navigateurl,string tokenId,string fileId,string appZoneSession)
         {
-            var ishh = false;
+            var isAvailable = false;
             var apiPathForGet = new Uri("https://" + navigateurl + "/EnterpriseDesktop/ProjectLocations/ProjectLocations/IsLocationHierarchyActiveForItem?"
                                             + "itemId=" + fileId + "&sessionId=" + appZoneSession);
             using (HttpClient client = new HttpClient())
@@ -476,22 +472,22 @@ namespace IxraTor.API
                 {
                     if (!string.IsNullOrEmpty(readResult.Result))
                     {
-                        ishh = readResult.Result.ToLower().Trim() == "true" ? true : false;
+                        isAvailable = readResult.Result.ToLower().Trim() == "true";
                     }
                 }
             }
              
-            return ishh;
+            return isAvailable;
         }
 
         /// <summary>
-        /// Returns an empty ResultSet1 rather than null on a non-success status or an empty body;
-        /// transport errors throw.
+        /// Returns an empty ValuesResultSet rather than null on a non-success status or an empty
+        /// body; transport errors throw.
         /// </summary>
-        public static ResultSet1<Hierarchy> GetHierarchy(string navigateurl, string tokenId, string fileId, string appZoneSessionId)
+        public static ValuesResultSet<Hierarchy> GetHierarchy(string navigateurl, string tokenId, string fileId, string appZoneSessionId)
         {
 
-            ResultSet1<Hierarchy> resultSet = new ResultSet1<Hierarchy>();
+            ValuesResultSet<Hierarchy> resultSet = new ValuesResultSet<Hierarchy>();
 
             var apiPathForGet = new Uri("https://" + navigateurl + "/EnterpriseDesktop/projectlocations/projectlocations/GetBIMLevelsByObjectId?"
                                             + "itemId=" + fileId + "&isRerun=false&sessionId=" + appZoneSessionId);
@@ -505,7 +501,7 @@ namespace IxraTor.API
                 {
                     if (!string.IsNullOrEmpty(readResult.Result))
                     {
-                        resultSet = JsonConvert.DeserializeObject<ResultSet1<Hierarchy>>(readResult.Result);
+                        resultSet = JsonConvert.DeserializeObject<ValuesResultSet<Hierarchy>>(readResult.Result);
                     }
                 }
             }
@@ -522,13 +518,13 @@ namespace IxraTor.API
             CoreGlobal.WriteLog("DownloadFile :" + request.Address.GetLeftPart(UriPartial.Path));
             using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
             {
-                using (StreamReader streamreader = new StreamReader(response.GetResponseStream(), true))
+                using (StreamReader streamReader = new StreamReader(response.GetResponseStream(), true))
                 {
-                    var usermasterdata = JsonConvert.DeserializeObject<ResultsWithStatusCode<DownloadDetails>>(streamreader.ReadToEnd());
-                    if (usermasterdata.Status == StatusCode.Success)
+                    var result = JsonConvert.DeserializeObject<ResultsWithStatusCode<DownloadDetails>>(streamReader.ReadToEnd());
+                    if (result.Status == StatusCode.Success)
                     {
 
-                        return usermasterdata.Data;
+                        return result.Data;
 
 
                     }

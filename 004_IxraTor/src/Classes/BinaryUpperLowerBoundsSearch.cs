@@ -32,11 +32,11 @@ namespace IxraTor.Classes
         /// <param name="minPoint"></param>
         /// <param name="maxPoint"></param>
         /// <param name="elements"></param>
-        /// <param name="axe"></param>
+        /// <param name="axis"></param>
         /// <returns></returns>
-        public XYZ[] GetBoundaries(XYZ minPoint, XYZ maxPoint, ICollection<ElementId> elements, Direction axe)
+        public XYZ[] GetBoundaries(XYZ minPoint, XYZ maxPoint, ICollection<ElementId> elements, Direction axis)
         {
-            switch (axe)
+            switch (axis)
             {
                 case Direction.X:
                     direction = XYZ.BasisX;
@@ -50,12 +50,12 @@ namespace IxraTor.Classes
             }
             // The start and end coordinates along the axis. The parts on the other axes are kept
             // in min and max, so outlines keep their full width off-axis.
-            double sign = minPoint.Projection(direction);
-            double zn = maxPoint.Projection(direction);
+            double start = minPoint.Projection(direction);
+            double end = maxPoint.Projection(direction);
 
-            min = minPoint - sign * direction;
-            max = maxPoint - zn * direction;
-            double[] range = UpperLower(sign, zn, elements);
+            min = minPoint - start * direction;
+            max = maxPoint - end * direction;
+            double[] range = UpperLower(start, end, elements);
 
             // Example: along X from 0 to 10, a result of {2,7} gives min moved to x=2 and max
             // moved to x=7.
@@ -63,7 +63,7 @@ namespace IxraTor.Classes
         }
 
         /// <summary>
-        /// Resives contains elements in input segment
+        /// Receives the elements within the input segment
         /// </summary>
         /// <param name="lower"></param>
         /// <param name="upper"></param>
@@ -78,7 +78,7 @@ namespace IxraTor.Classes
         }
 
         /// <summary>
-        /// Divides segment and resives information about segments that contains elements
+        /// Divides the segment and receives information about segments that contains elements
         /// </summary>
         /// <param name="lower"></param>
         /// <param name="upper"></param>
@@ -104,7 +104,7 @@ namespace IxraTor.Classes
         }
 
         /// <summary>
-        /// Searchs precision of lower bounder
+        /// Searches the lower bound to precision
         /// </summary>
         /// <param name="lower"></param>
         /// <param name="upper"></param>
@@ -129,7 +129,7 @@ namespace IxraTor.Classes
         }
 
         /// <summary>
-        /// Searchs precision of upper bounder
+        /// Searches the upper bound to precision
         /// </summary>
         /// <param name="lower"></param>
         /// <param name="upper"></param>

@@ -239,17 +239,17 @@ namespace IxraTor.Classes
                             {
                                 // The child lookup uses the first match by Id, so a duplicated
                                 // child Id in the second tree counts only once.
-                                var txt = jsonSecond[i].Children.Where(y => y.Id == x.Id).FirstOrDefault();
-                                if (txt == null)
+                                var matchingChild = jsonSecond[i].Children.Where(y => y.Id == x.Id).FirstOrDefault();
+                                if (matchingChild == null)
                                 {
                                     x.Status = NodeStatus.Removed.ToString();
                                     isRemoved = true;
                                 }
-                                else if (txt.Text.Trim() != x.Text.Trim())
+                                else if (matchingChild.Text.Trim() != x.Text.Trim())
                                 {
                                     // The trimmed new text replaces the old one, so the earlier
                                     // child text is no longer available in the result.
-                                    x.Text = txt.Text.Trim();
+                                    x.Text = matchingChild.Text.Trim();
                                     x.Status = NodeStatus.Updated.ToString();
                                     isUpdated = true;
                                 }

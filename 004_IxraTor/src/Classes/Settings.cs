@@ -59,26 +59,26 @@ namespace IxraTor.Classes
             {
                 // The file name is the file id, so each file holds a list that should contain at
                 // most one entry with that id.
-                var setting = ReadSettingJson(pathString);
-                if (setting != null)
+                var settingsList = ReadSettingJson(pathString);
+                if (settingsList != null)
                 {
                     //Remove existing config
-                    setting.RemoveAll(x => x.ZalteLinFileId == settings.ZalteLinFileId);
+                    settingsList.RemoveAll(x => x.ZalteLinFileId == settings.ZalteLinFileId);
                 }
                 else
                 {
-                    setting = new List<Settings>();
+                    settingsList = new List<Settings>();
                 }
                 // The new settings replace any earlier entry with the same id instead of being
                 // merged with it.
-                setting.Add(settings);
+                settingsList.Add(settings);
 
                 // File.CreateText truncates an existing file, so the whole list is rewritten on
                 // every save.
                 using (StreamWriter sw = File.CreateText(pathString))
                 {
                     var serializer = new JsonSerializer();
-                    serializer.Serialize(sw, setting);
+                    serializer.Serialize(sw, settingsList);
                 }
             }
             catch
@@ -98,13 +98,13 @@ namespace IxraTor.Classes
             // be found; for example id 42 reads "42.json" in the given folder.
             var pathString = Path.Combine(path, zalteLinFileId.ToString() + ".json");
 
-            var settinsList = ReadSettingJson(pathString);
+            var settingsList = ReadSettingJson(pathString);
 
-            if (settinsList != null)
+            if (settingsList != null)
             {
                 // The result is null when the file is missing, unreadable, or contains no entry
                 // with this id.
-                return settinsList.Where(x => x.ZalteLinFileId == zalteLinFileId).FirstOrDefault();
+                return settingsList.Where(x => x.ZalteLinFileId == zalteLinFileId).FirstOrDefault();
             }
             return null;
 

@@ -5,9 +5,9 @@ namespace IxraTor.API
     /// <summary>
     /// The JSON keys are lower-case; Values starts as default(T) and Message starts empty.
     /// </summary>
-    public class ResultSet1<T>
+    public class ValuesResultSet<T>
     {
-        public ResultSet1()
+        public ValuesResultSet()
         {
             this.Values = default(T);
             this.Message = string.Empty;
