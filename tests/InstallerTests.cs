@@ -52,7 +52,7 @@ namespace Tests
         public void HostsAreFoundByTheirRegistryEntries()
         {
             Dispose();
-            Assert.Null(Utilities.CheckAvailabelAutodeskSoftware());
+            Assert.Null(Utilities.CheckAvailableAutodeskSoftware());
 
             Write(@"SOFTWARE\Autodesk\AutoCAD\R24.3\ACAD-7101:409", "Location", "/opt/AutoCAD 2024/R2");
             Write(@"SOFTWARE\Autodesk\AutoCAD\R21.0\ACAD-0001:409", "Location", "/opt/AutoCAD 2017");
@@ -62,7 +62,7 @@ namespace Tests
             Write(@"SOFTWARE\Autodesk\Revit\2021\REVIT-05:0409", "InstallationLocation", "/opt/Revit 2021/");
             Write(@"SOFTWARE\Autodesk\Revit\2021\REVIT-06:0409", "InstallationLocation", "/opt/Revit 2021/");
 
-            var found = Utilities.CheckAvailabelAutodeskSoftware();
+            var found = Utilities.CheckAvailableAutodeskSoftware();
             Assert.Equal("/opt/AutoCAD 2024/", found["AutoCAD 2024"]);
             Assert.Equal("/opt/AutoCAD 2017", found["AutoCAD 2017"]);
             Assert.Equal("/opt/Revit 2024/", found["Revit 2024"]);

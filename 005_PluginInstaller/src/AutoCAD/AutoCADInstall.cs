@@ -11,57 +11,57 @@ namespace PluginInstaller.AutoCAD
     {
 
         /// <summary>
-        /// Installs the bundle under a folder named "ApplicationPlugins" beside iInstallPath, after
-        /// deleting iInstallPath's numbered version subfolder.
+        /// Installs the bundle under a folder named "ApplicationPlugins" beside installPath, after
+        /// deleting installPath's numbered version subfolder.
         /// </summary>
-        public static bool InstallForAutoCAD(string iAcadVersion, string iInstallPath)
+        public static bool InstallForAutoCAD(string acadVersion, string installPath)
         {
             // Takes the first run of digits in the version string, or an empty string when there
             // is none.
-            var versionNumber = Regex.Match(iAcadVersion, @"\d+").Value;
+            var versionNumber = Regex.Match(acadVersion, @"\d+").Value;
 
             // delete older plugin directory
-            var delPath = Path.Combine(iInstallPath, versionNumber);
+            var delPath = Path.Combine(installPath, versionNumber);
             Utilities.DeleteOldFiles(delPath);
 
-            // The bundle goes next to iInstallPath, not under it, so iInstallPath must not end in
+            // The bundle goes next to installPath, not under it, so installPath must not end in
             // a separator.
-            iInstallPath = Path.GetDirectoryName(iInstallPath) + "\\ApplicationPlugins";
+            installPath = Path.GetDirectoryName(installPath) + "\\ApplicationPlugins";
 
-            Directory.CreateDirectory(iInstallPath);
+            Directory.CreateDirectory(installPath);
 
-            iInstallPath = Path.Combine(iInstallPath, "TalveZo.bundle");
+            installPath = Path.Combine(installPath, "TalveZo.bundle");
 
-            Directory.CreateDirectory(iInstallPath);
+            Directory.CreateDirectory(installPath);
 
-            iInstallPath = Path.Combine(iInstallPath, "Contents");
-            Directory.CreateDirectory(iInstallPath);
+            installPath = Path.Combine(installPath, "Contents");
+            Directory.CreateDirectory(installPath);
 
-            var resourcePath = Path.Combine(iInstallPath, "Resources");
+            var resourcePath = Path.Combine(installPath, "Resources");
             Directory.CreateDirectory(resourcePath);
-            Directory.CreateDirectory(Path.Combine(iInstallPath, "Help"));
+            Directory.CreateDirectory(Path.Combine(installPath, "Help"));
 
-            Directory.CreateDirectory(Path.Combine(iInstallPath, "Windows"));
+            Directory.CreateDirectory(Path.Combine(installPath, "Windows"));
             // Each version keeps its own library folder under Contents\Windows, so installing one
             // version leaves the others in place.
-            var dirPath = Path.Combine(iInstallPath, "Windows", versionNumber);
+            var dirPath = Path.Combine(installPath, "Windows", versionNumber);
             if (Directory.Exists(dirPath))
             {
                 Directory.Delete(dirPath, true);
             }
             Directory.CreateDirectory(dirPath);
 
-            return CopyFilesForAutoCAD(iAcadVersion, dirPath, resourcePath);
+            return CopyFilesForAutoCAD(acadVersion, dirPath, resourcePath);
         }
 
-        private static bool CopyFilesForAutoCAD(string iAcadVersion, string dirPath, string resourcePath)
+        private static bool CopyFilesForAutoCAD(string acadVersion, string dirPath, string resourcePath)
         {
             // Resource names carry no spaces, so the version text is compacted before it is used
             // to find the version's libraries.
-            iAcadVersion = iAcadVersion.Replace(" ", "");
+            acadVersion = acadVersion.Replace(" ", "");
 
-            Stream fs = Assembly.GetExecutingAssembly().GetManifestResourceStream("PluginInstaller.AutoCAD.TalveZo.cuix");
-            if (fs == null)
+            Stream resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("PluginInstaller.AutoCAD.TalveZo.cuix");
+            if (resourceStream == null)
             {
                 return false;
             }
@@ -75,12 +75,12 @@ namespace PluginInstaller.AutoCAD
             // CreateNew throws if the file exists, which is why any existing copy is deleted
             // first.
             FileStream outStream = new FileStream(Path.Combine(resourcePath, filename), FileMode.CreateNew);
-            for (int i = 0; i < fs.Length; i++)
-                outStream.WriteByte((byte)fs.ReadByte());
+            for (int i = 0; i < resourceStream.Length; i++)
+                outStream.WriteByte((byte)resourceStream.ReadByte());
             outStream.Close();
 
-            fs = Assembly.GetExecutingAssembly().GetManifestResourceStream("PluginInstaller.AutoCAD.PackageContents.xml");
-            if (fs == null)
+            resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("PluginInstaller.AutoCAD.PackageContents.xml");
+            if (resourceStream == null)
                 return false;
             filename = @"PackageContents.xml";
 
@@ -92,11 +92,11 @@ namespace PluginInstaller.AutoCAD
 
             outStream = new FileStream(Path.Combine(destPath, filename), FileMode.CreateNew);
 
-            for (int i = 0; i < fs.Length; i++)
-                outStream.WriteByte((byte)fs.ReadByte());
+            for (int i = 0; i < resourceStream.Length; i++)
+                outStream.WriteByte((byte)resourceStream.ReadByte());
             outStream.Close();
 
-            Utilities.CopyDlls("PluginInstaller.AutoCAD." + iAcadVersion, dirPath);
+            Utilities.CopyDlls("PluginInstaller.AutoCAD." + acadVersion, dirPath);
 
             Utilities.InstallCefLibs(dirPath);
 

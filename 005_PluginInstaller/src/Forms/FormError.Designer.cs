@@ -35,8 +35,8 @@ namespace PluginInstaller.Forms
             this.Btn_Exit_Cancel = new System.Windows.Forms.Button();
             this.Btn_Exit_Ok = new System.Windows.Forms.Button();
             this.lbl_Exit_Message = new System.Windows.Forms.Label();
-            this.lbl_ext_1 = new System.Windows.Forms.Label();
-            this.lbl_ext_2 = new System.Windows.Forms.Label();
+            this.lblExitOk = new System.Windows.Forms.Label();
+            this.lblExitCancel = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // Btn_Exit_Close
@@ -93,27 +93,27 @@ namespace PluginInstaller.Forms
             this.lbl_Exit_Message.TabIndex = 6;
             this.lbl_Exit_Message.Text = "Do you want to exit setup?";
             // 
-            // lbl_ext_1
+            // lblExitOk
             // 
-            this.lbl_ext_1.AutoSize = true;
-            this.lbl_ext_1.Font = new System.Drawing.Font("Berlin Sans FB", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lbl_ext_1.Location = new System.Drawing.Point(16, 44);
-            this.lbl_ext_1.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.lbl_ext_1.Name = "lbl_ext_1";
-            this.lbl_ext_1.Size = new System.Drawing.Size(153, 19);
-            this.lbl_ext_1.TabIndex = 7;
-            this.lbl_ext_1.Text = "Click on \"OK\" to exit.";
+            this.lblExitOk.AutoSize = true;
+            this.lblExitOk.Font = new System.Drawing.Font("Berlin Sans FB", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblExitOk.Location = new System.Drawing.Point(16, 44);
+            this.lblExitOk.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.lblExitOk.Name = "lblExitOk";
+            this.lblExitOk.Size = new System.Drawing.Size(153, 19);
+            this.lblExitOk.TabIndex = 7;
+            this.lblExitOk.Text = "Click on \"OK\" to exit.";
             // 
-            // lbl_ext_2
+            // lblExitCancel
             // 
-            this.lbl_ext_2.AutoSize = true;
-            this.lbl_ext_2.Font = new System.Drawing.Font("Berlin Sans FB", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lbl_ext_2.Location = new System.Drawing.Point(16, 63);
-            this.lbl_ext_2.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.lbl_ext_2.Name = "lbl_ext_2";
-            this.lbl_ext_2.Size = new System.Drawing.Size(214, 19);
-            this.lbl_ext_2.TabIndex = 8;
-            this.lbl_ext_2.Text = "Click on \"Cancel\" to continue.";
+            this.lblExitCancel.AutoSize = true;
+            this.lblExitCancel.Font = new System.Drawing.Font("Berlin Sans FB", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblExitCancel.Location = new System.Drawing.Point(16, 63);
+            this.lblExitCancel.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.lblExitCancel.Name = "lblExitCancel";
+            this.lblExitCancel.Size = new System.Drawing.Size(214, 19);
+            this.lblExitCancel.TabIndex = 8;
+            this.lblExitCancel.Text = "Click on \"Cancel\" to continue.";
             // 
             // FormError
             // 
@@ -121,8 +121,8 @@ namespace PluginInstaller.Forms
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(472, 129);
-            this.Controls.Add(this.lbl_ext_2);
-            this.Controls.Add(this.lbl_ext_1);
+            this.Controls.Add(this.lblExitCancel);
+            this.Controls.Add(this.lblExitOk);
             this.Controls.Add(this.lbl_Exit_Message);
             this.Controls.Add(this.Btn_Exit_Ok);
             this.Controls.Add(this.Btn_Exit_Cancel);
@@ -145,7 +145,7 @@ namespace PluginInstaller.Forms
         private System.Windows.Forms.Button Btn_Exit_Cancel;
         private System.Windows.Forms.Button Btn_Exit_Ok;
         private System.Windows.Forms.Label lbl_Exit_Message;
-        private System.Windows.Forms.Label lbl_ext_1;
-        private System.Windows.Forms.Label lbl_ext_2;
+        private System.Windows.Forms.Label lblExitOk;
+        private System.Windows.Forms.Label lblExitCancel;
     }
 }

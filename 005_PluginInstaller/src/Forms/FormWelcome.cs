@@ -52,7 +52,7 @@ namespace PluginInstaller.Forms
                 FormProcess processForm = new FormProcess();
                 processForm.ShowDialog();
             }
-            SetAutodeskCheckList(Utilities.CheckAvailabelAutodeskSoftware());
+            SetAutodeskCheckList(Utilities.CheckAvailableAutodeskSoftware());
         }
         #endregion
 
@@ -132,22 +132,22 @@ namespace PluginInstaller.Forms
         {
             int value = 0;
             backgroundWorkerInstaller.ReportProgress(value);
-            Dictionary<string, string> autodeskSoftware = Utilities.CheckAvailabelAutodeskSoftware();
-            string acadDir = null;
+            Dictionary<string, string> autodeskSoftware = Utilities.CheckAvailableAutodeskSoftware();
+            string installDir = null;
             List<string> checkedItems = (List<string>)cadCheckListBox.Invoke(new Func<List<string>>(() => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<string>(cadCheckListBox.CheckedItems))));
 
             // Install plugin for each selected software
             foreach (string checkedItem in checkedItems)
             {
                 // The product list is scanned again rather than reused from the select panel. A
-                // checked name with no directory now leaves acadDir null and is skipped with no
+                // checked name with no directory now leaves installDir null and is skipped with no
                 // progress step.
-                autodeskSoftware.TryGetValue(checkedItem, out acadDir);
-                if (acadDir != null)
+                autodeskSoftware.TryGetValue(checkedItem, out installDir);
+                if (installDir != null)
                 {
                     // Update process panel to show the application for which plugin is being installed
-                    Action act1 = new Action(() => lblInstallCadSoftware.Text = checkedItem);
-                    lblInstallCadSoftware.Invoke(act1);
+                    Action showCheckedItem = new Action(() => lblInstallCadSoftware.Text = checkedItem);
+                    lblInstallCadSoftware.Invoke(showCheckedItem);
 
                     // Each install adds an equal integer share, so rounding can leave the bar
                     // short of 100. For example, three items add 33 each and end at 99.
@@ -158,13 +158,13 @@ namespace PluginInstaller.Forms
                     // are two separate ifs and not an else-if.
                     if (checkedItem.Contains("AutoCAD"))
                     {
-                        if (!AutoCADInstall.InstallForAutoCAD(checkedItem, acadDir))
+                        if (!AutoCADInstall.InstallForAutoCAD(checkedItem, installDir))
                             MessageBox.Show("Error! Unable to install plugin for " + checkedItem + ".\nPlease contact ZalteLin.com");
                     }
 
                     if(checkedItem.Contains("Revit"))
                     {
-                        if(!RevitInstall.InstallForRevit(checkedItem, acadDir))
+                        if(!RevitInstall.InstallForRevit(checkedItem, installDir))
                             MessageBox.Show("Error! Unable to install plugin for " + checkedItem + ".\nPlease contact ZalteLin.com");
                     }
                 }

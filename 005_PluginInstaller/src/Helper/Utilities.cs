@@ -7,7 +7,7 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Reflection;
 
-// This is the helper namespace contaning helper functions
+// This is the helper namespace containing helper functions
 namespace PluginInstaller.Helper
 {
     /// <summary>
@@ -20,7 +20,7 @@ namespace PluginInstaller.Helper
         /// install folder. Returns null if the registry cannot be read or anything throws, and an
         /// empty dictionary if nothing matches. Callers must handle both cases.
         /// </summary>
-        public static Dictionary<string, string> CheckAvailabelAutodeskSoftware()
+        public static Dictionary<string, string> CheckAvailableAutodeskSoftware()
         {
             Dictionary<string, string> softwareList = new Dictionary<string, string>();
             
@@ -375,10 +375,10 @@ namespace PluginInstaller.Helper
 
         /// <summary>
         /// Extracts every embedded resource whose name contains the prefix and ends in a listed
-        /// extension. Files are written flat into iInstallPath, named by what follows "prefix.". A
+        /// extension. Files are written flat into installPath, named by what follows "prefix.". A
         /// failure skips that file and makes the result false, but the loop carries on.
         /// </summary>
-        public static bool CopyDlls(string fileStartWith, string iInstallPath)
+        public static bool CopyDlls(string fileStartWith, string installPath)
         {
 
             // The extension check is case sensitive, which is why both ".xml" and ".XML" are
@@ -407,13 +407,13 @@ namespace PluginInstaller.Helper
 
                         // This is used to delete the existing files
 
-                        if (File.Exists(Path.Combine(iInstallPath, fileName))) File.Delete(Path.Combine(iInstallPath, fileName));
+                        if (File.Exists(Path.Combine(installPath, fileName))) File.Delete(Path.Combine(installPath, fileName));
 
                         using (Stream copyFile = Assembly.GetExecutingAssembly().GetManifestResourceStream(file))
                         {
                             if (copyFile != null)
                             {
-                                using (FileStream fsNewFile = new FileStream(Path.Combine(iInstallPath, fileName), FileMode.CreateNew))
+                                using (FileStream fsNewFile = new FileStream(Path.Combine(installPath, fileName), FileMode.CreateNew))
                                 {
                                     // The stream is copied one byte at a time up to its Length.
                                     // This relies on manifest streams being seekable.
@@ -438,10 +438,10 @@ namespace PluginInstaller.Helper
         }
 
         /// <summary>
-        /// Extracts the browser runtime files into iInstallPath. Unlike CopyDlls, an exception here
+        /// Extracts the browser runtime files into installPath. Unlike CopyDlls, an exception here
         /// is not caught and reaches the caller.
         /// </summary>
-        public static bool InstallCefLibs(string iInstallPath)
+        public static bool InstallCefLibs(string installPath)
         {
             string[] files = Assembly.GetExecutingAssembly().GetManifestResourceNames();
 
@@ -457,10 +457,10 @@ namespace PluginInstaller.Helper
                     if (fileExtension.Any(Path.GetExtension(file).Contains))
                     {
 
-                        if (File.Exists(Path.Combine(iInstallPath, fileName))) File.Delete(Path.Combine(iInstallPath, fileName));
+                        if (File.Exists(Path.Combine(installPath, fileName))) File.Delete(Path.Combine(installPath, fileName));
 
                         using (Stream copyFile = Assembly.GetExecutingAssembly().GetManifestResourceStream(file))
-                        using (FileStream fsNewFile = new FileStream(Path.Combine(iInstallPath, fileName), FileMode.CreateNew))
+                        using (FileStream fsNewFile = new FileStream(Path.Combine(installPath, fileName), FileMode.CreateNew))
                         {
                             for (int i = 0; i < copyFile.Length; i++)
                                 fsNewFile.WriteByte((byte)copyFile.ReadByte());
@@ -470,7 +470,7 @@ namespace PluginInstaller.Helper
 
                         // Returns false at the first file missing after its write, leaving any
                         // later resources unextracted.
-                        if (!File.Exists(Path.Combine(iInstallPath, fileName))) return false;
+                        if (!File.Exists(Path.Combine(installPath, fileName))) return false;
                     }
                 }
             }
@@ -481,7 +481,7 @@ namespace PluginInstaller.Helper
         /// Does nothing if a printer named ZalteLinPrinter already exists. Otherwise it extracts
         /// the printer files under a ZalteLinPrinter subfolder and starts setup.exe.
         /// </summary>
-        public static bool InstallZalteLinPrinter(string iInstallPath)
+        public static bool InstallZalteLinPrinter(string installPath)
         {
             bool isInstalled = IsZalteLinPrinterInstalled();
             if (isInstalled)
@@ -489,16 +489,16 @@ namespace PluginInstaller.Helper
                 return true;
             }
 
-            // The install path is reassigned per file below, so checkpath keeps the
+            // The install path is reassigned per file below, so printerRoot keeps the
             // ZalteLinPrinter root.
-            iInstallPath = Path.Combine(iInstallPath, "ZalteLinPrinter");
+            installPath = Path.Combine(installPath, "ZalteLinPrinter");
 
-            if (!Directory.Exists(iInstallPath))
+            if (!Directory.Exists(installPath))
             {
-                Directory.CreateDirectory(iInstallPath);
+                Directory.CreateDirectory(installPath);
             }
 
-            string checkpath = iInstallPath;
+            string printerRoot = installPath;
 
             string[] files = Assembly.GetExecutingAssembly().GetManifestResourceNames();
 
@@ -515,29 +515,29 @@ namespace PluginInstaller.Helper
                         // files would go into Driver as "X64.name".
                         if (file.Contains("PluginInstaller.ZalteLinPrinter.Driver.X64"))
                         {
-                            iInstallPath = Path.Combine(checkpath,"Driver","X64");
+                            installPath = Path.Combine(printerRoot,"Driver","X64");
                             startWith = "PluginInstaller.ZalteLinPrinter.Driver.X64.";
                         }
                         else if (file.Contains("PluginInstaller.ZalteLinPrinter.Driver"))
                         {
-                            iInstallPath = Path.Combine(checkpath,"Driver");
+                            installPath = Path.Combine(printerRoot,"Driver");
                             startWith = "PluginInstaller.ZalteLinPrinter.Driver.";
                         }
                         else
                         {
-                            iInstallPath = checkpath;
+                            installPath = printerRoot;
                             startWith = "PluginInstaller.ZalteLinPrinter.";
                         }
                         string fileName = file.Substring(startWith.Length);
-                        if (File.Exists(Path.Combine(iInstallPath, fileName))) File.Delete(Path.Combine(iInstallPath, fileName));
+                        if (File.Exists(Path.Combine(installPath, fileName))) File.Delete(Path.Combine(installPath, fileName));
 
-                        if (!Directory.Exists(iInstallPath))
+                        if (!Directory.Exists(installPath))
                         {
-                            Directory.CreateDirectory(iInstallPath);
+                            Directory.CreateDirectory(installPath);
                         }
 
                         using (Stream copyFile = Assembly.GetExecutingAssembly().GetManifestResourceStream(file))
-                        using (FileStream fsNewFile = new FileStream(Path.Combine(iInstallPath, fileName), FileMode.CreateNew))
+                        using (FileStream fsNewFile = new FileStream(Path.Combine(installPath, fileName), FileMode.CreateNew))
                         {
                             for (int i = 0; i < copyFile.Length; i++)
                                 fsNewFile.WriteByte((byte)copyFile.ReadByte());
@@ -545,17 +545,17 @@ namespace PluginInstaller.Helper
                             fsNewFile.Close();
                         }
 
-                        if (!File.Exists(Path.Combine(iInstallPath, fileName))) return false;
+                        if (!File.Exists(Path.Combine(installPath, fileName))) return false;
                     }
                 }
             }
 
-            string setuppath = Path.Combine(checkpath, "setup.exe");
-            if (File.Exists(setuppath))
+            string setupPath = Path.Combine(printerRoot, "setup.exe");
+            if (File.Exists(setupPath))
             {
                 // The setup is started with "-s" and not waited on, so the result is true before
                 // the printer exists and any failure goes unseen.
-                Process.Start(setuppath, string.Format("{0}", "-s"));
+                Process.Start(setupPath, "-s");
             }
             return true;
         }
@@ -579,11 +579,11 @@ namespace PluginInstaller.Helper
         /// Empties the folder but keeps the folder itself. A missing folder or a locked file makes
         /// it stop silently, so some files can remain.
         /// </summary>
-        public static void DeleteOldFiles(string iInstallPath)
+        public static void DeleteOldFiles(string installPath)
         {
             try
             {
-                DirectoryInfo dir = new DirectoryInfo(iInstallPath);
+                DirectoryInfo dir = new DirectoryInfo(installPath);
                 foreach (System.IO.FileInfo file in dir.GetFiles())
                 {
                     file.Delete();

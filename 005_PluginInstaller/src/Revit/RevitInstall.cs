@@ -12,14 +12,14 @@ namespace PluginInstaller.Revit
     /// </summary>
     public class RevitInstall
     {
-        public static bool InstallForRevit(string iRevitVersion, string revitInstallPath)
+        public static bool InstallForRevit(string revitVersion, string revitInstallPath)
         {
             string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Autodesk\ApplicationPlugins");
                 
             // Takes the first run of digits, so "Revit 2022" gives "2022". The split on a space
             // never divides a digit run, so revitVer[0] is that whole number. With no digits it is
             // an empty string.
-            string[] revitVer = Regex.Match(iRevitVersion, @"\d+").Value.Split(' ');
+            string[] revitVer = Regex.Match(revitVersion, @"\d+").Value.Split(' ');
             // Clears the version folder under the given install path before the bundle is rebuilt.
             Utilities.DeleteOldFiles(Path.Combine(revitInstallPath, revitVer[0]));
 
@@ -32,21 +32,21 @@ namespace PluginInstaller.Revit
             path = Path.Combine(path, @"ZalteLinRevit.bundle");
             Directory.CreateDirectory(path);
 
-            // Creat Content folder
+            // Create Content folder
             path = Path.Combine(path, @"Contents");
             Directory.CreateDirectory(path);
 
-            // Creat Resources folder
+            // Create Resources folder
             string resourcesPath = Path.Combine(path, @"Resources");
             Directory.CreateDirectory(resourcesPath);
 
-            // Creat Help folder
+            // Create Help folder
             Directory.CreateDirectory(Path.Combine(path, @"Help"));
 
-            // Creat the Windows folder
+            // Create the Windows folder
             Directory.CreateDirectory(Path.Combine(path, @"Windows"));
 
-            // Creat the Version folder eg. "2018"
+            // Create the Version folder eg. "2018"
 
             string dirPath = Path.Combine(path, @"", @"Windows", revitVer[0]);
             // Removing the version folder first means files dropped from the embedded set do not
@@ -56,18 +56,18 @@ namespace PluginInstaller.Revit
 
             // Copying the resource files to the Version folder
 
-            return CopyFilesForRevit(iRevitVersion, dirPath, resourcesPath);
+            return CopyFilesForRevit(revitVersion, dirPath, resourcesPath);
         }
 
         /// <summary>
         /// Writes PackageContents.xml to the bundle root, then the version files, the browser
         /// runtime and the printer into dirPath.
         /// </summary>
-        private static bool CopyFilesForRevit(string iRevitVer, string dirPath, string resourcePath)
+        private static bool CopyFilesForRevit(string revitVersion, string dirPath, string resourcePath)
         {
             // Resource names hold no spaces, so "Revit 2022" becomes "Revit2022" to match the
             // "PluginInstaller.Revit.Revit2022." prefix.
-            iRevitVer = iRevitVer.Replace(" ", "");
+            revitVersion = revitVersion.Replace(" ", "");
 
             Stream XMLFile = Assembly.GetExecutingAssembly().GetManifestResourceStream("PluginInstaller.Revit." + "PackageContents.xml");
             int i = 0;
@@ -95,7 +95,7 @@ namespace PluginInstaller.Revit
             XMLFile.Close();
 
             // Copy the other files into respective version folder
-            Utilities.CopyDlls("PluginInstaller.Revit." + iRevitVer, dirPath);
+            Utilities.CopyDlls("PluginInstaller.Revit." + revitVersion, dirPath);
             // The results of these three calls are ignored, so this method returns true even when
             // some copies fail.
             Utilities.InstallCefLibs(dirPath);
