@@ -6,8 +6,23 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
+namespace System.Runtime.CompilerServices
+{
+    internal sealed class ModuleInitializerAttribute : Attribute { }
+}
+
 namespace Tests
 {
+    internal static class WinFormsStart
+    {
+        /// <summary>
+        /// Mono's WinForms opens its display once, on first use; a test thread does that when the
+        /// tests load, before the finalizer thread can (from a timer), where it fails.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Start() => new System.Windows.Forms.Control().Dispose();
+    }
+
     /// <summary>Starts the drive service stand-in on BaseUrl's port with a fresh data folder, and stops it.</summary>
     public class DriveServerFixture : IDisposable
     {
